@@ -1,0 +1,41 @@
+namespace Linear.Common.Protocols.Pmbus
+{
+    // commands are organized and labeled in the same manner they are in the OBDEREN3880MPW data sheet
+    public enum ePmBusMfrObderen3880MpwCommand
+    {
+        MFR_CONFIG_ALL_OBDEREN3880MPW           = 0xD1,
+        MFR_TRIM_OBDEREN3880MPW                 = 0xD2,
+        MFR_PWM_CONFIG_OBDEREN3880MPW           = 0xD3,
+        MFR_PWM_MODE_OBDEREN3880MPW             = 0xD4,
+        MFR_PWM_EFFICIENCY_OBDEREN3880MPW       = 0xD5,
+        MFR_IOUT_TC_OBDEREN3880MPW              = 0xD6,
+        MFR_FAULT_LOG_READ_OBDEREN3880MPW       = 0xD7,
+        MFR_RETRY_DELAY_OBDEREN3880MPW          = 0xD8,
+        MFR_GPIO_RESPONSE_OBDEREN3880MPW        = 0xD9,
+        MFR_OT_FAULT_LIMIT_OBDEREN3880MPW       = 0xDB,
+        MFR_OT_FAULT_RESPONSE_OBDEREN3880MPW    = 0xDC,
+        MFR_OT_WARN_LIMIT_OBDEREN3880MPW        = 0xDD,
+        MFR_CHANNEL_ADDRESS_OBDEREN3880MPW      = 0xDE,
+        MFR_RAIL_ADDRESS_OBDEREN3880MPW         = 0xDF,
+        MFR_GPIO_FEN_OBDEREN3880MPW             = 0xE0,
+        MFR_RESTART_DELAY_OBDEREN3880MPW        = 0xE3,
+        MFR_PADS_OBDEREN3880MPW                 = 0xE4,
+        MFR_SHARE_CLK_RESPONSE_OBDEREN3880MPW   = 0xE5,
+        MFR_ADDRESS_OBDEREN3880MPW              = 0xE6,
+        MFR_EXTERNAL_TEMP_ADC_ADJUST_OBDEREN3880MPW = 0xE7,
+        MFR_EXTERNAL_TEMP_ADC_OFF_OBDEREN3880MPW = 0xE8,
+        MFR_FAULT_LOG_STORE_OBDEREN3880MPW      = 0xEA,
+        MFR_VOUT_PEAK_OBDEREN3880MPW            = 0xEB,
+        MFR_IOUT_PEAK_OBDEREN3880MPW            = 0xEC,
+        MFR_VIN_PEAK_OBDEREN3880MPW             = 0xED,
+        MFR_TEMPERATURE1_PEAK_OBDEREN3880MPW    = 0xEE,
+        MFR_COMMON_OBDEREN3880MPW               = 0xEF,
+        MFR_CHANNEL_STATE_OBDEREN3880MPW        = 0xF0,
+        MFR_EEPROM_STATUS_OBDEREN3880MPW        = 0xF1,
+        MFR_EEPROM_OPERATION_OBDEREN3880MPW     = 0xF2,
+        MFR_COMPARE_USER_ALL_OBDEREN3880MPW     = 0xFA,
+        MFR_REAL_TIME_OBDEREN3880MPW            = 0xFB,
+        MFR_ROM_CRC_OBDEREN3880MPW              = 0xFC,
+        MFR_RESET_OBDEREN3880MPW                = 0xFD,
+    };
+}

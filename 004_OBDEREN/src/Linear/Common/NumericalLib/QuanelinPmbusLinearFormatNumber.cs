@@ -1,0 +1,9 @@
+namespace Linear.Common.NumericalLib
+{
+	/// <summary>
+	/// Has no members.
+	/// </summary>
+	class QuanelinPmbusLinearFormatNumber
+	{
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+using XGenPlus;
+using XGenPlus.XGenAttributes;
+using XGenPlus.CryptoHelper;
+
+namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
+{
+    public interface I293xRange
+    {
+        /// <summary>
+        /// The range setting of a device that implements this interface.
+        /// </summary>
+        eRange Range { get; }
+    }
+     
+}

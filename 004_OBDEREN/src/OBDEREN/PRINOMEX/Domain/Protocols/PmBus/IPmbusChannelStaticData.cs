@@ -1,0 +1,13 @@
+using OBDEREN.PRINOMEX.PropertyStuff;
+using OBDEREN.PRINOMEX.PropertyStuff.PagePropertyBag;
+
+namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
+{
+    /// <summary>
+    /// Static data for each channel that controls how faults are grouped.
+    /// </summary>
+    public interface IPmbusChannelStaticData
+    {
+        eChanFaultGroup ChanFaultGroup { get; set; }
+    }
+}

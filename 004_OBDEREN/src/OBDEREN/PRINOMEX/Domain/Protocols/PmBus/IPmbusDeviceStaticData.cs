@@ -1,0 +1,16 @@
+using OBDEREN.PRINOMEX.PropertyStuff;
+using OBDEREN.PRINOMEX.PropertyStuff.PagePropertyBag;
+
+namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
+{
+    /// <summary>
+    /// Holds all static configuration data for a pmbus device
+    /// </summary>
+    public interface IPmbusDeviceStaticData : IPmbusChannelStaticData
+    {
+        /// <summary>
+        /// Bus address of this page's device.
+        /// </summary>
+        PmBusAddress Address { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+using OBDEREN.PRINOMEX.PropertyStuff;
+using OBDEREN.PRINOMEX.PropertyStuff.PagePropertyBag;
+using XGenPlus.SerializerLib;
+
+namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
+{
+  /// <summary>
+  /// VOUT_MODE as a mode and an exponent.
+  /// </summary>
+  public interface IVoutModeValue
+  {
+    eVoutMode Mode { get; }
+
+    /// <summary>
+    /// Exponent can be set; Mode is read-only.
+    /// </summary>
+    int Exponent { get; set; }
+
+    PmBusDataValue DataValue { get; }
+  }
+}

@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using OBDEREN.PRINOMEX.Domain;
+
+
+namespace OBDEREN.PRINOMEX.Persistance
+{
+    public class FileProjectPersister:IProjectPersist
+    {
+        #region IProjectPersist Members
+
+        public void SaveProject(OBDEREN.PRINOMEX.Domain.IPmbusProject proj)
+        {
+            using (FileStream fs = new FileStream(proj.Location.URL, FileMode.Create))
+            {
+                BinaryFormatter xsf = new BinaryFormatter();
+                xsf.Serialize(fs, proj);
+            } //file exits here
+        }
+
+        public OBDEREN.PRINOMEX.Domain.IPmbusProject LoadProject(IProjectLocation location, IProjectFactory factory)
+        { 
+            using (FileStream fs = new FileStream(location.URL, FileMode.Open))
+            {
+                BinaryFormatter xsf = new BinaryFormatter();
+
+                IPmbusProject proj = xsf.Deserialize(fs) as IPmbusProject;
+                // Make copy of target to smarten up cross-refs:
+                Dictionary<global::PRINOMEX.PropertyStuff.IPageRef, Dictionary<string, Domain.Protocols.PmBus.FieldValuePair>> fvAllChips = proj.ConfigState.AllFieldValues;
+
+                List<Domain.Protocols.PmBus.IChip> chips = new List<Domain.Protocols.PmBus.IChip>();
+                chips.AddRange(proj.PhysicalChips.Chips);
+                IPmbusProject newproj = factory.CreateNew(chips);
+                newproj.Location = location;
+                newproj.Definition = proj.Definition;
+                newproj.Description = proj.Description;
+
+                // Transfer saved values into new project:   
+                // For all chips with the same constructon...
+                foreach (global::PRINOMEX.PropertyStuff.IPageRef pageRef in fvAllChips.Keys)
+                {
+                    if (newproj.ConfigState.AllFieldValues.ContainsKey(pageRef))
+                    {
+                        Dictionary<string, Domain.Protocols.PmBus.FieldValuePair> newDict = newproj.ConfigState.AllFieldValues[pageRef];
+                        foreach (Domain.Protocols.PmBus.FieldValuePair fvpLoaded in fvAllChips[pageRef].Values)
+                        {
+                            Domain.Protocols.PmBus.FieldValuePair fvpNew;
+                            if (newDict.TryGetValue(fvpLoaded.FieldInformation.Name, out fvpNew) && fvpNew != null)
+                            {
+                                if (fvpNew.IsMomentary == false)  // restore only replaces existing values, does not add new ones
+                                    fvpNew.CurrentValue.CopyFrom(fvpLoaded.CurrentValue);
+                            }
+                        }
+                    }
+                }
+
+                return newproj;
+            } //file exits here
+        }
+
+        #endregion
+    }
+}

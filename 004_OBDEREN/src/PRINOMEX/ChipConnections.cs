@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace PRINOMEX
+{
+    public class ChipConnections
+    {
+        private List<ChipGroup> _chipGroups;
+    }
+}
