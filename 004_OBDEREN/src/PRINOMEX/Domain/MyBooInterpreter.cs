@@ -3,11 +3,9 @@ using System.IO;
 using Boo.Lang.Interpreter;
 using System.Reflection;
 using Boo.Lang.Compiler;
-using Boo.Lang.Compiler.Ast;
 using Boo.Lang.Compiler.Pipelines;
 using Boo.Lang.Compiler.IO;
 using OBDEREN.PRINOMEX.Domain;
-using OBDEREN.PRINOMEX.Domain.ScriptingSupport;
 using Linear.Common.Hardware; // for dc590library
 
 namespace PRINOMEX.Domain
@@ -29,13 +27,24 @@ namespace PRINOMEX.Domain
         /// File containing script we run (all scripts restart from the beginning of file, so contents
         /// is cleared into this file until you do a 'run script')
         /// </summary>
-        string _scriptFile = "C:\\BooEnv\\script.boo";
+        string _scriptFile { get { return Path.Combine(_scriptFolder, "script.boo"); } }
+
+        string _scriptFolder = Linear.Common.SpecialDirectories.CreateAndGetAppDataFile("BooEnv");
+
+        /// <summary>
+        /// Folder of script.boo, Environment.exe, init.boo and done.boo; defaults to BooEnv in the user's application data
+        /// </summary>
+        public string ScriptFolder
+        {
+            get { return _scriptFolder; }
+            set { _scriptFolder = value; }
+        }
 
         /// <summary>
         /// Location of boo environment file in envoronment directory; This is used when booInterpreter
         /// evaluates a script to specify all the objects that are available for "ScriptValue" referencing.
         /// </summary>
-        string _booEnvFile = "C:\\BooEnv\\Environment.exe";
+        string _booEnvFile { get { return Path.Combine(_scriptFolder, "Environment.exe"); } }
 
         /// <summary>
         /// First init() call on this class instance we set this variable; by default we init the interpretor
@@ -59,9 +68,9 @@ namespace PRINOMEX.Domain
         /// </summary>
         private CompilerContext _lastCompilerContext = new CompilerContext();
 
-        string _initScript = "C:\\BooEnv\\init.boo";
+        string _initScript { get { return Path.Combine(_scriptFolder, "init.boo"); } }
 
-        string _doneScript = "C:\\BooEnv\\done.boo";
+        string _doneScript { get { return Path.Combine(_scriptFolder, "done.boo"); } }
 
         public MyBooInterpreter()
         {
@@ -229,12 +238,9 @@ namespace PRINOMEX.Domain
                     }
                     try
                     {
-                        // Compile errors come back in the context rather than as exceptions.
-                        CompilerContext context = _interpreter.Eval(script);
-                        if (context.Errors.Count > 0)
-                        {
-                            _lastCompilerContext = context;
-                        }
+                        // Compile errors come back in the context rather than as exceptions; a good
+                        // script clears the errors of an earlier run.
+                        _lastCompilerContext = _interpreter.Eval(script);
                         success = true;
                     }
                     catch (Exception)
@@ -250,8 +256,7 @@ namespace PRINOMEX.Domain
                     // path.
                     Console.SetOut(oldOut);
 
-                    // Returns the errors collection instead of text. Running the setup file
-                    // replaces LastContext, which clears errors kept from earlier runs.
+                    // Returns the errors collection instead of text.
                     if (_lastCompilerContext.Errors.Count > 0)
                     {
                         return _lastCompilerContext.Errors;
