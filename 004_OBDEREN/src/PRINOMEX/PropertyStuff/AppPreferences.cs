@@ -7,7 +7,6 @@ using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
 using OBDEREN.PRINOMEX.PropertyStuff;
 using VisualHint.SmartPropertyGrid;
 using System.Xml.Serialization;
-using XGenPlus.SerializerLib;
 using Linear.Common;
 using Linear.Common.RegisterMapping;
 
@@ -231,7 +230,7 @@ namespace PRINOMEX.PropertyStuff
 
 		[Description("Defines a rolling average window size to apply to all telemetry data points in number of polling samples.  This can be useful if you wish to average raw telemetry data.")]
 		[Category("Telemetry Data")]
-		[DefaultValue(5)]
+		[DefaultValue(1)]
 		[DisplayName("Rolling Average Window Size")]
 		[Browsable(true)]
 		public int RollingAverageWindowSize
@@ -374,7 +373,7 @@ namespace PRINOMEX.PropertyStuff
 		[Description("If True, GUI will enforce checks on the MFR_ID register before declaring a good communication link to the part.")]
 		[DisplayName("Enforce MFR_ID Check")]
 		[Category("Internal")]
-		[DefaultValue(true)]
+		[DefaultValue(false)]
 		[PropertyLook(typeof(PropertyCheckboxLook))]
 		[PropertyFeel("checkbox")]
 		[Browsable(false)]
@@ -437,7 +436,7 @@ namespace PRINOMEX.PropertyStuff
 			set { this.TelemetryLiveDataForeColor = this.DeserializeColor(value); }
 		}
 
-		[DefaultValue("NamedColor:Yellow")]
+		[DefaultValue("NamedColor:Gold")]
 		[Browsable(false)]
 		public String SerializeTelemetryWarnForeColor
 		{
@@ -446,7 +445,7 @@ namespace PRINOMEX.PropertyStuff
 		}
 
 		[Browsable(false)]
-		[DefaultValue("NamedColor:Red")]
+		[DefaultValue("NamedColor:DarkRed")]
 		public String SerializeTelemetryFaultForeColor
 		{
 			get { return this.SerializeColor(this.TelemetryFaultForeColor); }
@@ -454,7 +453,7 @@ namespace PRINOMEX.PropertyStuff
 		}
 
 		[Browsable(false)]
-		[DefaultValue("NamedColor:Green")]
+		[DefaultValue("NamedColor:MediumSeaGreen")]
 		public String SerializeTelemetryGoodForeColor
 		{
 			get { return this.SerializeColor(this.TelemetryGoodForeColor); }
@@ -863,7 +862,7 @@ namespace PRINOMEX.PropertyStuff
 						return new MfrAndRev(SingleSupportedMfrType, SingleSupportedObderen3880Rev);
 
 					default:
-						return new MfrAndRev(SingleSupportedMfrType);
+						return new MfrAndRev(SingleSupportedMfrType, null);
 
 				}
 			}
@@ -931,10 +930,7 @@ namespace PRINOMEX.PropertyStuff
 						// not deadlock.
 						using (System.IO.TextReader reader = new System.IO.StreamReader(prefsFile))
 						{
-							// Uses the XGenPlus factory for a serializer of this type, while
-							// GetXmlString builds a plain XmlSerializer; both write the same
-							// public, non-XmlIgnore members.
-							XmlSerializer serializer = XGenPlus.SerializerLib.FactoryProxy.GetSerializer(typeof(AppPreferences));
+							XmlSerializer serializer = new XmlSerializer(typeof(AppPreferences));
 							prefs = (AppPreferences)serializer.Deserialize(reader);
 						}
 					}
@@ -958,7 +954,7 @@ namespace PRINOMEX.PropertyStuff
 			createPrefsFile();
 			using (System.IO.TextWriter textWriter = new System.IO.StreamWriter(prefsFile))
 			{
-				System.Xml.Serialization.XmlSerializer serializer = XGenPlus.SerializerLib.FactoryProxy.GetSerializer(typeof(AppPreferences));
+				System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(AppPreferences));
 
 				serializer.Serialize(textWriter, this);
 			}
@@ -1161,30 +1157,17 @@ namespace PRINOMEX.PropertyStuff
 		private Color _telemetryBackColor = Color.White;
 		private Color _telemetryDataPlotBackColor = Color.FromArgb(64, 64, 64);
 		private Color _telemetryLiveDataForeColor = Color.Black;
-		/// <summary>
-		/// The DefaultValue strings on the serialized colours name Yellow, Red and Green, while the
-		/// initial colours are Gold, DarkRed and MediumSeaGreen; the initial colours are always
-		/// written, and a file holding Yellow, Red or Green omits them and reloads these initial
-		/// colours.
-		/// </summary>
 		private Color _telemetryWarnForeColor = Color.Gold;
 		private Color _telemetryFaultForeColor = Color.DarkRed;
 		private Color _telemetryGoodForeColor = Color.MediumSeaGreen;
 		private int _numberOfOutputPercentDecimalPlaces = 1;
 		private bool _representOutputsAsPercentOfVout = true;
-		/// <summary>
-		/// Starts false although the property declares DefaultValue(true).
-		/// </summary>
 		private bool _enforceMfrIdCheck = false;
 		private bool _testBootloaderConstantly = false;
 		private bool _pollTelemetryWhenOnline = true;
 		private bool _enableGradientDisplay = false;
 		private bool _recordScriptFile = false;
 		private int _numberOfTelemetryDecimalPlaces = 5;
-		/// <summary>
-		/// Starts at 1 although the property declares DefaultValue(5), so a window of 5 is still
-		/// written to XML and a missing element loads as 1.
-		/// </summary>
 		private int _rollingAverageWindowSize = 1;
 		private eAllPagesPlotType _telemetryPlotAllPagesInSystemType
             = eAllPagesPlotType.SystemLevel;

@@ -12,6 +12,13 @@ namespace PRINOMEX.PropertyStuff
     [Pluggable("Default")]
     public class PagePropertyRegistry : IPagePropertyRegistry
     {
+        public PagePropertyRegistry()
+        {
+            // Register the tracking constraint (its instance subscribes to every register change),
+            // so that the preference acts on the bags handed out here.
+            TrackingConstraintManager tracking = TrackingConstraintManager.Instance;
+        }
+
         private IProjectConfigState ConfigState
         {
             get { return ObjectFactory.GetInstance<IProjectConfigState>(); }

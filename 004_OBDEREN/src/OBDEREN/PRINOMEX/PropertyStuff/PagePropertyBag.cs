@@ -751,6 +751,10 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
 
             mRebuildCmdLookup();
 
+            // Rebuild runs again for the same bag, so the handlers are taken off before they are
+            // put on; otherwise each edit would run once per earlier Rebuild.
+            GetValue -= new PropertySpecEventHandler(mBag_GetValue);
+            SetValue -= new PropertySpecEventHandler(mBag_SetValue);
             GetValue += new PropertySpecEventHandler(mBag_GetValue);
             SetValue += new PropertySpecEventHandler(mBag_SetValue);
 

@@ -65,6 +65,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
 					// it may be a holder property bag instead...
 					var ppb = (context.Instance as PagePropertyBag);
 					var foo = ppb.GetCurrentValue(context.PropertyDescriptor.Name) as PmBusDataValue;
+					valueHoldRef = new VOutModeWrapper(new PmBusDataValue(foo));
 				}
 				valueHoldRef.WrappedValue.SetValue((byte)parsedValue);
 				return valueHoldRef.WrappedValue;

@@ -461,7 +461,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 }
                 else if (AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen3880)
                 {
-                    if (AppPreferences.Instance.SingleSupportedObderen3880Rev >= AppPreferences.eObderen3880Rev.B)
+                    if (AppPreferences.Instance.SingleSupportedObderen3880Rev >= eObderen3880Rev.Obderen3880Rev2_0)
                     {
                         QuanelinMfrConfigAllObderen3880DataValue rdVal = QuanelinMfrConfigAllObderen3880DataValue.Create(page.ReadCommandValueRaw(QuanelinPmbusCommand.MFR_CONFIG_ALL_OBDEREN3880).ByteValue);
                         return rdVal.PecEnabled;
@@ -507,7 +507,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             {
                 if (!AppPreferences.Instance.IsStandardPmbusDevice) return;
                 if (AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen3880 &&
-                    AppPreferences.Instance.SingleSupportedObderen3880Rev < AppPreferences.eObderen3880Rev.B)
+                    AppPreferences.Instance.SingleSupportedObderen3880Rev < eObderen3880Rev.Obderen3880Rev2_0)
                     return;
                 mTransport.UsePec = _remoteDeviceIsPecEnabled;
             }
