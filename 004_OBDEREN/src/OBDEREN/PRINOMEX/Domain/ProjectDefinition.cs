@@ -90,6 +90,11 @@ namespace OBDEREN.PRINOMEX.Domain
                 this.SystemAddressChanged(sender, e);            
         }
 
+        public void RemoveSystem(PmBusAddress addr)
+        {
+            mSystems.RemoveAll(chip => chip.Address.SevenBitAddress == addr.SevenBitAddress);
+        }
+
 		public IPmbusDevicePageDefinition GetDeviceDefinition(IPmbusDevicePage devicePage)
         {
             foreach (IPmbusChipDefinition ipcd in mSystems)

@@ -663,6 +663,18 @@ namespace OBDEREN.PRINOMEX.Domain {
             {
                 return this;
             }
+            set
+            {
+                // The hierarchy is its own root; there is nothing to attach.
+            }
+        }
+
+        /// <summary>
+        /// The root has no parent to be removed from; deleting it drops all its chips.
+        /// </summary>
+        public override void Delete()
+        {
+            _chips.Clear();
         }
 
         #endregion
@@ -699,7 +711,7 @@ namespace OBDEREN.PRINOMEX.Domain {
         /// </summary>        
         public void AddChip(IChip chip)
         {
-            // Unlike the persisted overload, this doesn't set the chip's ProjectHierarchy.
+            chip.ProjectHierarchy = ProjectHierarchy;
             this._chips.Add(chip);
 
             StructureMap.ObjectFactory.GetInstance<IPmbusEventPublisher>().PublishEvent<HierarchyChanged>(new HierarchyChanged(this.ProjectHierarchy));

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using OBDEREN.PRINOMEX.Engine;
 using StructureMap;
-using XGenPlus.Common;
 
 namespace OBDEREN.PRINOMEX.Domain
 {
