@@ -1,0 +1,7 @@
+// Stand-in for VisualHint Smart PropertyGrid.NET (commercial grid, not served): the PropertyCheckboxLook marker class, named only in typeof().
+namespace VisualHint.SmartPropertyGrid
+{
+    public class PropertyCheckboxLook
+    {
+    }
+}
