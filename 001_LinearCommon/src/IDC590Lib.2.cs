@@ -61,6 +61,9 @@ namespace Linear.Common
 
         [DispId(13)]
         void WriteEepromDC1427();
+
+        [DispId(14)]
+        void FlushReceiveBuffer();
     }
 
 }

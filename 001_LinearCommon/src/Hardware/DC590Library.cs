@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
-using Linear.Common.Gocx;
 using Linear.Common.Hardware.Ftd;
 
 namespace Linear.Common.Hardware

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using Linear.Common.Protocols.SmBus;
 using System.Linq;
-using Linear.Utils.Interfaces.BoardController;
 
 namespace Linear.Common.Utilities
 {

@@ -4,7 +4,7 @@ using System.IO;
 using System.Diagnostics;
 using System.Globalization;
 using System.Collections;
-using Linear.Common.Protocols.SmBus;
+using OBDEREN.PRINOMEX.Domain.Protocols.SmBus;
 
 namespace Linear.Common.Utilities
 {
