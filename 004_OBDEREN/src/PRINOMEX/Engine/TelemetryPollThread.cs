@@ -14,15 +14,13 @@ namespace PRINOMEX.Engine
         private bool _keepRunning = true;
         private bool _running = false;
         /// <summary>
-        /// Set by Stop, but the poll loop never waits on it; Stop ends the loop through
-        /// _keepRunning and _abortThisLoop instead.
+        /// Set by Stop; releases a paused loop so that it can end.
         /// </summary>
         private ManualResetEvent _loopStopper = new ManualResetEvent(false);
         private bool _initialized = false;
 
         /// <summary>
-        /// Released by Resume; mPollStatus blocks on it after a Pause. Nothing resets it, so once
-        /// set, later pauses no longer block.
+        /// Released by Resume; mPollStatus blocks on it after a Pause and resets it.
         /// </summary>
         private ManualResetEvent _event = new ManualResetEvent(false);
         List<OBDEREN.PRINOMEX.Domain.Protocols.PmBus.IChip> _chipsToMonitor;
@@ -111,6 +109,7 @@ namespace PRINOMEX.Engine
 
             _chipsToMonitor = chipsToMonitor;
             _keepRunning = true;
+            _loopStopper.Reset();
             // A started Thread cannot be started again, so each Start needs a new one.
             _captureThread = new System.Threading.Thread(mCaptureTelemetryThreadRoutine);
             _captureThread.Priority = System.Threading.ThreadPriority.BelowNormal;
@@ -155,7 +154,9 @@ namespace PRINOMEX.Engine
             if (_abortThisLoop)
             {
                 _abortThisLoop = false;
-                _event.WaitOne(); // we've been paused, wait for a message to resume
+                WaitHandle.WaitAny(new WaitHandle[] { _event, _loopStopper }); // we've been paused, wait for a message to resume
+                _event.Reset();
+                if (!_keepRunning) return;
             }
 
             bool busWasLocked = false;
@@ -440,13 +441,13 @@ namespace PRINOMEX.Engine
                     System.Threading.Thread.Sleep(0);
                 }
 
-                // Spins with Sleep(0) until the period has elapsed, checking for a pause or stop
-                // between spins.
+                // Sleeps in 1 ms steps until the period has elapsed, checking for a pause or stop
+                // between steps. A pause goes on to mPollStatus, which waits there for Resume.
                 while (!_abortThisLoop && _maxPollRateHoldoffTimer.ElapsedMilliseconds < _maxPollRateMs)
                 {
-                    System.Threading.Thread.Sleep(0);
+                    System.Threading.Thread.Sleep(1);
                 }
-                if (_abortThisLoop)
+                if (!_keepRunning)
                 {
                     return;
                 }

@@ -202,7 +202,7 @@ namespace OBDEREN.PRINOMEX.Domain
                             // read, so that the reads target that page.
                             devicePage.PAGE = (byte)devicePage.Address.Page;
 
-                            using(new QuanelinQuietDevice(page0))
+                            using(new QuanelinQuietDevice(devicePage))
                             {
                                 foreach (var fvp in mCurrentFieldValues[devicePage.PageRef].Values)
                                 {

@@ -13,7 +13,7 @@ namespace OBDEREN.PRINOMEX.Domain
     public class SystemAutoConnect : IDisposable
     {
         private IPmbusProject mPmbusProject;
-        private bool _alreadyCOnnected = false;        
+        private List<IChip> _connectedChips = new List<IChip>();
         
         /// <summary>
         /// Connects every chip's transport in project order. If one connect throws, the user is
@@ -37,17 +37,17 @@ namespace OBDEREN.PRINOMEX.Domain
                     {
                         if (!completedConnection.Contains(chip.Transport))
                         {
-                            // Finding any transport already connected ends the whole attempt here
-                            // and sets the only flag Dispose checks.
+                            // A transport already connected is left to whoever connected it.
                             if (chip.Transport.Connected)
                             {
-                                _alreadyCOnnected = true;
-                                return;
+                                continue;
                             }
                             // Recorded before Connect so the error message can name the chip whose
                             // connect threw.
                             chipFailed = chip;
                             chip.Connect();
+                            completedConnection.Add(chip.Transport);
+                            _connectedChips.Add(chip);
                         }
                     }
                 }
@@ -66,20 +66,11 @@ namespace OBDEREN.PRINOMEX.Domain
 
         public void Dispose()
         {
-            if (_alreadyCOnnected)
+            // Only the transports this object connected are disconnected, each once, through
+            // the chip that connected it.
+            foreach (IChip chip in _connectedChips)
             {
-
-                // Several chips may share one transport; each transport is disconnected once,
-                // through the first chip that uses it.
-                List<IPmbusTransport> completedConnection = new List<IPmbusTransport>();
-                foreach (IChip chip in mPmbusProject.PhysicalChips.Chips)
-                {
-                    if (!completedConnection.Contains(chip.Transport))
-                    {
-                        chip.Disconnect();
-                        completedConnection.Add(chip.Transport);
-                    }
-                }
+                chip.Disconnect();
             }
 
         }
