@@ -1,5 +1,4 @@
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
-using Linear.I2C;
 
 namespace PRINOMEX.Domain
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using OBDEREN.PRINOMEX.Domain.Commanding;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
 
 namespace PRINOMEX.Domain.Protocols.PmBus
@@ -40,7 +39,7 @@ namespace PRINOMEX.Domain.Protocols.PmBus
             // 'ignore'.
             _designRules.Add(RegFieldRule.CreateWarning(QuanelinPmbusCommand.TON_MAX_FAULT_RESPONSE, 7, 6, eEquality.NotEqual, 0, 
                 "TON_MAX_FAULT_RESPONSE should not be 'ignore'", "TON_MAX_FAULT_RESPONSE should not be 'ignore'.  This can cause problems if the outputs powers up into a VOUT_UV condition."));
-            _designRules.Add(new WarnIfSpecialLin11sValue(QuanelinPmbusCommand.TON_MAX_FAULT_LIMIT, 0, "TON_MAX_FAULT == 0ms",
+            _designRules.Add(new WarnOnComparison(QuanelinPmbusCommand.TON_MAX_FAULT_LIMIT, 0, "TON_MAX_FAULT == 0ms",
                 "A TON_MAX_FAULT of zero means that the part will not respond to a VOUT_UV fault on power-up unless the voltages first goes above VOUT_UV_FAULT_LIMIT."));
             
             // The comparison operator gives the condition that must hold, and the text describes

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PRINOMEX.Domain.Protocols.Lab;
 using PRINOMEX.PropertyStuff;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
 using OBDEREN.PRINOMEX.PropertyStuff;
 using System.Reflection;
-using PRINOMEX.UserInterface;
 using System.Windows.Forms;
 using VisualHint.SmartPropertyGrid;
 
@@ -32,7 +30,7 @@ namespace PRINOMEX.Domain.Protocols.PmBus
 
             // This only warns, because a zero rise time is legal but discouraged. It fires only on
             // the exact value 0 in the Linear 5/11 format.
-            _designRules.Add(new WarnIfSpecialLin11sValue(QuanelinPmbusCommand.TON_RISE, 0,
+            _designRules.Add(new WarnOnComparison(QuanelinPmbusCommand.TON_RISE, 0,
                     "TON_RISE == 0ms",
                     "A TON_RISE of zero is not recommended for the OBDEREN2978.  Generally TON_RISE should " +
                     "be set to a high enough value to insure the output voltage has reached steady state " +
