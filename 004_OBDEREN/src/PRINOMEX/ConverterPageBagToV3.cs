@@ -114,9 +114,8 @@ namespace PRINOMEX
                             localRegValues.Add(regValue);
                         }
                     }
-                    // Pages with no local registers are left out entirely, so pages are identified
-                    // by PageNum, not by their position in PageConfigs.
-                    if (localRegValues.Count > 0)
+                    // Every page is written, even one with no local registers: the reader
+                    // expects page numbers 0 to N in order.
                     {
                         pageConfig.PageNum = devicePage.PageRef.PageNum;
                         pageConfig.PageName = devicePage.Name;
@@ -234,19 +233,19 @@ namespace PRINOMEX
           switch (type)
           {
             case eMfrType.Obderen2933:
-              return eModelNumber.Obderen29332;
+              return eModelNumber.OBDEREN2933;
             case eMfrType.Obderen2936:
-              return eModelNumber.Obderen29362;
+              return eModelNumber.OBDEREN2936;
             case eMfrType.Obderen2970:
-              return eModelNumber.Obderen29704;
+              return eModelNumber.OBDEREN2970;
             case eMfrType.Obderen2974:
-              return eModelNumber.Obderen2974;
+              return eModelNumber.OBDEREN2974;
             case eMfrType.Obderen2978:
-              return eModelNumber.Obderen2978;
+              return eModelNumber.OBDEREN2978;
             case eMfrType.Obderen3880:
-              return eModelNumber.Obderen3880;
+              return eModelNumber.OBDEREN3880;
             case eMfrType.Obderen3885CyberShuttle:
-              return eModelNumber.Obderen3885CS;
+              return eModelNumber.OBDEREN3885;
             default:
               throw new NotImplementedException();
           }

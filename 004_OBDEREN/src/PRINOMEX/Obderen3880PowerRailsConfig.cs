@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using PRINOMEX.Common;
-using LT.Tasks.Core;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
 using PRINOMEX.PropertyStuff;
 

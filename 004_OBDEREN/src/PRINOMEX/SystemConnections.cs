@@ -1,8 +1,5 @@
-using Engine;
 using OBDEREN.PRINOMEX;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
-using OBDEREN.PRINOMEX.Domain.Protocols.PmBus.ChipDevice;
-using OBDEREN.PRINOMEX.Domain.Protocols.PmBus.SystemDevices;
 using StructureMap;
 
 namespace PRINOMEX {

@@ -1,4 +1,3 @@
-using OBDEREN.Interfaces.Pmbus;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
 
 namespace PRINOMEX.Engine {

@@ -11,7 +11,7 @@ using Linear.Common.Utilities;
 using OBDEREN.PRINOMEX.Domain;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
 using OBDEREN.PRINOMEX.PropertyStuff;
-using OBDEREN.PRINOMEX.Workspace.ProjectRepository;
+using static OBDEREN.PRINOMEX.Workspace.ProjectRepository;
 
 
 namespace PRINOMEX.Persistence{

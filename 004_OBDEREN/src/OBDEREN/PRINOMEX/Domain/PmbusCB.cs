@@ -1,26 +1,11 @@
 using System;
 using System.Collections.Generic;
-using OBDEREN.Linear.Graph;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
-using OBDEREN.PRINOMEX.Domain.Protocols.PmBus.ChipDevice;
-using OBDEREN.PRINOMEX.Domain.Protocols.PmBus.Device_Communication;
-using OBDEREN.PRINOMEX.Domain.Protocols.PmBus.PmBus_Core;
-using OBDEREN.PRINOMEX.Domain.Protocols.PmBus.SystemDevices.MFRSpecific;
 using OBDEREN.PRINOMEX.Engine;
-using OBDEREN.PRINOMEX.Domain.Protocols.PmBus.Commands;
-using SharedResources;
 using StructureMap;
-using OBDEREN.PRINOMEX.Domain.Protocols.PmBus.Languages;
-using Graph_and_Histogram_Logic;
 using OBDEREN.PRINOMEX.Domain;
 using PRINOMEX.Engine;
-using ToolBox;
-using OBDEREN.Linear.PmbusNumLib.FormatInterfaces;
-using OBDEREN.PRINOMEX.Domain.Protocols.PmBus.Transactions;
-using OBDEREN.PRINOMEX.Domain.Interfaces;
 using PRINOMEX;
-using OBDEREN.Linear.PmbusNumLib.Formats;
-using PRINOMEX.Design_Under_Test;
 
 namespace OBDEREN.PRINOMEX.Domain
 {

@@ -5,18 +5,14 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Runtime;
 using System.Text;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using Linear.Common.ProjectConfig.V3;
-using OBDEREN.PRINOMEX.App;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
-using OBDEREN.PRINOMEX.Domain.Protocols.PmBus.Definitions;
 using OBDEREN.PRINOMEX.PropertyStuff;
 using PRINOMEX.Persistence;
 using PRINOMEX.PropertyStuff;
-using Common;
 using StructureMap;
 using System.Runtime.Serialization;
-using Common.UnitProcessors;
 
 namespace OBDEREN.PRINOMEX.Domain
 {

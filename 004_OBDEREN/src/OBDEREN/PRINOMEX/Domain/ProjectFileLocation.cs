@@ -1,9 +1,5 @@
 using System.IO;
 using System;
-using OBDEREN.PRINOMEX.WinForms.UserInteraction;
-using OBDEREN.PRINOMEX.Domain.IO;
-using XGenPlus.Common;
-using OBDEREN.XgenIo;
 
 namespace OBDEREN.PRINOMEX.Domain
 {

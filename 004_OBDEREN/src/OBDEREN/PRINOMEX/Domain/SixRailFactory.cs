@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using OBDEREN.PRINOMEX.Domain.Protocols;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
-using SystemBuilder;
-using OBDEREN.PRINOMEX.Domain.IO;
 
 
 namespace OBDEREN.PRINOMEX.Domain

@@ -31,13 +31,9 @@ using System.Collections.Generic;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
 using System.Threading;
 using System.Windows.Forms;
-using OBDEREN.PRINOMEX.Domain.Protocols.PmBus.SystemDevices;
 using StructureMap;
 using System.Collections;
-using OBDEREN.PRINOMEX.Domain.Protocols.PmBus.PmBus_Core;
 using PRINOMEX.Engine;
-using OBDEREN.PRINOMEX.Domain.Protocols.PmBus.ChipDevice;
-using OBDEREN.Gui.XGenPlus;
 
 namespace OBDEREN.PRINOMEX.Engine {
 
