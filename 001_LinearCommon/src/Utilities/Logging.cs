@@ -29,6 +29,7 @@ namespace Linear.Common.Utilities
         {
             CRITICAL = 10,
             WARNING = 6,       
+            Notification = 4,
             INFO = 2,        
             BOWELS = 0,        
         }
@@ -56,6 +57,11 @@ namespace Linear.Common.Utilities
 
         public static void LogPmbusProtocolMessage(string message, ePriority priority)
         {
+        }
+
+        public static void LogPmbusProtocolMessage(string message)
+        {
+            LogPmbusProtocolMessage(message, ePriority.INFO);
         }
 
         public static void LogI2cProtocolFailure(string message, ePriority warning)

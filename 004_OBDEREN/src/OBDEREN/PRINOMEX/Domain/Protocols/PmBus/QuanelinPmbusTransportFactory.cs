@@ -142,7 +142,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                     ISmBusTransport standardTransport =
                         _standardTransport;
                     if ((_standardTransport.I2CTransport.Dc590Lib as Linear.Common.Hardware.DC590Library).Device.DongleType
-                        ==Linear.Common.Hardware.Ftd.USBDevice.eUsbDongleType.TypeFTD232RL)
+                        ==Linear.Common.Hardware.Ftd.USBDevice.eUsbDongleType.Dc1427)
                     {
                         //this is the 1427
                         if (_1427Transport == null)

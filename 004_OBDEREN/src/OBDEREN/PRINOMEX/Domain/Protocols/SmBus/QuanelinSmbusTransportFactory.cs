@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
 using OBDEREN.PRINOMEX.Domain.Protocols.I2C;
 

@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using System.Runtime.Serialization;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.SmBus

@@ -1,4 +1,3 @@
-using Linear.Common.PmbusNumLib;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.SmBus
 {
