@@ -31,9 +31,13 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             return !ReferenceEquals(other, null) && other.SevenBitAddress == SevenBitAddress && other.mPage == mPage;
         }
 
+        /// <summary>
+        /// The same for all addresses: address objects are changed in place (PAGE, a new 7-bit
+        /// address) while they are dictionary keys, so the hash must not follow the fields.
+        /// </summary>
         public override int GetHashCode()
         {
-            return (SevenBitAddress << 8) | mPage;
+            return 0;
         }
 
         public static bool operator ==(PmBusAddress a, PmBusAddress b)
@@ -48,7 +52,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 
         public int CompareTo(PmBusAddress other)
         {
-            return ReferenceEquals(other, null) ? 1 : GetHashCode().CompareTo(other.GetHashCode());
+            return ReferenceEquals(other, null) ? 1 : ((SevenBitAddress << 8) | mPage).CompareTo((other.SevenBitAddress << 8) | other.mPage);
         }
 
         int IComparable.CompareTo(object obj)
