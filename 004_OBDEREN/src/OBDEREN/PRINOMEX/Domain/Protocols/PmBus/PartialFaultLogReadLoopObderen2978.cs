@@ -1,4 +1,3 @@
-using Common.Domain;
 using OBDEREN.PRINOMEX.Domain;
 using OBDEREN.PRINOMEX.PropertyStuff;
 

@@ -1,12 +1,4 @@
 using System;
-using Common;
-using Linear.Common.Interfaces;
-using Linear.Common.PmbusNumLib;
-using Linear.Common.PmbusNumLib.NumClasses;
-using Linear.Common.PmbusNumLib.NumClasses.Floating;
-using OBDEREN.PRINOMEX.Engine;
-using StructureMap;
-using XGenPlus.Common;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {

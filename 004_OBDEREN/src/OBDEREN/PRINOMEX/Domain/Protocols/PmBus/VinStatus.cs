@@ -93,7 +93,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 		/// <inheritdoc />
 		public void PrintToTimeTable(IPrintableStatusObject parent, ITimeTableRow table, bool hiRes)
 		{
-			table.SetColumn(parent.Name, "STATUS_INPUT", (_statusVin).ToString());
+			table.SetColumn(parent.Name, "STATUS_INPUT", StatusInput.ToString());
 			table.SetColumn(parent.Name, "READ_VIN", (_readVin).ToString());
 		}
 
