@@ -105,9 +105,10 @@ namespace Linear.Common.ProjectConfig.V3
 
 			List<PageConfig> pages = new List<PageConfig>();
 			bool hasGlobal = false;
-			// Global is optional. Without it, _globalConfig keeps its existing instance, which is
-			// the field initializer's default on a new object.
-			if (reader.ReadToDescendant(Tags.Global))
+			// Global is optional and comes first. Without it, _globalConfig keeps its existing
+			// instance, which is the field initializer's default on a new object.
+			bool onChild = !reader.IsEmptyElement && reader.Read() && reader.MoveToContent() == XmlNodeType.Element;
+			if (onChild && reader.Name == Tags.Global)
 			{
 				GlobalConfig globalCfg = new GlobalConfig();
 				globalCfg.ReadXml(reader);
@@ -115,9 +116,8 @@ namespace Linear.Common.ProjectConfig.V3
 				hasGlobal = true;
 			}
 
-			// When Global was found, the pages are searched among its siblings. Otherwise the
-			// search goes down from the Chip element.
-			bool hasPage = hasGlobal ? reader.ReadToNextSibling(Tags.Page) : reader.ReadToDescendant(Tags.Page);
+			// The pages are searched from the first child on, among Global's siblings.
+			bool hasPage = hasGlobal ? reader.ReadToNextSibling(Tags.Page) : onChild && (reader.Name == Tags.Page || reader.ReadToNextSibling(Tags.Page));
 			if (hasPage)
 			{
 				int expectedPageNum = 0;

@@ -38,10 +38,10 @@ namespace Linear.Common.ProjectConfig.V3
         public void ReadXml(XmlReader reader)
         {
             // Convert.ToByte with base 16 accepts a leading "0x" and throws on null, so a Reg
-            // element needs both attributes. len is not read back, so DataLen stays 0 after
-            // reading.
+            // element needs both attributes. A missing len gives DataLen 0.
             _cmdId = System.Convert.ToByte(reader.GetAttribute("cmd"), 16);
             _value = System.Convert.ToUInt16(reader.GetAttribute("hex"), 16);
+            _dataLen = System.Convert.ToByte(reader.GetAttribute("len"));
         }
 
         public void WriteXml(XmlWriter writer)
@@ -144,7 +144,7 @@ namespace Linear.Common.ProjectConfig.V3
 
     public class GlobalConfig
     {
-        private RegValue[] _regValues;
+        private RegValue[] _regValues = new RegValue[0];
 
         public RegValue[] RegValues
         {

@@ -139,7 +139,7 @@ namespace Linear.Common.ProjectConfig.V3
             Version v3 = _v3;
 
             // Check for Proper Version
-            if (_formatVersion.Major != v3.Major && _formatVersion.MajorRevision != v3.MajorRevision)
+            if (_formatVersion.Major != v3.Major || _formatVersion.MajorRevision != v3.MajorRevision)
             {
                 throw new Exception(String.Format("Expected v{0} Project File format but found v{1}", v3, _formatVersion));
             }
