@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SmartPropertyGrid;
-using Linear.Common.Units;
-using OBDEREN.PRINOMEX.Domain.Protocols.PmBus.FieldValuePair;
+using static OBDEREN.PRINOMEX.Domain.Protocols.PmBus.FieldValuePair;
 
 namespace OBDEREN.PRINOMEX.PropertyStuff
 {

@@ -1,8 +1,4 @@
-using OBDEREN.PMBus;
-using OBDEREN.PRINOMEX.PMBusParser;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
-using OBDEREN.PRINOMEX.Domain.Pm2.Registry;
-using OBDEREN.PRINOMEX.DataFormatsStuff;
 using OBDEREN.PRINOMEX.PropertyStuff;
 
 

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using OBDEREN.PMBus;
-using OBDEREN.PRINOMEX.PMBusParser;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
-using OBDEREN.PRINOMEX.Domain.Pm2.Registry;
-using OBDEREN.PRINOMEX.DataFormatsStuff;
 using OBDEREN.PRINOMEX.PropertyStuff;
 
 namespace PRINOMEX.Domain.Protocols.PmBus

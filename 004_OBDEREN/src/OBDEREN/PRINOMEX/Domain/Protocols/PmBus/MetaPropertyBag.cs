@@ -10,7 +10,6 @@ using Linear;
 using VisualHint.SmartPropertyGrid;
 using OBDEREN.PRINOMEX.PropertyStuff;
 
-using Linear.PmbusNumLib;
 using System.ComponentModel.Design;
 using StructureMap;
 
