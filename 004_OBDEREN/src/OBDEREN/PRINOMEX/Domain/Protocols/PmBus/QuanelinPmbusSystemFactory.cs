@@ -92,7 +92,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 
         public static List<IChip> CreateMaxSimulatedDeviceSystem(PmBusAddress pmBusAddress)
         {
-            return CreateSingleDeviceSystem(pmBusAddress, false, false, false);
+            return CreateSingleDeviceSystem(pmBusAddress, true, false, false);
         }
 
         public static List<IChip> CreateSingleDeviceSystem(PmBusAddress pmBusAddress, bool Simulate, bool enumerate, bool connect)
