@@ -980,7 +980,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
             {
                 if (AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen2978)
                 {
-                    return _mfrConfigValue.CurrentValue.MfrConfigObderen2978Value.adc_hires == true ? FieldValuePair.eFloatFormat.LinearHires : FieldValuePair.eFloatFormat.Linear16;
+                    return _mfrConfigValue.CurrentValue.MfrConfigObderen2978Value.adc_hires == true ? FieldValuePair.eFloatFormat.Linear5_11 : FieldValuePair.eFloatFormat.Linear16;
                 }
                 else
                 {
@@ -1021,8 +1021,8 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
 
                         //just use apply a mask to remove the statuses we know represent warnings to the MUI
                         StatusWordHigh.eStatusWord wordValue = (StatusWordHigh.eStatusWord)mFieldValues[QuanelinPmbusCommand.STATUS_WORD.Name].CurrentValue.WordValue.EntireWord;
-                        //Remove VOUT_SHIFTED BIT and PGOOD_N
-                        wordValue = wordValue & ~(StatusWordHigh.eStatusWord.VOUT_SHIFTED | StatusWordHigh.eStatusWord.PGOOD_N);
+                        //Remove VOUT BIT and PGOOD_N
+                        wordValue = wordValue & ~(StatusWordHigh.eStatusWord.VOUT | StatusWordHigh.eStatusWord.POWER_GOOD_NEGATED);
 
                         if (status.VOut)
                         {
@@ -1031,7 +1031,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                             //Remove VOUT if it only contains warnings
                             if (!vout)
                             {
-                                wordValue = wordValue & ~StatusWordHigh.eStatusWord.VOUTOV;
+                                wordValue = wordValue & ~StatusWordHigh.eStatusWord.VOUT_OV;
                             }
                         }
                         if (status.Temperature)
@@ -1065,7 +1065,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                                 //Remove IOUTPOUT if it only contains warnings
                                 if (!cml)
                                 {
-                                    wordValue = wordValue & ~StatusWordHigh.eStatusWord.IOUTPOUT;
+                                    wordValue = wordValue & ~StatusWordHigh.eStatusWord.IOUT_POUT;
                                 }
                             }
                         }
@@ -1078,7 +1078,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                                 //Remove MFR_SPECIFIC if it only contains warnings
                                 if (!specific)
                                 {
-                                    wordValue = wordValue & ~StatusWordHigh.eStatusWord.MFR_SPECIFIC;
+                                    wordValue = wordValue & ~StatusWordHigh.eStatusWord.MFR;
                                 }
                             }
                             else if (AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen2974)
@@ -1088,7 +1088,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                                 //Remove MFR_SPECIFIC if it only contains warnings
                                 if (!specific)
                                 {
-                                    wordValue = wordValue & ~StatusWordHigh.eStatusWord.MFR_SPECIFIC;
+                                    wordValue = wordValue & ~StatusWordHigh.eStatusWord.MFR;
                                 }
                             }
                             else if (AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen3880)
@@ -1117,7 +1117,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                                 //Remove MFR_SPECIFIC if it only contains warnings
                                 if (!specific)
                                 {
-                                    wordValue = wordValue & ~StatusWordHigh.eStatusWord.MFR_SPECIFIC;
+                                    wordValue = wordValue & ~StatusWordHigh.eStatusWord.MFR;
                                 }
                             }
                         }
@@ -2931,7 +2931,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
             {
                 if ((onOffConfig0 & eOnOffConfig.use_pmbus) == eOnOffConfig.use_pmbus)
                 {
-                    if (operation0 == eOperation.Off || operation0 == eOperation.SoftOff)
+                    if (operation0 == eOperation.ImmediateOff || operation0 == eOperation.SoftOff)
                     {
                         bothOff = true;
                     }
