@@ -1008,7 +1008,7 @@ namespace PRINOMEX.PropertyStuff
 
 		/// <summary>
 		/// Pages per device: 3880 has 2, 2978 has 8 and 2974 has 4. The 293x, 2970 and 3885
-		/// CyberShuttle return 0, and any other type, including XmlDefinedDevice, throws.
+		/// CyberShuttle and a register-map (XmlDefinedDevice) chip return 0; any other type throws.
 		/// </summary>
 		public int GetDeviceNumPages(eMfrType type)
 		{
@@ -1024,6 +1024,7 @@ namespace PRINOMEX.PropertyStuff
 				case eMfrType.Obderen2936:
 				case eMfrType.Obderen2970:
 				case eMfrType.Obderen3885CyberShuttle:
+				case eMfrType.XmlDefinedDevice:
 					return (0);
 				default:
 					throw new NotImplementedException();

@@ -1,10 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LT.Tasks.Core;
-using PRINOMEX.PropertyStuff;
-using SmartPropertyGrid;
-using UI.Controls.OBDEREN.CommonViewObjects.Bases;
-using Linear.Common.Core;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {

@@ -3,7 +3,7 @@ using OBDEREN.PRINOMEX.PropertyStuff;
 using StructureMap;
 using System;
 using System.Collections.Generic;
-using System.Windows.Forms;
+using static OBDEREN.PRINOMEX.PropertyStuff.PagePropertyBag;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus {
 
@@ -912,6 +912,74 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus {
 		/// the shared bag.
 		/// </summary>
 		public event StatusByteEventHandler StatusByteChanged;
+
+
+#region Device operations
+
+		/// <summary>
+		/// A working config holds settings only. The page operations that need the chip throw.
+		/// </summary>
+		static NotSupportedException noDevice() {
+			return new NotSupportedException("A page's working config has no device; use the device page.");
+		}
+
+		public QuanelinObderen2978MfrConfigDataValue.eDacMode DacMode { get { return workingBag.DacMode; } }
+		public bool IsChannelFaulted(eChannelFaults faultMask) { return (ChannelFaults & faultMask) != 0; }
+		void IPmbusDevicePage.SimulateTime(double simTime) { }
+		PmBusDataValue IPmbusDevicePage.ReadCommandValue(QuanelinPmbusCommand cmd) { throw noDevice(); }
+		void IPmbusDevicePage.WriteCommandValue(QuanelinPmbusCommand cmd, PmBusDataValue value) { throw noDevice(); }
+		void IPmbusDevicePage.WriteCommandValueRaw(QuanelinPmbusCommand cmd, PmBusDataValue value) { throw noDevice(); }
+		CommandOperation IPmbusDevicePage.GetReadCommandValueOperation(IDevicePage page, QuanelinPmbusCommand cmd, object tag, FieldValuePair fvp, StreamingCommandProcessor.CommandProcessedHandler doneHandler) { throw noDevice(); }
+		void IPmbusDevicePage.SetVOutModeAndExponent(eVoutMode mode, int exponent) { throw noDevice(); }
+		void IPmbusDevicePage.ReadVOutModeAndExponent(ref eVoutMode mode, ref int exponent) { throw noDevice(); }
+		void IPmbusDevicePage.EnableRegisterWrites() { throw noDevice(); }
+		void IPmbusDevicePage.SetFaultResponse(IPmbusFaultResponse response, IPmbusFaultResponse faultResponse) { throw noDevice(); }
+		void IPmbusDevicePage.FlushWrites() { throw noDevice(); }
+		void IPmbusDevicePage.FlushIfNotEmpty() { throw noDevice(); }
+		void IPmbusDevicePage.ReInitialize() { throw noDevice(); }
+		ushort IPmbusDevicePage.PeekReg_7_word(byte cmd) { throw noDevice(); }
+		ushort IPmbusDevicePage.PeekReg_8(QuanelinPmbusCommand cmd) { throw noDevice(); }
+		ushort IPmbusDevicePage.PeekReg_8(QuanelinPmbusCommand cmd, bool EnableDisableAddr8) { throw noDevice(); }
+		ushort IPmbusDevicePage.PeekReg_8(byte cmd) { throw noDevice(); }
+		ushort IPmbusDevicePage.PeekReg_8(byte cmd, bool EnableDisableAddr8) { throw noDevice(); }
+		void IPmbusDevicePage.PokeReg_8(byte cmd, ushort value) { throw noDevice(); }
+		void IPmbusDevicePage.PokeReg_8(QuanelinPmbusCommand cmd, ushort value) { throw noDevice(); }
+		void IPmbusDevicePage.PokeReg_8(QuanelinPmbusCommand cmd, ushort value, bool EnableDisableAddr8) { throw noDevice(); }
+		bool IPmbusDevicePage.SuspendPageWrites { get { return false; } set { throw noDevice(); } }
+		IDC590Lib IPmbusDevicePage.GetDc590() { throw noDevice(); }
+		void IPmbusDevicePage.SendPage() { throw noDevice(); }
+		StatusVOut IPmbusDevicePage.ReadStatusVOut() { throw noDevice(); }
+		StatusMfrSpecificObderen2978 IPmbusDevicePage.ReadStatusMfr() { throw noDevice(); }
+		StatusTemperature IPmbusDevicePage.ReadStatusTemp() { throw noDevice(); }
+		StatusCml IPmbusDevicePage.ReadStatusCml() { throw noDevice(); }
+		StatusInput IPmbusDevicePage.ReadStatusInput() { throw noDevice(); }
+		float IPmbusDevicePage.PeekReg_8f(QuanelinPmbusCommand cmd) { throw noDevice(); }
+		float IPmbusDevicePage.PeekReg_8f(QuanelinPmbusCommand cmd, bool EnableDisableAddr8) { throw noDevice(); }
+		void IPmbusDevicePage.MFR_STORE_USER_ALL() { throw noDevice(); }
+		void IPmbusDevicePage.MFR_RESTORE_USER_ALL() { throw noDevice(); }
+		PmBusDataValue IPmbusDevicePage.ReadCommandValueRaw(QuanelinPmbusCommand cmd) { throw noDevice(); }
+		void IPmbusDevicePage.mEnableAddr8(bool b) { throw noDevice(); }
+		void IPmbusDevicePage.SetFPGADebugBits(eFpgaDebugBit fpga, bool val) { throw noDevice(); }
+		void IPmbusDevicePage.mEnablePCore(bool enable) { throw noDevice(); }
+		StatusWord IPmbusDevicePage.ReadStatusWord() { throw noDevice(); }
+		void IPmbusDeviceCommands.RESTORE_USER_ALL() { throw noDevice(); }
+		void IPmbusDeviceCommands.STORE_USER_ALL() { throw noDevice(); }
+		void IPmbusDeviceCommands.ClearFaults() { throw noDevice(); }
+		void IPmbusDeviceCommands.MfrRestObderen3880() { throw noDevice(); }
+		byte IPmbusDeviceCommands.ReadStatusByte() { throw noDevice(); }
+		void IPmbusDeviceCommands.RESTORE_DEFAULT_ALL() { throw noDevice(); }
+		float IPmbusDeviceTelemetry.TelemetryVOut { get { throw noDevice(); } }
+		float IPmbusDeviceTelemetry.TelemetryDutyCycle { get { throw noDevice(); } }
+		float IPmbusDeviceTelemetry.TelemetryFrequency { get { throw noDevice(); } }
+		float IPmbusDeviceTelemetry.TelemetryVIn { get { throw noDevice(); } }
+		float IPmbusDeviceTelemetry.TelemetryIOut { get { throw noDevice(); } }
+		void IPmbusStatus.ReadStateFromDevice() { throw noDevice(); }
+		void IPmbusMfrObderen2978.MFR_FAULT_LOG_STORE_OBDEREN2978() { throw noDevice(); }
+		void IPmbusMfrObderen2978.MFR_FAULT_LOG_RESTORE_OBDEREN2978() { throw noDevice(); }
+		void IPmbusMfrObderen2978.MFR_FAULT_LOG_CLEAR_OBDEREN2978() { throw noDevice(); }
+		IMfrFaultLogReadResult IPmbusMfrObderen2978.MFR_FAULT_LOG_READ() { throw noDevice(); }
+
+#endregion Device operations
 
 #endregion Interfaces
 	}

@@ -1,8 +1,4 @@
-using LinearColorLogViewModel;
-using CommunicationInterfacesProvider;
 using OBDEREN.PRINOMEX.PropertyStuff;
-using PmBusNumLib;
-using SMSD.Domain.RegisterMapping;
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {
 	public class Obderen2936ChipModel : Obderen293xChipModel

@@ -1,9 +1,5 @@
-using LinearColorLogViewModel;
 using System.Collections.Generic;
-using CommunicationInterfacesProvider;
 using OBDEREN.PRINOMEX.PropertyStuff;
-using PmBusNumLib;
-using SMSD.Domain.RegisterMapping;
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {
     public class Obderen2970ChipModel : ChipModel

@@ -1,5 +1,4 @@
 using System;
-using Linear.PmbusNumLib;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {

@@ -1,16 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Linq;
 using Linear.Common.Attributes;
 
-using Linear.SmartPropertyGrid;
-using System.Windows.Forms;
-using Linear.Common.RegisterMapping;
 using System.Threading;
-using Linear.Common.PmbusNumLib;
-using System.Diagnostics;
-using Linear.Common.Interfaces;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {
@@ -1137,12 +1130,92 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         private float mVOutUVWarnLimit;
 
         public QuanelinPmbusSimulatedDevice(PmBusAddress address, IPmbusTransport transportLayer,
-            QuanelinPmbusSystemFactory.QuanelinPmbusSimulatedSystem systemSim, Linear.Common.Interfaces.IChip chip)
+            QuanelinPmbusSystemFactory.QuanelinPmbusSimulatedSystem systemSim, IChip chip)
             : base(address, transportLayer, chip)
         {
             mSimulator = Simulator.Create(this, systemSim);
             mVOutOVFaultResponse = QuanelinFaultResponseBase.CreateSimulated(this);
             mVOutUVFaultResponse = QuanelinFaultResponseBase.CreateSimulated(this);
+            mMapFloat(QuanelinPmbusCommand.VOUT_COMMAND, () => VOUT_COMMAND, v => VOUT_COMMAND = v);
+            mMapFloat(QuanelinPmbusCommand.VOUT_MARGIN_HIGH, () => VOUT_MARGIN_HIGH, v => VOUT_MARGIN_HIGH = v);
+            mMapFloat(QuanelinPmbusCommand.VOUT_MARGIN_LOW, () => VOUT_MARGIN_LOW, v => VOUT_MARGIN_LOW = v);
+            mMapFloat(QuanelinPmbusCommand.VOUT_OV_FAULT_LIMIT, () => VOUT_OV_FAULT_LIMIT, v => VOUT_OV_FAULT_LIMIT = v);
+            mMapFloat(QuanelinPmbusCommand.VOUT_OV_WARN_LIMIT, () => VOUT_OV_WARN_LIMIT, v => VOUT_OV_WARN_LIMIT = v);
+            mMapFloat(QuanelinPmbusCommand.VOUT_UV_FAULT_LIMIT, () => VOUT_UV_FAULT_LIMIT, v => VOUT_UV_FAULT_LIMIT = v);
+            mMapFloat(QuanelinPmbusCommand.VOUT_UV_WARN_LIMIT, () => VOUT_UV_WARN_LIMIT, v => VOUT_UV_WARN_LIMIT = v);
+            mMapFloat(QuanelinPmbusCommand.OT_FAULT_LIMIT, () => OT_FAULT_LIMIT, v => OT_FAULT_LIMIT = v);
+            mMapFloat(QuanelinPmbusCommand.OT_WARN_LIMIT, () => OT_WARN_LIMIT, v => OT_WARN_LIMIT = v);
+            mMapFloat(QuanelinPmbusCommand.UT_FAULT_LIMIT, () => UT_FAULT_LIMIT, v => UT_FAULT_LIMIT = v);
+            mMapFloat(QuanelinPmbusCommand.UT_WARN_LIMIT, () => UT_WARN_LIMIT, v => UT_WARN_LIMIT = v);
+            mMapFloat(QuanelinPmbusCommand.VIN_OV_FAULT_LIMIT, () => VIN_OV_FAULT_LIMIT, v => VIN_OV_FAULT_LIMIT = v);
+            mMapFloat(QuanelinPmbusCommand.VIN_ON, () => VIN_ON_LEVEL, v => VIN_ON_LEVEL = v);
+            mMapFloat(QuanelinPmbusCommand.VIN_OFF, () => VIN_OFF_LEVEL, v => VIN_OFF_LEVEL = v);
+            mMapFloat(QuanelinPmbusCommand.TON_DELAY, () => TON_DELAY, v => TON_DELAY = v);
+            mMapFloat(QuanelinPmbusCommand.TOFF_DELAY, () => TOFF_DELAY, v => TOFF_DELAY = v);
+            mMapFloat(QuanelinPmbusCommand.MFR_RETRY_DELAY_OBDEREN2978, () => MfrRetryInterval, v => MfrRetryInterval = v);
+            mTyped[QuanelinPmbusCommand.OPERATION] = new SimRegister(() => PmBusDataValue.CreateOperationMode(OPERATION), v => OPERATION = v.OperationValue);
+            mTyped[QuanelinPmbusCommand.VOUT_MODE] = new SimRegister(() => PmBusDataValue.CreateVOutMode(eVoutMode.Linear, mLinearExponent), v => mLinearExponent = v.VOutExponentValue);
+            mTyped[QuanelinPmbusCommand.VOUT_OV_FAULT_RESPONSE] = new SimRegister(() => PmBusDataValue.CreateByte(mVOutOVFaultResponse.DataValue.ByteValue), v => mVOutOVFaultResponse.DataValue.ByteValue = v.ByteValue);
+            mTyped[QuanelinPmbusCommand.VOUT_UV_FAULT_RESPONSE] = new SimRegister(() => PmBusDataValue.CreateByte(mVOutUVFaultResponse.DataValue.ByteValue), v => mVOutUVFaultResponse.DataValue.ByteValue = v.ByteValue);
+        }
+
+        /// <summary>
+        /// A register the simulator keeps in a typed field: reads encode the field, writes decode
+        /// into it, so bus access and the typed properties see one value.
+        /// </summary>
+        private class SimRegister
+        {
+            public readonly Func<PmBusDataValue> Read;
+            public readonly Action<PmBusDataValue> Write;
+            public SimRegister(Func<PmBusDataValue> read, Action<PmBusDataValue> write)
+            {
+                Read = read;
+                Write = write;
+            }
+        }
+
+        private readonly Dictionary<QuanelinPmbusCommand, SimRegister> mTyped = new Dictionary<QuanelinPmbusCommand, SimRegister>();
+        // Every other command of the page, and the copy kept by STORE_USER_ALL.
+        private RegisterValueStore mStore = new RegisterValueStore();
+        private RegisterValueStore mNvm;
+        private readonly Random mRandom = new Random();
+
+        private void mMapFloat(QuanelinPmbusCommand cmd, Func<float> get, Action<float> set)
+        {
+            bool l16 = cmd.DataType == PmBusDataValue.eDataType.LinearFloat16;
+            mTyped[cmd] = new SimRegister(
+                () => l16 ? PmBusDataValue.CreateLinearFloat16(get(), mLinearExponent) : PmBusDataValue.CreateLinearFloat5_11(get()),
+                v => set(l16 ? v.GetLinearFloatValue16(mLinearExponent) : v.LinearFloatValue5_11));
+        }
+
+        /// <summary>
+        /// STATUS_VOUT bits from the latched channel faults: OV fault 0x80, OV warn 0x40, UV warn
+        /// 0x20, UV fault 0x10.
+        /// </summary>
+        private byte mStatusVOutByte()
+        {
+            eChannelFaults f = ChannelFaults;
+            byte b = 0;
+            if ((f & eChannelFaults.VOUT_OV_FAULT) != 0) b |= 0x80;
+            if ((f & eChannelFaults.VOUT_OV_WARN) != 0) b |= 0x40;
+            if ((f & eChannelFaults.VOUT_UV_WARN) != 0) b |= 0x20;
+            if ((f & eChannelFaults.VOUT_UV_FAULT) != 0) b |= 0x10;
+            return b;
+        }
+
+        /// <summary>
+        /// STATUS_WORD: VOUT (0x8000) when any STATUS_VOUT bit is set, OFF and POWER_GOOD# (0x0840)
+        /// while the output is disabled, VOUT_OV (0x0020) for an OV fault, and NONE_OF_THE_ABOVE
+        /// (0x0001) for the other VOUT bits. The low byte is STATUS_BYTE.
+        /// </summary>
+        private ushort mStatusWordValue()
+        {
+            byte vout = mStatusVOutByte();
+            int w = vout != 0 ? 0x8000 : 0;
+            if (mSimulator.OuputDisabled) w |= 0x0840;
+            if ((vout & 0x80) != 0) w |= 0x0020;
+            if ((vout & 0x70) != 0) w |= 0x0001;
+            return (ushort)w;
         }
 
         public override IPmbusFaultResponse VOutOVFaultResponse
@@ -1347,7 +1420,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         [Description("Reads the current [simulated] output voltage.  The simulation returns a random number that is +/-10% of Vout")]
         public override float TelemetryVOut
         {
-            get { return 0; }
+            get { return (float)(mCurrentTargetVoltage * (1 + (mRandom.NextDouble() * 2 - 1) * mRandomError)); }
         }
 
         public override float TelemetryDutyCycle
@@ -1469,7 +1542,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         /// </summary>
         public override void ReadStateFromDevice()
         {
-            mStatusWord = StatusWord.Create(0);
+            mStatusWord = StatusWord.Create(mStatusWordValue());
             // on off bit
             mStatusWord.Off = mSimulator.OuputDisabled;
         }
@@ -1509,8 +1582,9 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             double delay = numberOfBytes * rtDelay * 30;
             Thread.Sleep((int)delay * 1000);
 
-            // Only these read commands are served; any other command throws, and writes are never
-            // accepted.
+            // Telemetry and status come from the simulation, registers kept in typed fields from
+            // those fields, and every other command of the page from the register store.
+            SimRegister reg;
             if (cmd.Equals(QuanelinPmbusCommand.VOUT_COMMAND))
             {
                 return PmBusDataValue.CreateLinearFloat16(VOUT_COMMAND, mLinearExponent);
@@ -1535,8 +1609,28 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             {
                 return PmBusDataValue.CreateLinearFloat5_11(TelemetryVIn);
             }
+            else if (cmd.Equals(QuanelinPmbusCommand.PAGE))
+            {
+                return PmBusDataValue.CreateByte(Address.Page);
+            }
+            else if (cmd.Equals(QuanelinPmbusCommand.STATUS_BYTE))
+            {
+                return PmBusDataValue.CreateByte((byte)mStatusWordValue());
+            }
+            else if (cmd.Equals(QuanelinPmbusCommand.STATUS_WORD))
+            {
+                return PmBusDataValue.CreateWord(mStatusWordValue());
+            }
+            else if (cmd.Equals(QuanelinPmbusCommand.STATUS_VOUT))
+            {
+                return PmBusDataValue.CreateByte(mStatusVOutByte());
+            }
+            else if (mTyped.TryGetValue(cmd, out reg))
+            {
+                return reg.Read();
+            }
             else
-                throw new Exception("simulation cannot do low level command value");
+                return mStore.Read(cmd, WorkingModes);
         }
 
         public override void FlushWrites()
@@ -1544,9 +1638,43 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             ;
         }
 
+        /// <summary>
+        /// CLEAR_FAULTS, STORE_USER_ALL and RESTORE_USER_ALL act on the simulation; STORE keeps a
+        /// copy of every register (typed fields included) that RESTORE brings back. Other send-byte
+        /// commands, PAGE and the status registers change nothing.
+        /// </summary>
         public override void WriteCommandValue(QuanelinPmbusCommand cmd, PmBusDataValue value)
         {
-            throw new Exception("simulation cannot do low level command value");
+            SimRegister reg;
+            if (cmd.CommandCode == QuanelinPmbusCommand.CLEAR_FAULTS.CommandCode)
+            {
+                ClearFaults();
+            }
+            else if (cmd.CommandCode == QuanelinPmbusCommand.STORE_USER_ALL.CommandCode)
+            {
+                foreach (KeyValuePair<QuanelinPmbusCommand, SimRegister> kv in mTyped)
+                    mStore.Write(kv.Key, kv.Value.Read());
+                mNvm = mStore.Copy();
+            }
+            else if (cmd.CommandCode == QuanelinPmbusCommand.RESTORE_USER_ALL.CommandCode)
+            {
+                if (mNvm == null) return;
+                mStore = mNvm.Copy();
+                foreach (KeyValuePair<QuanelinPmbusCommand, SimRegister> kv in mTyped)
+                    kv.Value.Write(mStore.Read(kv.Key, WorkingModes));
+            }
+            else if (value == null || cmd.Equals(QuanelinPmbusCommand.PAGE) || cmd.Equals(QuanelinPmbusCommand.STATUS_BYTE)
+                     || cmd.Equals(QuanelinPmbusCommand.STATUS_WORD) || cmd.Equals(QuanelinPmbusCommand.STATUS_VOUT))
+            {
+            }
+            else if (mTyped.TryGetValue(cmd, out reg))
+            {
+                reg.Write(value);
+            }
+            else
+            {
+                mStore.Write(cmd, value);
+            }
         }
 
         private bool mFaultsCleared = false;

@@ -1,16 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Diagnostics;
 using System.Windows.Forms;
 using Linear.Common;
-using Linear.Common.Interfaces.Dut;
 using Linear.Common.RegisterMapping;
-using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
-using OBDEREN.PRINOMEX.Domain.Protocols.PmBus.SimulatedSystem;
 using OBDEREN.PRINOMEX.Domain.Protocols.SmBus;
 using OBDEREN.PRINOMEX.Engine;
-using OBDEREN.PRINOMEX.Generated;
 using OBDEREN.PRINOMEX.PropertyStuff;
 using Linear.Common.GenericModel;
 using AppPreferences = global::PRINOMEX.PropertyStuff.AppPreferences;
@@ -1789,12 +1784,12 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             }
 
             /// <summary>
-            /// Sources are keyed by page address, so asserting twice from one page counts once. The
+            /// Sources are keyed by page address and page, so asserting twice from one page counts once. The
             /// change flag is set only when the set of sources really changes.
             /// </summary>
             public void AssertFaultBN0(IDevicePage devicePage)
             {
-                string source = devicePage.Address.AddressWithReadBit.ToString();
+                string source = devicePage.Address.AddressWithReadBit + ":" + devicePage.Address.Page;
                 List<string> faultBN0Sources = mFaultBN0Sources(devicePage);
                 if (!faultBN0Sources.Contains(source))
                 {
@@ -1805,7 +1800,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 
             public void DeAssertFaultBN0(IDevicePage devicePage)
             {
-                string source = devicePage.Address.AddressWithReadBit.ToString();
+                string source = devicePage.Address.AddressWithReadBit + ":" + devicePage.Address.Page;
                 List<string> faultBN0Sources = mFaultBN0Sources(devicePage);
                 if (faultBN0Sources.Contains(source))
                 {
@@ -1902,10 +1897,9 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 // At least one page is always created.
                 numDevicePages = Math.Max(1, numDevicePages);
                 // With saved data, the pages were already built by the constructor. Here pages are
-                // built only when there is none. Real pages share one address and count up the
-                // page number. Simulated pages each take the next address with page 0. With 2
-                // pages at 0xB0, real gives (0xB0,0),(0xB0,1) and simulated gives
-                // (0xB0,0),(0xB2,0).
+                // built only when there is none. Pages, real or simulated, share one address and
+                // count up the page number, so 2 pages at 0xB0 give (0xB0,0),(0xB0,1) and each
+                // page has its own PageRef.
                 if (persist == null)
                 {
                     byte pages = 0;
@@ -1915,14 +1909,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                         IDevicePage page = mDevice.CreateDevice(curAddress, mSimulated, mDevice as QuanelinPmbusSimulatedSystem);
                         // Pages of a chip that was not connected start in offline mode.
                         page.OfflineMode = !connect;
-                        if (simulate)
-                        {
-                            sbAddr += 2;
-                        }
-                        else
-                        {
-                            pages++;
-                        }
+                        pages++;
                     }
                 }
 

@@ -7,7 +7,6 @@ using OBDEREN.PRINOMEX.Domain.Protocols.SmBus;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using OBDEREN.PRINOMEX.Domain.Protocols.KnowledgeDb;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {
@@ -130,19 +129,22 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             }
 
             /// <summary>
-            /// Each read rebuilds the layering: on an FTD232RL adapter the 1427 transport wraps the
-            /// standard one's I2C transport and is built once, otherwise a fresh logger tee wraps
-            /// the standard transport on every access. The logger tee is returned in place of
-            /// either only while the standard transport has Logging set.
+            /// The layer is picked once and kept (again after a connect, when the dongle type is
+            /// known): on a DC1427 adapter the 1427 transport wraps the standard one's I2C
+            /// transport, otherwise the standard transport. The logger tee is returned in place of
+            /// either only while the standard transport has Logging set. A layer that is not the
+            /// standard transport (the simulated chip's) is used as given.
             /// </summary>
+            private ISmBusTransport _layer;
             private ISmBusTransport mTransport
             {
                 get
                 {
+                    if (_layer != null) return _layer;
                     ISmBusTransport standardTransport =
                         _standardTransport;
                     if ((_standardTransport.I2CTransport.Dc590Lib as Linear.Common.Hardware.DC590Library).Device.DongleType
-                        ==Linear.Common.Hardware.Ftd.USBDevice.eUsbDongleType.TypeFTD232RL)
+                        ==Linear.Common.Hardware.Ftd.USBDevice.eUsbDongleType.Dc1427)
                     {
                         //this is the 1427
                         if (_1427Transport == null)
@@ -164,14 +166,14 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                         standardTransport = _loggerTransport;
                     }
 
+                    _layer = standardTransport;
                     return standardTransport;
                 }
-                // The setter keeps only a QuanelinSmBusTransport; any other ISmBusTransport becomes
-                // null here and the getter then throws on its first read.
                 set
                 {
                     _standardTransport = value as QuanelinSmbusTransportFactory.QuanelinSmBusTransport;
                     _loggerTransport = new SmBusLoggerTee(_standardTransport);
+                    _layer = _standardTransport == null ? value : null;
                 }
             }
 
@@ -375,6 +377,8 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                     mTransport.Connect();
                 else
                     _standardTransport.Connect();
+                // The dongle type is known once the device is open, so the layer is picked again.
+                _layer = null;
             }
             protected virtual void mDisconnect()
             {
@@ -871,18 +875,42 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         private class QuanelinPmbusTransportLayerSimulation : QuanelinPmbusTransportLayerBase
         {
             private IPmbusChip mChip;
+            private QuanelinSimulatedSmBusTransport mSmBus;
             public QuanelinPmbusTransportLayerSimulation(IPmbusChip chip)
             {
                 this.mChip = chip;
+                mSmBus = new QuanelinSimulatedSmBusTransport(chip);
+                SetSmbusTransport(mSmBus);
             }
+
+            /// <summary>
+            /// An address with no simulated page NACKs: with FailOnNack it throws, otherwise a read
+            /// gives all ones and a write is dropped, as on the bus.
+            /// </summary>
             public override PmBusDataValue ReadCommandValue(PmBusAddress address, QuanelinPmbusCommand cmd)
             {
-                return mChip.GetDevice(address).ReadCommandValue(cmd);
+                IDevicePage page = mSmBus.PageAt(address, false);
+                if (page == null)
+                {
+                    mNack(address, cmd);
+                    return new PmBusDataValue((ushort)0xFFFF, cmd.DataType);
+                }
+                return page.ReadCommandValue(cmd);
             }
 
             public override void WriteCommandValue(PmBusAddress address, QuanelinPmbusCommand cmd, PmBusDataValue value)
             {
-                mChip.GetDevice(address).WriteCommandValue(cmd, value);
+                IDevicePage page = mSmBus.PageAt(address, true);
+                if (page == null)
+                    mNack(address, cmd);
+                else
+                    page.WriteCommandValue(cmd, value);
+            }
+
+            private void mNack(PmBusAddress address, QuanelinPmbusCommand cmd)
+            {
+                if (FailOnNack)
+                    throw new Exception(String.Format("Device at address 0x{0:X2} Nack'd the command '{1}': ", address.SevenBitAddress, cmd.Name));
             }
 
             protected override void mConnect()

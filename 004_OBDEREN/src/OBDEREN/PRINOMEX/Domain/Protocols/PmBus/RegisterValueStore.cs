@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using XGenPlus.SerializerLib;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
@@ -25,5 +24,40 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             return val;
         }
         #endregion
+
+        /// <summary>
+        /// The stored value of the command, created for the working modes on first use.
+        /// </summary>
+        public PmBusDataValue Read(QuanelinPmbusCommand cmd, FieldValuePair.IWorkingModes modes)
+        {
+            PmBusDataValue val;
+            return _registerValues.TryGetValue(cmd.Name, out val) ? val : CreateWordReg(cmd, modes);
+        }
+
+        /// <summary>
+        /// Keeps a copy of the value, so later changes to the caller's object do not reach the store.
+        /// </summary>
+        public void Write(QuanelinPmbusCommand cmd, PmBusDataValue value)
+        {
+            _registerValues[cmd.Name] = copyOf(value);
+        }
+
+        public RegisterValueStore Copy()
+        {
+            RegisterValueStore copy = new RegisterValueStore();
+            foreach (KeyValuePair<string, PmBusDataValue> kv in _registerValues)
+                copy._registerValues.Add(kv.Key, copyOf(kv.Value));
+            return copy;
+        }
+
+        private static PmBusDataValue copyOf(PmBusDataValue value)
+        {
+            if (value.DataType == PmBusDataValue.eDataType.String)
+                return new PmBusDataValue(value.StringValue);
+            PmBusDataValue copy = new PmBusDataValue(value);
+            if (value.DataType == PmBusDataValue.eDataType.ByteBlockRead)
+                copy.ByteBlockValue = value.ByteBlockValue;
+            return copy;
+        }
     }
 }
