@@ -1633,11 +1633,6 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 return mStore.Read(cmd, WorkingModes);
         }
 
-        public override void FlushWrites()
-        {
-            ;
-        }
-
         /// <summary>
         /// CLEAR_FAULTS, STORE_USER_ALL and RESTORE_USER_ALL act on the simulation; STORE keeps a
         /// copy of every register (typed fields included) that RESTORE brings back. Other send-byte

@@ -1189,6 +1189,8 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 
                 foreach (XmlRegDef reg in _mfrDescription.XmlChipDef.Registers)
                 {
+                    // A send-command register carries no data, so it has no grid row.
+                    if (reg.Protocol == eProtocol.SendCommand) continue;
 
                     FieldValuePair fvp = bag.GetFieldValue((int)reg.CommandAddress);
 
@@ -1222,10 +1224,11 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                         RegisterBitFieldBase regFieldVal=null;
                         switch (fieldDef.FieldType)
                         {
+                            // Every field type is shown as the field's raw bits.
+                            case eFieldType.Value:
+                            case eFieldType.Unsigned:
                             case eFieldType.Hex:
                                 regFieldVal = new GenericHexBitField(registerBase, fieldDef.HiBit, fieldDef.LoBit, fieldDef.FieldName);
-                                break;
-                            case eFieldType.Unsigned:
                                 break;
                             default:
                                 throw new NotImplementedException();
