@@ -1,4 +1,5 @@
 using OBDEREN.PRINOMEX.PropertyStuff;
+using OBDEREN.PRINOMEX.PropertyStuff.PagePropertyBag;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {

@@ -1,4 +1,5 @@
 using OBDEREN.PRINOMEX.PropertyStuff;
+using OBDEREN.PRINOMEX.PropertyStuff.PagePropertyBag;
 using XGenPlus.SerializerLib;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
