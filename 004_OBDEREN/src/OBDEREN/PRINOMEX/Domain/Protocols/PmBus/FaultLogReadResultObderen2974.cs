@@ -145,7 +145,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 
             string warnings = Constants.GetStatusFaultsWarns(true,false);
 
-            sb.Append(Constants.WrapWithFormat(warnings, this.WarningMessage));
+            sb.AppendFormat(Constants.WrapWithFormat(warnings, this.WarningMessage));
 
             sb.AppendFormat("\nFault Log for Chip '{0}'\n\t(Log was Last Read at {1})", _chip.Name, _readTime.ToString());
             sb.Append(_newlineSep);

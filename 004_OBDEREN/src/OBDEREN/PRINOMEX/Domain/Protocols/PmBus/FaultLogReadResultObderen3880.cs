@@ -105,7 +105,9 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus{
 
             string FaultLogHeader = Constants.GetStatusFaultsWarns(false, true);
 
-            fLogSB.Append(Constants.WrapWithFormat(FaultLogHeader, this.WarningMessage));
+            // The wrapped header goes through AppendFormat as a format string, so a brace in the
+            // header or the warning would throw FormatException.
+            fLogSB.AppendFormat(Constants.WrapWithFormat(FaultLogHeader, this.WarningMessage));
 
 
             fLogSB.AppendFormat("\nFault Log for Chip '{0}'\n\t(Log was Last Read at {1})",

@@ -128,6 +128,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             if (AllClear) return "Empty";
 
             var b = new StringBuilder();
+            b.AppendFormat("(0x{0:X4}) {1}", (ushort)mDataValue, mDataValue);
 
 
             return b.ToString();

@@ -106,6 +106,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             // byte is 0x00.
             if (AllClear) return "Empty";
             var b = new StringBuilder();
+            b.AppendFormat("(0x{0:X2}) {1}", (byte)mStatusMfrSpecific, mStatusMfrSpecific);
 
             
             return b.ToString();

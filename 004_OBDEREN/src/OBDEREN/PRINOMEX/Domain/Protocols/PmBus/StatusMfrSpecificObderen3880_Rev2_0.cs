@@ -96,6 +96,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             // This tests the whole byte, warning bit included, not the AllClear mask.
             if (this.mStatusMfrSpecific == 0) return "All Clear";
             var b = new StringBuilder();
+            b.AppendFormat("(0x{0:X2}) {1}", (byte)mStatusMfrSpecific, mStatusMfrSpecific);
 
             return b.ToString();
         }
