@@ -1,4 +1,5 @@
 using System;
+using Linear.Common.Interfaces;
 using Linear.Common.Interfaces.Dut;
 
 namespace Linear.Common.HardwareLibrary

@@ -1,7 +1,7 @@
 using System;
 using OBDEREN.PRINOMEX.Domain.Protocols.SmBus;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
-using OBDEREN.PRINOMEX.Engine;
+using PRINOMEX.Engine;
 using Linear.Common.Interfaces;
 
 namespace Linear.Common.HardwareLibrary
@@ -140,7 +140,7 @@ namespace Linear.Common.HardwareLibrary
         }
         private void connectState(Byte sevenBitAddr)
         {
-            DongleStateManager.Instance.Connect();
+            DongleStateManager.Instance.Connect(DC590Lib);
             DongleStateManager.Instance.SetSevenBitSlaveAddress(sevenBitAddr, DC590Lib);
         }
         public Byte ReadByte(Byte sevenBitAddr, Byte cmdCode)

@@ -4,6 +4,7 @@ using System.IO;
 using System.Data;
 using System.Text.RegularExpressions;
 using System.Reflection;
+using System.CodeDom;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
@@ -205,13 +206,14 @@ namespace Linear.Common.HardwareLibrary
 			CodeGeneratorOptions options = new CodeGeneratorOptions();
 			options.IndentString = "   ";
 			options.VerbatimOrder = false;
-			// Generated source is written to a fixed file and then compiled from that file, so
-			// concurrent runs would overwrite each other.
-			if (File.Exists("c:\\bob1.cs"))
+			// Generated source is written to a fixed file in the temp folder and then compiled from
+			// that file, so concurrent runs would overwrite each other.
+			string sourceFile = Path.Combine(Path.GetTempPath(), "bob1.cs");
+			if (File.Exists(sourceFile))
 			{
-				File.Delete("c:\\bob1.cs");
+				File.Delete(sourceFile);
 			}
-			using (StreamWriter sw = new StreamWriter(@"c:\bob1.cs"))
+			using (StreamWriter sw = new StreamWriter(sourceFile))
 			{
 				IndentedTextWriter tw = new IndentedTextWriter(sw, "   ");
 				CodeCompileUnit cu = new CodeCompileUnit();
@@ -234,7 +236,7 @@ namespace Linear.Common.HardwareLibrary
 			// refDir.
 			compilerParams.ReferencedAssemblies.Add(Path.Combine(refDir, "Linear.Common.HardwareLibrary.dll"));
 			compilerParams.ReferencedAssemblies.Add(Path.Combine(refDir, "Linear.Common.Interfaces.dll"));
-			CompilerResults results = provider.CompileAssemblyFromFile(compilerParams, @"c:\bob1.cs");
+			CompilerResults results = provider.CompileAssemblyFromFile(compilerParams, sourceFile);
 
 			// All compiler errors are joined into one exception message, one per line.
 			if (results.Errors.Count > 0)

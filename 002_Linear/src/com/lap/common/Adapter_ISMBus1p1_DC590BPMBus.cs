@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using OBDEREN.PRINOMEX.Domain.Protocols.SmBus;
-using OBDEREN.PRINOMEX.Engine;
 
 namespace com.lap.common
 {

@@ -1,0 +1,9 @@
+namespace Linear.Common.HardwareLibrary
+{
+	/// <summary>
+	/// A register field of a generated DUT model that callers can read.
+	/// </summary>
+	public interface IReadRegWord : XmlDutmodelGenerator.IReadReg<ushort>
+	{
+	}
+}
