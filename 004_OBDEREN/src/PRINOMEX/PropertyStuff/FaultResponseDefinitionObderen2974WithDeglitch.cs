@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
-using OBDEREN.PRINOMEX.Presentation.Controls.Enum;
 
 namespace PRINOMEX.PropertyStuff
 {

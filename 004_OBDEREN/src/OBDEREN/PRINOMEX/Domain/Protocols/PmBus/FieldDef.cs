@@ -1,5 +1,4 @@
 using System;
-using LinearProductivity;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {

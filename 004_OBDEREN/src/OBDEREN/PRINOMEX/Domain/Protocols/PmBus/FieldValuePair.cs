@@ -1,20 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using LT.Tasks.Core;
 using System.ComponentModel;
 using OBDEREN.PRINOMEX.PropertyStuff;
 using PRINOMEX.PropertyStuff;
 using OBDEREN.PRINOMEX.Domain.Protocols.SmBus;
-using Linear.Common.NumberLibs;
 using PRINOMEX.Engine;
 using Linear.Common.Interfaces;
 using System.Runtime.Serialization;
-using Linear.Common.Core.ExtensionMethods;
-using Linear.Common.CommonData;
-using Linear.Common.Core;
-using Linear.Common.UtilityClasses;
-using Linear.Common.NumLibPrefs;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {

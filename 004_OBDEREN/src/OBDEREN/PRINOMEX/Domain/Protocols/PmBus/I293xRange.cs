@@ -1,7 +1,4 @@
 using System;
-using XGenPlus;
-using XGenPlus.XGenAttributes;
-using XGenPlus.CryptoHelper;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {

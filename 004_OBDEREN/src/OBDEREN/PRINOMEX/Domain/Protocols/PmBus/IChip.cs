@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Linear.Common;
-using OBDEREN.PRINOMEX.PropertyStuff.PagePropertyBag;
+using static OBDEREN.PRINOMEX.PropertyStuff.PagePropertyBag;
 using VisualHint.SmartPropertyGrid;
 using PRINOMEX;
 

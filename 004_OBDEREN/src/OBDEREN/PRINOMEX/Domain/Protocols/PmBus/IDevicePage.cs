@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
 using OBDEREN.PRINOMEX.PropertyStuff;
-using OBDEREN.PRINOMEX.PropertyStuff.PagePropertyBag;
+using static OBDEREN.PRINOMEX.PropertyStuff.PagePropertyBag;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {

@@ -1,5 +1,4 @@
 using OBDEREN.PRINOMEX.PropertyStuff;
-using OBDEREN.PRINOMEX.PropertyStuff.PagePropertyBag;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {

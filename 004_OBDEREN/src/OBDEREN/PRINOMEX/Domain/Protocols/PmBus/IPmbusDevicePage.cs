@@ -1,7 +1,7 @@
 using System.Linq;
 using Linear.Common;
 using OBDEREN.PRINOMEX.PropertyStuff;
-using OBDEREN.PRINOMEX.PropertyStuff.PagePropertyBag;
+using static OBDEREN.PRINOMEX.PropertyStuff.PagePropertyBag;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {

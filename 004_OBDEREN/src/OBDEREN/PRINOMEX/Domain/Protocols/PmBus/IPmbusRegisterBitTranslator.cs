@@ -1,4 +1,3 @@
-using OBDEREN.PRINOMEX.Framework;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {

@@ -1,6 +1,4 @@
 using OBDEREN.PRINOMEX.PropertyStuff;
-using OBDEREN.PRINOMEX.PropertyStuff.PagePropertyBag;
-using XGenPlus.SerializerLib;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {

@@ -1,14 +1,9 @@
 using System;
 using VisualHint.SmartPropertyGrid;
-using Linear.UI.DynamicVariablesGrid;
 using System.Collections.Generic;
 using System.ComponentModel;
-using OBDEREN.PRINOMEX.Properties;
 using Linear;
-using Linear.LTSpice;
-using OBDEREN.PRINOMEX.Domain.Linear;
 using System.Windows.Forms;
-using OBDEREN.PRINOMEX.Symbols;
 using OBDEREN.PRINOMEX;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using OBDEREN.PMBus;
 using VisualHint.SmartPropertyGrid;
 
 

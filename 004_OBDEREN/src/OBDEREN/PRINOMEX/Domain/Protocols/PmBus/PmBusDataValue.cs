@@ -4,16 +4,12 @@ using System.Text;
 using OBDEREN.PRINOMEX.Domain.Protocols.SmBus;
 using System.Diagnostics;
 using Linear.Common.Interfaces;
-using OBDEREN.PRINOMEX.Common;
 using Linear.Common.PmbusNumLib;
 using Linear.Common;
-using Common.Exceptions;
 using System.Runtime.Serialization;
 
 using OBDEREN.PRINOMEX.PropertyStuff;
 using PRINOMEX.PropertyStuff;
-using OBDEREN.PRINOMEX.Domain.OBDEREN2970;
-using Linear.PRINOMEX.WorkingModesMarkReport2;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {

@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using VisualHint.SmartPropertyGrid;
 
 using OBDEREN.PRINOMEX.PropertyStuff;
-using OBDEREN.PMBus;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {

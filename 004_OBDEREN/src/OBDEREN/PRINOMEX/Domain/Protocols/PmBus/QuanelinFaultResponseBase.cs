@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Runtime.Serialization;
 
-using OBDEREN.PRINOMEX.Protocols.Smbus;
 using OBDEREN.PRINOMEX.PropertyStuff;
 using Linear.Common.PmbusNumLib;
 

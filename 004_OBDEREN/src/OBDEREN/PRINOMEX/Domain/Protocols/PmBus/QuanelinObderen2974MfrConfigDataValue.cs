@@ -1,4 +1,3 @@
-using OBDEREN.PMBus;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
-using OBDEREN.PRINOMEX.Domain.Device.Interfaces;
 using OBDEREN.PRINOMEX.PropertyStuff;
-using OBDEREN.PRINOMEX.Domain.Device.Addendums;
 
 using VisualHint.SmartPropertyGrid;
 using Linear.Common.PmbusNumLib;

@@ -2,15 +2,20 @@ using System;
 
 using Linear.Common.Interfaces;
 using Linear.Common.Protocols.Pmbus;
-using OBDEREN.PRINOMEX.Domain.Modules;
 using VisualHint.SmartPropertyGrid;
 using System.ComponentModel;
-using Linear.Common.Interfaces.PmbusNumLib;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {
     public partial class QuanelinPmbusCommand
     {
+        /// <summary>
+        /// One shared all-zero limits object, passed by every entry that uses the limits overload
+        /// but has no bands of its own. All of them hold the same instance, so it must not be
+        /// changed through any one of them.
+        /// </summary>
+        private static readonly QuanelinPmbusParameterLimits dummyLimits = new QuanelinPmbusParameterLimits(0f, 0f, 0f, 0f);
+
         /// <summary>
         /// Each entry pairs a command code with a data size in bytes, a display name, a unit string
         /// and a data format. The attributes above an entry set its grid category, its sort rank
@@ -1168,20 +1173,6 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         [PmBusUnitType(eUnitType.PpmPerDegreeC)]
         public static readonly QuanelinPmbusCommand MFR_IOUT_CAL_GAIN_TC_OBDEREN3880 = new QuanelinPmbusCommand(0xF6, 2, "MFR_IOUT_CAL_GAIN_TC_OBDEREN3880", "ppm/deg C", dummyLimits, PmBusDataValue.eDataType.Word, false, false);
 
-        /// <summary>
-        /// Alias fields. Each holds the same reference as the field on its right rather than a new
-        /// object, and carries no attributes of its own.
-        /// </summary>
-        public static readonly QuanelinPmbusCommand MFR_WATCHDOG_T_POR_OBDEREN2978 = MFR_WATCHDOG_T_FIRST_OBDEREN2978;
-        public static readonly QuanelinPmbusCommand MFR_PHASE_OBDEREN3880 = MFR_PWM_CONFIG_OBDEREN3880MPW;
-        public static readonly QuanelinPmbusCommand MFR_IOUT_TC = MFR_IOUT_TC_OBDEREN3880MPW;
-        public static readonly QuanelinPmbusCommand MFR_GPIO_FEN = MFR_GPIO_FEN_OBDEREN3880MPW;
-        public static readonly QuanelinPmbusCommand MFR_GPPIO_FAULT_RESPONSE_OBDEREN3880 = MFR_GPIO_RESPONSE_OBDEREN3880MPW;
-        public static readonly QuanelinPmbusCommand IOUT_SCALE = IOUT_CAL_GAIN;
-        public static readonly QuanelinPmbusCommand READ_TEMPERATURE1 = READ_TEMPERATURE_1;
-        public static readonly QuanelinPmbusCommand READ_TEMPERATURE2 = READ_TEMPERATURE_2;
-        public static readonly QuanelinPmbusCommand READ_IIOUT = READ_IOUT;
-        public static readonly QuanelinPmbusCommand READ_INTERNAL_TEMP = READ_TEMPERATURE_1;
 
         /// <summary>
         /// Same code 0x95 as ReadFrequencyCommand, but a separate object with grid attributes.
@@ -1283,12 +1274,6 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         [SortedProperty(2)]
         public static readonly QuanelinPmbusCommand READ_DUTY_CYCLE = new QuanelinPmbusCommand(0x94, 2, "READ_DUTY_CYCLE", "%", dummyLimits, PmBusDataValue.eDataType.LinearFloat5_11, false, false);
 
-        /// <summary>
-        /// One shared all-zero limits object, passed by every entry that uses the limits overload
-        /// but has no bands of its own. All of them hold the same instance, so it must not be
-        /// changed through any one of them.
-        /// </summary>
-        private static readonly QuanelinPmbusParameterLimits dummyLimits = new QuanelinPmbusParameterLimits(0f, 0f, 0f, 0f);
 
         [Category("Telemetry -- Input Voltage")]
         [PmBusMfr(eMfrType.Obderen2978)]
@@ -1538,7 +1523,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         [Description("Sets the switching frequency phase offset with respect to the falling edge of the SYNC signal.\n\nIf either RUN pin is high, commands are ignored and will result in a CML data fault being asserted")]
         [PmbusDefaultValue((ushort)0x0000)]
         [PmBusMfr(eMfrType.Obderen3880)]
-        public static readonly QuanelinPmbusCommand MFR_PWM_CONFIG_OBDEREN3880 = CreateByte(ePmBusMfrObderen3880Command.MFR_PWM_CONFIG, true);
+        public static readonly QuanelinPmbusCommand MFR_PWM_CONFIG_OBDEREN3880 = CreateByte(ePmBusMfrObderen3880Command.MFR_PWM_CONFIG_OBDEREN3880, true);
 
         [PmBusUserCommand]
         [PmbusDefaultValue((ushort)0x0000)]
@@ -1566,7 +1551,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         [PmBusHiddenStatus]
         public static readonly QuanelinPmbusCommand MFR_CONFIG_ALL_LIVE_OBDEREN3880 = new QuanelinPmbusCommand(0xD1, 1, "MFR_CONFIG_ALL_LIVE_OBDEREN3880", String.Empty, PmBusDataValue.eDataType.Byte, true);
 
-        public static readonly QuanelinPmbusCommand MFR_TRIM_OBDEREN3880 = CreateByteBlock(ePmBusMfrObderen3880Command.MFR_TRIM, true);
+        public static readonly QuanelinPmbusCommand MFR_TRIM_OBDEREN3880 = CreateByteBlock(ePmBusMfrObderen3880Command.MFR_TRIM_OBDEREN3880, true);
         /// <summary>
         /// A block read at 0xEE. The same code serves MFR_FAULT_LOG_READ_OBDEREN2978 and
         /// ICI1_ZP1_OBDEREN3885C.
@@ -2329,7 +2314,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         [SortedProperty(2)]
         [Description("Sets the switching frequency phase offset with respect to the falling edge of the SYNC signal.\n\nIf either RUN pin is high, commands are ignored and will result in a CML data fault being asserted")]
         [PmbusDefaultValue((ushort)0x0000)]
-        public static readonly QuanelinPmbusCommand MFR_PWM_CONFIG_OBDEREN3880MPW = CreateByte(ePmBusMfrObderen3880MpwCommand.MFR_PWM_CONFIG, true);
+        public static readonly QuanelinPmbusCommand MFR_PWM_CONFIG_OBDEREN3880MPW = CreateByte(ePmBusMfrObderen3880MpwCommand.MFR_PWM_CONFIG_OBDEREN3880MPW, true);
 
         [SortedProperty(1)]
         [Category("PWM Related Configuration")]
@@ -2338,7 +2323,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         [Description("")]
         [PmBusUserCommand]
         [PmBusPaged]
-        public static readonly QuanelinPmbusCommand MFR_PWM_MODE_OBDEREN3880MPW = CreateByte(ePmBusMfrObderen3880MpwCommand.MFR_PWM_MODE, false);
+        public static readonly QuanelinPmbusCommand MFR_PWM_MODE_OBDEREN3880MPW = CreateByte(ePmBusMfrObderen3880MpwCommand.MFR_PWM_MODE_OBDEREN3880MPW, false);
 
         /// <summary>
         /// Below 0.1 % duty cycle both this value and READ_DUTY_CYCLE read zero. A zero here
@@ -2909,6 +2894,21 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         [Description("The MFR_SERIAL command loads the unit with ASCII characters that uniquely identify the unit (serial number).")]
         [PmBusUserCommand]
         public static readonly QuanelinPmbusCommand MFR_SERIAL = mCreateString((byte)0x9E, "MFR_SERIAL", true);
+
+        /// <summary>
+        /// Alias fields. Each holds the same reference as the field on its right rather than a new
+        /// object, and carries no attributes of its own.
+        /// </summary>
+        public static readonly QuanelinPmbusCommand MFR_WATCHDOG_T_POR_OBDEREN2978 = MFR_WATCHDOG_T_FIRST_OBDEREN2978;
+        public static readonly QuanelinPmbusCommand MFR_PHASE_OBDEREN3880 = MFR_PWM_CONFIG_OBDEREN3880MPW;
+        public static readonly QuanelinPmbusCommand MFR_IOUT_TC = MFR_IOUT_TC_OBDEREN3880MPW;
+        public static readonly QuanelinPmbusCommand MFR_GPIO_FEN = MFR_GPIO_FEN_OBDEREN3880MPW;
+        public static readonly QuanelinPmbusCommand MFR_GPPIO_FAULT_RESPONSE_OBDEREN3880 = MFR_GPIO_RESPONSE_OBDEREN3880MPW;
+        public static readonly QuanelinPmbusCommand IOUT_SCALE = IOUT_CAL_GAIN;
+        public static readonly QuanelinPmbusCommand READ_TEMPERATURE1 = READ_TEMPERATURE_1;
+        public static readonly QuanelinPmbusCommand READ_TEMPERATURE2 = READ_TEMPERATURE_2;
+        public static readonly QuanelinPmbusCommand READ_IIOUT = READ_IOUT;
+        public static readonly QuanelinPmbusCommand READ_INTERNAL_TEMP = READ_TEMPERATURE_1;
 
         /// <summary>
         /// Code 0xFF is used by no other entry here, so it cannot be mistaken for a real register.

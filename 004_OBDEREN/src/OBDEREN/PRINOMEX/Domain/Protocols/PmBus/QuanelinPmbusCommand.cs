@@ -511,7 +511,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 				            enumString = MfrCommon.Create((byte) wordVal).ToString();
 
 				        if (Equals(STATUS_BYTE))
-				            enumString = new QuanelinPmbusStatusByte((byte) wordVal).ToString();
+				            enumString = StatusByte.Create((byte) wordVal).ToString();
 
 				        else if (Equals(STATUS_WORD))
                             enumString = new QuanelinPmbusStatusWord(new SmBusWord((ushort) wordVal)).ToString();

@@ -13,7 +13,7 @@ using OBDEREN.PRINOMEX.Domain.Commands;
 using OBDEREN.PRINOMEX.Domain.Exceptions;
 using OBDEREN.PRINOMEX.Domain.Protocols.SmBus;
 using OBDEREN.PRINOMEX.PropertyStuff;
-using OBDEREN.PRINOMEX.PropertyStuff.PagePropertyBag;
+using static OBDEREN.PRINOMEX.PropertyStuff.PagePropertyBag;
 using PRINOMEX.PropertyStuff;
 using Linear.Common;
 using Linear.Common.PmbusNumLib;
@@ -192,7 +192,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 				{
 				    // On 3880 the rev 2.0 reader is used. On every other type the 2978 register is
 				    // read.
-				    if (AppPreferences.Instance.SingleSupportedMfrType == Configs.eMfrType.Obderen3880)
+				    if (AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen3880)
 				    {
 				        ReadStatusMfrObderen3880_Rev20();
 				    }
@@ -359,15 +359,15 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                     tempVal = mTransport.ReadCommandValue(this.mAddress, fvp.PmbusCommand);
                     SetCachedWriteValue(fvp.PmbusCommand, tempVal);
                 }
-                if (AppPreferences.Instance.SingleSupportedMfrType == Configs.eMfrType.Obderen2978
-                    || AppPreferences.Instance.SingleSupportedMfrType == Configs.eMfrType.Obderen2974)
+                if (AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen2978
+                    || AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen2974)
                 {
-                    bool is2978 = AppPreferences.Instance.SingleSupportedMfrType == Configs.eMfrType.Obderen2978;
-                    bool is2974 = AppPreferences.Instance.SingleSupportedMfrType == Configs.eMfrType.Obderen2974;
+                    bool is2978 = AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen2978;
+                    bool is2974 = AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen2974;
                    
                     if (fvp.PmbusCommand.Equals(QuanelinPmbusCommand.ON_OFF_CONFIG)
-                        && (AppPreferences.Instance.SingleSupportedMfrType == Configs.eMfrType.Obderen2978
-                            && AppPreferences.Instance.SingleSupportedObderen2978Rev == Configs.eObderen2978Rev.Obderen2978Rev2_0 ||
+                        && (AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen2978
+                            && AppPreferences.Instance.SingleSupportedObderen2978Rev == eObderen2978Rev.Obderen2978Rev2_0 ||
                             is2974))
                     {
                         // For 2978 rev 2.0 and 2974, bit 1 of ON_OFF_CONFIG is always forced on,
@@ -391,7 +391,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                         fvp.PmbusCommand == QuanelinPmbusCommand.MFR_CONFIG_ALL_OBDEREN2974))
                     {
                         if (is2978 && fvp.PmbusCommand == QuanelinPmbusCommand.MFR_CONFIG_ALL_OBDEREN2978 &&
-                            (AppPreferences.Instance.SingleSupportedObderen2978Rev != Configs.eObderen2978Rev.Obderen2978Rev2_0))
+                            (AppPreferences.Instance.SingleSupportedObderen2978Rev != eObderen2978Rev.Obderen2978Rev2_0))
                         {
                             // On 2978 revisions other than 2.0, only bit 0 of MFR_CONFIG_ALL is
                             // kept and every other bit is cleared before the write.
@@ -545,7 +545,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             byte raw = 0;
             // On anything other than 3880 rev 2.0 the register is not read, and a status built
             // from 0 is returned.
-            if (AppPreferences.Instance.SingleSupportedMfrType == Configs.eMfrType.Obderen3880 && AppPreferences.Instance.SingleSupportedObderen3880Rev == Configs.eObderen3880Rev.Obderen3880Rev2_0)
+            if (AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen3880 && AppPreferences.Instance.SingleSupportedObderen3880Rev == eObderen3880Rev.Obderen3880Rev2_0)
             {
                 raw = mTransport.ReadByte(mAddress, QuanelinPmbusCommand.STATUS_MFR_SPECIFIC_OBDEREN3880);
             }
@@ -744,7 +744,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         {
             int eepromIdleTimeout = 1000;
             eepromIdleTimeout = 15000;
-            if (AppPreferences.Instance.SingleSupportedMfrType == Configs.eMfrType.Obderen3880)
+            if (AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen3880)
             {
                 Stopwatch sw = new Stopwatch();
                 sw.Start();
@@ -1680,16 +1680,16 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         /// </summary>
         public IMfrFaultLogReadResult MFR_FAULT_LOG_READ()
         {
-            bool OBDEREN2974 = AppPreferences.Instance.SingleSupportedMfrType == Configs.eMfrType.Obderen2974;
-            if (AppPreferences.Instance.SingleSupportedMfrType ==Configs.eMfrType.Obderen2978)
+            bool OBDEREN2974 = AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen2974;
+            if (AppPreferences.Instance.SingleSupportedMfrType ==eMfrType.Obderen2978)
             {
                 return read2978FaultLog();
             }
-            else if (AppPreferences.Instance.SingleSupportedMfrType == Configs.eMfrType.Obderen2974)
+            else if (AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen2974)
             {
                 return read2974FaultLog();
             }
-            else if (AppPreferences.Instance.SingleSupportedMfrType == Configs.eMfrType.Obderen3880)
+            else if (AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen3880)
             {
                 return read3880FaultLog();
             }
@@ -2540,11 +2540,11 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         private eChannelFaults mfrFaults()
         {
             eChannelFaults retVal = eChannelFaults.None;
-            if (AppPreferences.Instance.SingleSupportedMfrType == Configs.eMfrType.Obderen2978)
+            if (AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen2978)
             {
                 retVal = mStatuMfr.GetChannelFaults();
             }
-            else if (AppPreferences.Instance.SingleSupportedMfrType == Configs.eMfrType.Obderen3880 &&  AppPreferences.Instance.SingleSupportedObderen3880Rev == Configs.eObderen3880Rev.Obderen3880Rev2_0)
+            else if (AppPreferences.Instance.SingleSupportedMfrType == eMfrType.Obderen3880 &&  AppPreferences.Instance.SingleSupportedObderen3880Rev == eObderen3880Rev.Obderen3880Rev2_0)
             {
                 retVal = mStatusMfrSpecificObderen3880_20.GetChannelFaults();
             }

@@ -1,5 +1,4 @@
 using System;
-using OBDEREN.PMBus;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {

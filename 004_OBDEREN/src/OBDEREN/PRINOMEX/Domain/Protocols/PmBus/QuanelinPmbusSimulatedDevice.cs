@@ -1137,7 +1137,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         private float mVOutUVWarnLimit;
 
         public QuanelinPmbusSimulatedDevice(PmBusAddress address, IPmbusTransport transportLayer,
-            QuanelinPmbusSystemFactory.QuanelinPmbusSimulatedSystem systemSim, Linear.Common.Interfaces.IChip chip)
+            QuanelinPmbusSystemFactory.QuanelinPmbusSimulatedSystem systemSim, IChip chip)
             : base(address, transportLayer, chip)
         {
             mSimulator = Simulator.Create(this, systemSim);

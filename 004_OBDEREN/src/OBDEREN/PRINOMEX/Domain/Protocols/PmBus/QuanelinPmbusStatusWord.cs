@@ -1,7 +1,6 @@
 using Linear.Common.PmbusNumLib;
 using OBDEREN.PRINOMEX.Domain.Protocols.SmBus;
 
-using OBDEREN.PMBus;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {
@@ -13,7 +12,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
     {
         #region Private Fields
         byte mHighByte = 0;
-        QuanelinPmbusStatusByte mStatusByte = null;
+        StatusByte mStatusByte = null;
         #endregion
 
 
@@ -24,7 +23,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 // The summary and fault check depend only on whether the low byte is clear.
                 // High-byte bits set while the low byte is clear still report "No Faults" or
                 // false.
-                if (mStatusByte.AllClear())
+                if (!mStatusByte.AnyFaults && !mStatusByte.AnyWarns)
                 {
                     return false;
                 }
@@ -40,9 +39,9 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                            || INPUT_FAULT_OR_WARNING
                            || IOUT_POUT_FAULT_OR_WARNING
                            || FAN_FAULT_OR_WARNING
-                           || mStatusByte.COM_MEMORY_LOGIC_EVENT
-                           || mStatusByte.TEMPERATURE_FAULT_OR_WARNING
-                           || mStatusByte.NONE_OF_THE_ABOVE;
+                           || mStatusByte.Cml
+                           || mStatusByte.Temperature
+                           || mStatusByte.NoneOfTheAbove;
                 }
             }
         }
@@ -51,7 +50,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         {
             get
             {
-                if (mStatusByte.AllClear())
+                if (!mStatusByte.AnyFaults && !mStatusByte.AnyWarns)
                 {
                     return "No Faults";
                 }
@@ -104,7 +103,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             return FaultSummary;
         }
 
-        public QuanelinPmbusStatusByte StatusByte
+        public StatusByte StatusByte
         {
             get
             {
@@ -177,7 +176,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         /// </summary>
         public QuanelinPmbusStatusWord(SmBusWord word)
         {
-            mStatusByte = new QuanelinPmbusStatusByte(word.LowByte);
+            mStatusByte = PmBus.StatusByte.Create(word.LowByte);
             mHighByte = word.HighByte;
         }
 

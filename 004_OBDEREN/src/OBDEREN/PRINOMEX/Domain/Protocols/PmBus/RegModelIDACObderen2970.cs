@@ -2,15 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using LT3650;
-using LT3650.Domain.Constants;
-using LT3650.Domain.Controllers;
-using LT3650.Domain.Protocols.PmBus;
 
-using OBDEREN.PMBus;
 
 using Linear;
-using Linear.Common.NotificationService;
 
 using VisualHint.SmartPropertyGrid;
 

@@ -308,6 +308,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         /// </summary>
         public bool AnyFaults { get { return mAnyBitsSet(~eStatusByte.OFF); } }
         public bool AnyWarns { get { return Off; } }
+        public override string ToString() { return mStatusByte.ToString(); }
 
         #endregion
         bool mAnyBitsSet(eStatusByte bitsToCheck) { return !((mStatusByte & bitsToCheck) == 0); }

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.ComponentModel;
-using OBDEREN.PRINOMEX.SM.ViewModelFramework;
 using VisualHint.SmartPropertyGrid;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus

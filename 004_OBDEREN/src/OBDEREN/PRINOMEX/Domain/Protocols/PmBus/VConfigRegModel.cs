@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.ComponentModel;
-using OBDEREN.PRINOMEX.SM.ViewModelFramework;
 using VisualHint.SmartPropertyGrid;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus

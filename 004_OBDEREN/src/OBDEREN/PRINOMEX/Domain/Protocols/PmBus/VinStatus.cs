@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Text;
 using System.Runtime.InteropServices;
+using OBDEREN.PRINOMEX.PropertyStuff;
 
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus

@@ -1,4 +1,3 @@
-using Common.ObderenUsb;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
