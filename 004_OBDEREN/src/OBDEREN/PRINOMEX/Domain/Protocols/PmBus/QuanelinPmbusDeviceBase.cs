@@ -4,13 +4,9 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.ComponentModel.Design;
 using System.Diagnostics;
 using System.Drawing.Design;
 using System.Threading;
-using System.Windows.Forms.Design;
-using OBDEREN.PRINOMEX.Domain.Commands;
-using OBDEREN.PRINOMEX.Domain.Exceptions;
 using OBDEREN.PRINOMEX.Domain.Protocols.SmBus;
 using OBDEREN.PRINOMEX.PropertyStuff;
 using static OBDEREN.PRINOMEX.PropertyStuff.PagePropertyBag;
