@@ -1,5 +1,6 @@
 using System.Runtime.InteropServices;
 using System.Text;
+using OBDEREN.PRINOMEX.PropertyStuff;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {

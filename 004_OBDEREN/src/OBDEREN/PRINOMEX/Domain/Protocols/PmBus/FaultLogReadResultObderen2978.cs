@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using OBDEREN.PRINOMEX.PropertyStuff;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {

@@ -1218,7 +1218,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 {
                     // In Volts mode a LinearFloat16 word is decoded as a 5_11 linear word instead
                     // of with the VOUT_MODE exponent.
-                    getDataType = (workingModes.VoltageFormat == eVoltageFormat.Volts) ? eDataType.LinearFloat5_11 : eDataType.LinearFloat16;
+                    getDataType = (workingModes.VoltageFormat == FieldValuePair.eFloatFormat.Linear5_11) ? eDataType.LinearFloat5_11 : eDataType.LinearFloat16;
                 }
 
 
