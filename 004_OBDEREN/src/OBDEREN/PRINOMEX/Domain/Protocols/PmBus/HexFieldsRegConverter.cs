@@ -52,9 +52,8 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 return context.Instance as RegisterModelBase;
             else
             {
-                System.Reflection.PropertyInfo propInfo = context.Instance.GetType().GetProperty(context.PropertyDescriptor.Name);
-
-                RegisterModelBase reg = propInfo.GetValue(context.Instance, null) as RegisterModelBase;
+                // Read through the row's descriptor, which knows the object that holds the register.
+                RegisterModelBase reg = context.PropertyDescriptor.GetValue(context.Instance) as RegisterModelBase;
 
                 return reg;
             }

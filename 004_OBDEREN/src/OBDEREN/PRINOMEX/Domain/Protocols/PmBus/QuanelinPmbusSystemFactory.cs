@@ -1425,8 +1425,8 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 
                 /// <summary>
                 /// The latch blocks re-entry. A view edit writes the field value pair, which raises
-                /// its change handler, which calls OnViewValueChanged again. Without the latch this
-                /// would loop.
+                /// its change handler; the handler refreshes a view from the value, never the value
+                /// from a view, so an edit of one field keeps the other fields' bits.
                 /// </summary>
                 Latch _latch = new Latch();
 
@@ -1464,7 +1464,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 
                 void fvp_OnValueChanged(FieldValuePair fvp)
                 {
-                    OnViewValueChanged();
+                    _latch.RunLatchedOperation(templateUpdateViewFromModel);
                 }
                     
                 public override void OnViewLoaded()
