@@ -4,16 +4,12 @@ using System.Text;
 using OBDEREN.PRINOMEX.Domain.Protocols.SmBus;
 using System.Diagnostics;
 using Linear.Common.Interfaces;
-using OBDEREN.PRINOMEX.Common;
 using Linear.Common.PmbusNumLib;
 using Linear.Common;
-using Common.Exceptions;
 using System.Runtime.Serialization;
 
 using OBDEREN.PRINOMEX.PropertyStuff;
 using PRINOMEX.PropertyStuff;
-using OBDEREN.PRINOMEX.Domain.OBDEREN2970;
-using Linear.PRINOMEX.WorkingModesMarkReport2;
 
 namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 {
@@ -1222,7 +1218,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 {
                     // In Volts mode a LinearFloat16 word is decoded as a 5_11 linear word instead
                     // of with the VOUT_MODE exponent.
-                    getDataType = (workingModes.VoltageFormat == eVoltageFormat.Volts) ? eDataType.LinearFloat5_11 : eDataType.LinearFloat16;
+                    getDataType = (workingModes.VoltageFormat == FieldValuePair.eFloatFormat.Linear5_11) ? eDataType.LinearFloat5_11 : eDataType.LinearFloat16;
                 }
 
 
