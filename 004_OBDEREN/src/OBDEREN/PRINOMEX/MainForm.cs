@@ -1,20 +1,308 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
+using OBDEREN.PRINOMEX.Domain;
+using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
+using OBDEREN.PRINOMEX.Engine;
+using OBDEREN.PRINOMEX.PropertyStuff;
+using PRINOMEX.Engine;
+using PRINOMEX.PropertyStuff;
+using StructureMap;
 
 namespace OBDEREN.PRINOMEX
 {
     /// <summary>
-    /// The program's main window.
+    /// The program's main window: the hierarchy's chips and pages on the left, the selected one in
+    /// the property grid, a status line, and the menu items that run the program's jobs.
     /// </summary>
-    public class MainForm : Form
+    public class MainForm : Form, ISystemObserver, IChipObserver
     {
-        private readonly int mSimulateCount;
+        private readonly TreeView mTree = new TreeView();
+        private readonly VisualHint.SmartPropertyGrid.PropertyGrid mGrid = new VisualHint.SmartPropertyGrid.PropertyGrid();
+        private readonly QuanelinPmbusOperationEditor mOperationEditor = new QuanelinPmbusOperationEditor();
+        private readonly ToolStripStatusLabel mStatus = new ToolStripStatusLabel();
+        private readonly MenuStrip mMenu = new MenuStrip();
+        private IProjectHierarchy mHierarchy;
+        private IPmbusEventPublisher mPublisher;
+        private TelemetryPollThread mPoller;
 
         public MainForm(int simulateCount)
         {
-            mSimulateCount = simulateCount;
             Text = "PRINOMEX";
-            Width = 900;
-            Height = 600;
+            Width = 1000;
+            Height = 700;
+
+            mTree.Dock = DockStyle.Left;
+            mTree.Width = 250;
+            mTree.HideSelection = false;
+            mTree.AfterSelect += (s, e) => ShowSelected();
+            mGrid.Dock = DockStyle.Fill;
+            mOperationEditor.Dock = DockStyle.Top;
+            mOperationEditor.Visible = false;
+            mOperationEditor.SelectedValueChanged += (s, e) => WriteOperation(mOperationEditor.Value);
+            StatusStrip statusStrip = new StatusStrip();
+            statusStrip.Items.Add(mStatus);
+            mMenu.Items.Add(Menu("&File",
+                Item("E&xit", Close)));
+            mMenu.Items.Add(Menu("&Devices",
+                Item("&Read all from devices", ReadAll),
+                Item("&Write all to devices", WriteAll),
+                Item("&Verify", Verify)));
+            mMenu.Items.Add(Menu("&Tools",
+                Item("&Preferences...", EditPreferences)));
+            Panel right = new Panel { Dock = DockStyle.Fill };
+            right.Controls.Add(mGrid);
+            right.Controls.Add(mOperationEditor);
+            Controls.Add(right);
+            Controls.Add(mTree);
+            Controls.Add(statusStrip);
+            Controls.Add(mMenu);
+            MainMenuStrip = mMenu;
+
+            // The form exists now, so the publisher captures the UI thread's context.
+            AppPreferences.Instance.LoadFromPersistence();
+            mPublisher = ObjectFactory.GetInstance<IPmbusEventPublisher>();
+            mHierarchy = ObjectFactory.GetInstance<IProjectHierarchy>();
+            BuildChips(simulateCount);
+            mPublisher.RegisterForSystemEvents(this);
+            foreach (IChip chip in mHierarchy.AllChips)
+                mPublisher.RegisterForChipEvents(this, chip);
+            FillTree();
+            if (mHierarchy.NumChips > 0)
+            {
+                mPoller = new TelemetryPollThread(mHierarchy.GetTransport(), mHierarchy, null);
+                mPoller.Start(new List<IChip>());
+            }
         }
+
+        public IProjectHierarchy Hierarchy { get { return mHierarchy; } }
+
+        public TelemetryPollThread Poller { get { return mPoller; } }
+
+        public VisualHint.SmartPropertyGrid.PropertyGrid Grid { get { return mGrid; } }
+
+        public TreeView ChipTree { get { return mTree; } }
+
+        public string StatusText { get { return mStatus.Text; } }
+
+        /// <summary>
+        /// Simulated chips of the preferences' device type, or the chips found on the DC590 bus.
+        /// </summary>
+        private void BuildChips(int simulateCount)
+        {
+            List<IChip> chips;
+            try
+            {
+                chips = simulateCount > 0
+                    ? QuanelinPmbusSystemFactory.CreateSingleDeviceSystem(new PmBusAddress(0xB0, 0), true, false, true, simulateCount)
+                    : QuanelinPmbusSystemFactory.CreateEnumeratedDeviceSystem(false, true);
+            }
+            catch (Exception ex)
+            {
+                mStatus.Text = ex.Message;
+                return;
+            }
+            IPagePropertyRegistry registry = ObjectFactory.GetInstance<IPagePropertyRegistry>();
+            foreach (IChip chip in chips)
+            {
+                chip.ProjectHierarchy = mHierarchy;
+                mHierarchy.AddChip(chip);
+                foreach (IDevicePage page in chip.DevicePages)
+                    registry.GetPageBag(page.PageRef);
+                mPublisher.MarkAsFound(chip);
+            }
+            mStatus.Text = string.Format("{0} chip(s)", chips.Count);
+        }
+
+        private void FillTree()
+        {
+            mTree.Nodes.Clear();
+            foreach (IChip chip in mHierarchy.AllChips)
+            {
+                TreeNode chipNode = mTree.Nodes.Add(chip.Name);
+                chipNode.Tag = chip;
+                chipNode.Nodes.Add("All pages").Tag = chip.DevicePages;
+                foreach (IDevicePage page in chip.DevicePages)
+                    chipNode.Nodes.Add(string.Format("Page {0} {1}", page.PageRef.PageNum, page.Name)).Tag = page;
+                chipNode.Expand();
+            }
+        }
+
+        private IDevicePage SelectedPage { get { return mTree.SelectedNode == null ? null : mTree.SelectedNode.Tag as IDevicePage; } }
+
+        private void ShowSelected()
+        {
+            object tag = mTree.SelectedNode == null ? null : mTree.SelectedNode.Tag;
+            IPagePropertyRegistry registry = ObjectFactory.GetInstance<IPagePropertyRegistry>();
+            mOperationEditor.Visible = false;
+            if (tag is IChip)
+                ((IChip)tag).PopulatePropGrid(mGrid);
+            else if (tag is IDevicePage)
+            {
+                PagePropertyBag bag = registry.GetPageBag(((IDevicePage)tag).PageRef);
+                mGrid.SelectedObject = bag;
+                object operation = OperationRow(bag) == null ? null : OperationRow(bag).GetValue(bag);
+                if (operation is eOperation)
+                {
+                    mOperationEditor.Value = (eOperation)operation;
+                    mOperationEditor.Visible = true;
+                }
+            }
+            else if (tag is IEnumerable<IDevicePage>)
+            {
+                GroupRepresentativePropertyBag group = new GroupRepresentativePropertyBag();
+                group.SetConstituents(((IEnumerable<IDevicePage>)tag).Select(p => registry.GetPageBag(p.PageRef)).ToList());
+                mGrid.SelectedObject = group;
+            }
+        }
+
+        /// <summary>
+        /// Hands the operation chosen in the OPERATION editor to the selected page, through its
+        /// bag as an edit in the grid would.
+        /// </summary>
+        private void WriteOperation(eOperation operation)
+        {
+            IDevicePage page = SelectedPage;
+            if (page == null)
+                return;
+            PagePropertyBag bag = ObjectFactory.GetInstance<IPagePropertyRegistry>().GetPageBag(page.PageRef);
+            OperationRow(bag).SetValue(bag, operation);
+            mGrid.Refresh();
+        }
+
+        private static PropertyDescriptor OperationRow(PagePropertyBag bag)
+        {
+            return ((ICustomTypeDescriptor)bag).GetProperties()["OPERATION"];
+        }
+
+        private void ReadAll()
+        {
+            Run("Read all", () => ObjectFactory.GetInstance<IProjectConfigState>().ReadAllFromDevices());
+        }
+
+        private void WriteAll()
+        {
+            Run("Write all", () => ObjectFactory.GetInstance<IProjectConfigState>().WriteAllToDevices());
+        }
+
+        /// <summary>
+        /// Compares every chip's registers (or the selected chip's, as the preference asks) with
+        /// the device and lists the differences.
+        /// </summary>
+        private void Verify()
+        {
+            Run("Verify", () =>
+            {
+                IChip selected = mTree.SelectedNode == null ? null : (mTree.SelectedNode.Tag as IChip ?? (mTree.SelectedNode.Parent == null ? null : mTree.SelectedNode.Parent.Tag as IChip));
+                List<PagePropertyBag.FieldValueCompare> differences = new List<PagePropertyBag.FieldValueCompare>();
+                foreach (IChip chip in mHierarchy.AllChips)
+                {
+                    if (AppPreferences.Instance.VerifyOnlySelectedChip && chip != selected)
+                        continue;
+                    differences.AddRange(chip.VerifyGlobalValues());
+                    foreach (IDevicePage page in chip.DevicePages)
+                        differences.AddRange(page.VerifyPagedValues());
+                }
+                ShowReport("Verify", differences.Count == 0 ? "All registers match the devices."
+                    : string.Join(Environment.NewLine, differences.Select(d => string.Format("{0} {1} {2}: expected {3} ({4}), device {5} ({6})",
+                        d.ChipName, d.Page, d.RegisterName, d.ExpectedValue, d.ExpectedHexValue, d.ActualValue, d.ActualHexValue))));
+            });
+        }
+
+        /// <summary>
+        /// Shows a job's text result in a window of its own.
+        /// </summary>
+        public static void ShowReport(string title, string text)
+        {
+            Form report = new Form { Text = title, Width = 700, Height = 500 };
+            report.Controls.Add(new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, Text = text });
+            report.Show();
+        }
+
+        private void EditPreferences()
+        {
+            using (Form dialog = new Form { Text = "Preferences", Width = 500, Height = 600 })
+            {
+                PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = AppPreferences.Instance };
+                Button ok = new Button { Text = "OK", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
+                dialog.Controls.Add(grid);
+                dialog.Controls.Add(ok);
+                dialog.AcceptButton = ok;
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    AppPreferences.Instance.SaveToPersistence();
+                    mPublisher.AsyncNotifyPrefsChanged();
+                }
+                else
+                    AppPreferences.Instance.LoadFromPersistence();
+            }
+        }
+
+        private void Run(string job, Action action)
+        {
+            try
+            {
+                action();
+                mStatus.Text = job + ": done";
+            }
+            catch (Exception ex)
+            {
+                mStatus.Text = job + ": " + ex.Message;
+            }
+            mGrid.Refresh();
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            if (mPoller != null)
+                mPoller.Stop();
+            base.OnFormClosed(e);
+        }
+
+        private static ToolStripMenuItem Menu(string text, params ToolStripItem[] items)
+        {
+            ToolStripMenuItem menu = new ToolStripMenuItem(text);
+            menu.DropDownItems.AddRange(items);
+            return menu;
+        }
+
+        private static ToolStripMenuItem Item(string text, Action action)
+        {
+            return new ToolStripMenuItem(text, null, (s, e) => action());
+        }
+
+        #region publisher events
+
+        private void ShowStatus()
+        {
+            string text = string.Format("{0} of {1} chip(s) found", mHierarchy.NumChipsFound, mHierarchy.NumChips);
+            if (mHierarchy.AnyFaults)
+                text += ", FAULT";
+            if (mHierarchy.AnyWarns)
+                text += ", warning";
+            mStatus.Text = text;
+        }
+
+        public void NotifyTelemetryStatusUpdated()
+        {
+            mGrid.Refresh();
+            ShowStatus();
+        }
+
+        public void NotifyRegisterRefresh() { mGrid.Refresh(); }
+        public void ReadAllInSystem() { mGrid.Refresh(); }
+        public void OnlineChanged(bool online) { ShowStatus(); }
+        public void NotifySystemConnectionStatusChanged(eConnectionStatus newStatus) { ShowStatus(); }
+        public void NotifySystemVoutRepresentationChyanged() { mGrid.Refresh(); }
+        public void NotifyPrefsChanged() { mGrid.Refresh(); }
+        public void OnlineChanged(Guid chipId, bool online) { ShowStatus(); }
+        public void Found(Guid chipId) { ShowStatus(); }
+        public void Lost(Guid chipId) { ShowStatus(); }
+        public void ConnectionStateChanged(Guid chipId, eChipConnectionState state) { ShowStatus(); }
+        public void RegistersChanged(Guid chipId) { mGrid.Refresh(); }
+
+        #endregion
     }
 }

@@ -48,9 +48,12 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
         /// <param name="e"><see cref="EventArgs"/> that contains the event data.</param>
         protected override void OnDropDown(EventArgs e)
         {
-            // A new form is built on every drop-down, so a value set through Value before this
-            // point is not carried over to the shown form.
+            // A new form is built on every drop-down; it starts from the current value, and a
+            // click on it hands the chosen operation back through SelectedValueChanged.
+            eOperation value = mForm.Value;
             mForm = new QuanelinPmbusOperationForm();
+            mForm.Value = value;
+            mForm.ValueChanged += (s, a) => { mForm.Hide(); OnSelectedValueChanged(a); };
             ((System.Windows.Forms.Form)TopLevelControl).AddOwnedForm(mForm);
 
             // The form's top-left corner is placed at the control's bottom-left corner, converted

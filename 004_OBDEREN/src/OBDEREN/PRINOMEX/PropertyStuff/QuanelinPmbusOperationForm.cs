@@ -20,6 +20,15 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
             set { quanelinPmbusOperation1.Value = value; }
         }
 
+        /// <summary>
+        /// Raised when the user picks an operation.
+        /// </summary>
+        public event EventHandler ValueChanged
+        {
+            add { quanelinPmbusOperation1.ValueChanged += value; }
+            remove { quanelinPmbusOperation1.ValueChanged -= value; }
+        }
+
         protected override void OnLeave(EventArgs e)
         {
             base.OnLeave(e);
