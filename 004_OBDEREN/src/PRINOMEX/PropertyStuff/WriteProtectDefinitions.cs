@@ -43,7 +43,7 @@ namespace PRINOMEX.PropertyStuff
                 _defs = new Dictionary<eMfrType, object[]>();
                 // Each array alternates enum value and display text, so its length must stay even
                 // and every value must sit directly before its own label.
-                _defs.Add(eMfrType.Mfr_Pmbus, new object[] {
+                _defs.Add(eMfrType.None, new object[] {
                     eWriteProtect.EnableAllWrites, "(0x00) Enable All Writes",
                     eWriteProtect.DisableAllExceptWriteProtectOperationPageOnOffConfigVoutCommand, "(0x20) Disable All Writes Except: WRITE_PROTECT, OPERATION, PAGE, ON_OFF_CONFIG, VOUT_COMMAND",
                     eWriteProtect.DisableAllExceptWriteProtectOperationPage, "(0x40) Disable All Writes Except: WRITE_PROTECT, PAGE, OPERATION, MFR_PAGE_FF_MASK, and CLEAR_FAULTS",
@@ -52,7 +52,7 @@ namespace PRINOMEX.PropertyStuff
                 #endregion
 
                 #region obderen
-                _defs.Add(eMfrType.Mfr_OBDEREN_2978, new object[] {
+                _defs.Add(eMfrType.Obderen2978, new object[] {
                     eWriteProtect.EnableAllWrites, "(0x00) Enable All Writes",
                     eWriteProtect.DisableAllExceptWriteProtectOperationPageOnOffConfigVoutCommand, "(0x20) Disable All Writes Except: WRITE_PROTECT, OPERATION, PAGE, ON_OFF_CONFIG, VOUT_COMMAND",
                     eWriteProtect.DisableAllExceptWriteProtectOperationPage, "(0x40) Disable All Writes Except: WRITE_PROTECT, PAGE, OPERATION, MFR_PAGE_FF_MASK, and CLEAR_FAULTS",
@@ -63,7 +63,7 @@ namespace PRINOMEX.PropertyStuff
                 #region obderen
                 // The order here runs from most to least restrictive, the reverse of the other
                 // families, so a combo box built from this array lists the options in that order.
-                _defs.Add(eMfrType.Mfr_OBDEREN_3880, new object[] {
+                _defs.Add(eMfrType.Obderen3880, new object[] {
                     eWriteProtect.DisableAllExceptWriteProtect, "(0x80) Disable All Writes Except: WRITE_PROTECT and PAGE",
                     eWriteProtect.DisableAllExceptWriteProtectOperationPage, "(0x40) Disable All Writes Except: WRITE_PROTECT, PAGE, and OPERATION",
                     eWriteProtect.DisableAllExceptWriteProtectOperationPageOnOffConfigVoutCommand, "(0x20) Disable All Writes Except: WRITE_PROTECT, OPERATION, PAGE, ON_OFF_CONFIG, VOUT_COMMAND",

@@ -140,7 +140,8 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 
 		public static QuanelinPmbusCommand CreateLin16s(System.Enum cmd, bool global)
 		{
-			return new QuanelinPmbusCommand(Convert.ToByte(cmd), 2, cmd.ToString(), "", null, PmBusDataValue.eDataType.LinearFloat16s, global, false);
+			// Built as LinearFloat16: no value factory, converter or text handles LinearFloat16s.
+			return new QuanelinPmbusCommand(Convert.ToByte(cmd), 2, cmd.ToString(), "", null, PmBusDataValue.eDataType.LinearFloat16, global, false);
 		}
 
 		/// <summary>
