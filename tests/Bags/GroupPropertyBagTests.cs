@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using OBDEREN.PRINOMEX.PropertyStuff;
+using Xunit;
+
+namespace PRINOMEX.Tests.Bags
+{
+    public class GroupPropertyBagTests
+    {
+        static float TonRise(PagePropertyBag bag)
+        {
+            return bag.GetFieldValue("TON_RISE").CurrentValue.LinearFloatValue5_11;
+        }
+
+        static GridItem Row(System.Windows.Forms.PropertyGrid grid)
+        {
+            GridItem root = grid.SelectedGridItem;
+            while (root.Parent != null) root = root.Parent;
+            return root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).First(r => r.Label == "TON_RISE");
+        }
+
+        /// <summary>
+        /// The grid is given the group bag and its "do the pages agree?" bag together: one edit
+        /// goes to every page, and the row shows a value only while all pages hold it.
+        /// </summary>
+        [Fact]
+        public void OneEditReachesEveryPageAndTheRowShowsWhetherTheyAgree()
+        {
+            PagePropertyBag a = PagePropertyBagTests.NewBag(), b = PagePropertyBagTests.NewBag();
+            var group = new GroupRepresentativePropertyBag();
+            group.SetConstituents(new List<PagePropertyBag> { a, b });
+
+            var grid = new VisualHint.SmartPropertyGrid.PropertyGrid();
+            grid.SelectedObjects = group.Objects;
+
+            TypeDescriptor.GetProperties(group)["TON_RISE"].SetValue(group, 20f);
+            Assert.Equal(20f, TonRise(a), 3);
+            Assert.Equal(20f, TonRise(b), 3);
+            grid.Refresh();
+            Assert.Equal(20f, (float)Row(grid).Value, 3);
+
+            // The second object of the pair answers null while the pages differ.
+            PropertyBag agree = (PropertyBag)group.Objects[1];
+            TypeDescriptor.GetProperties(b)["TON_RISE"].SetValue(b, 30f);
+            Assert.Null(TypeDescriptor.GetProperties(agree)["TON_RISE"].GetValue(agree));
+            Assert.Equal(20f, (float)TypeDescriptor.GetProperties(group)["TON_RISE"].GetValue(group), 3);
+        }
+    }
+}

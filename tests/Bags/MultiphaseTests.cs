@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using Linear.Common.ProjectConfig.V3;
+using OBDEREN.PRINOMEX.Domain;
+using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
+using StructureMap;
+using Xunit;
+
+namespace PRINOMEX.Tests.Bags
+{
+    public class MultiphaseTests
+    {
+        static MultiPhaseConfigV3 TwoPhaseRailOnU0()
+        {
+            var rail = new MultiphaseRailGroupV3Config("VCORE", "U0:0,U0:1", 2, false, 0x40, 20f, "U0:1", 0.5f, 3900f, "1", true);
+            var chip = new MultiphaseChipConfigV3("U0", 0x58, "500", "Phase90_270", true);
+            return MultiPhaseConfigV3.Create(new List<MultiphaseRailGroupV3Config> { rail }, new List<MultiphaseChipConfigV3> { chip });
+        }
+
+        [Fact]
+        public void ImportedRailIsWrittenToItsChannelsAndKeepsThemInStep()
+        {
+            using (var sim = new SimulatedChips(eMfrType.Obderen3880, 1))
+            {
+                var state = new MultiPhaseConfigState();
+                state.CopyFromV3Config(TwoPhaseRailOnU0());
+
+                MultiphaseRailGroup rail = state.RailGroups[0];
+                Assert.Equal(sim.Chips[0].DevicePages, rail.MemberChannels);
+                Assert.Same(sim.Chips[0].DevicePages[1], rail.ServoChannel);
+                Assert.Equal(1, rail.PwmMode);
+                MultiphaseChipConfig chip = state.ChipConfigs[0];
+                Assert.Same(sim.Chips[0], chip.Chip);
+                Assert.Equal(eFrequencySwitch3880_2_0.Khz500, chip.FrequencyInkHz);
+                Assert.Equal(eMfrPhase3880.Phase90_270, chip.PhaseConfig);
+
+                state.CopyWizardSettingsToConfigState((ProjectConfigState)ObjectFactory.GetInstance<IProjectConfigState>());
+                Assert.Equal("VCORE ϕ2", sim.Chips[0].DevicePages[1].Name);
+                Assert.Equal(0x40, sim.Bag(0, 1).GetFieldValue("MFR_RAIL_ADDRESS_OBDEREN3880").CurrentValue.ValueAsInt32);
+                Assert.True(sim.Bag(0, 1).GetFieldValue("MFR_PWM_MODE_OBDEREN3880").CurrentValue.PwmModeObderen3880Value.ENABLE_SERVO);
+                Assert.False(sim.Bag(0, 0).GetFieldValue("MFR_PWM_MODE_OBDEREN3880").CurrentValue.PwmModeObderen3880Value.ENABLE_SERVO);
+
+                Assert.NotEmpty(state.BindingRules);
+                SimulatedChips.Edit(sim.Bag(0, 0), "VOUT_COMMAND", 1.1f);
+                Assert.Equal(1.1f, sim.Bag(0, 1).VoutValue, 3);
+                Assert.Equal(sim.Bag(0, 0).GetFieldValue("VOUT_COMMAND").CurrentValue.ValueAsInt32, sim.Bag(0, 1).GetFieldValue("VOUT_COMMAND").CurrentValue.ValueAsInt32);
+            }
+        }
+    }
+}

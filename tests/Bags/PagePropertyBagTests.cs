@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
+using OBDEREN.PRINOMEX.PropertyStuff;
+using PRINOMEX.PropertyStuff;
+using StructureMap;
+using Xunit;
+
+namespace PRINOMEX.Tests.Bags
+{
+    /// <summary>
+    /// A page's registers as rows of the property grid (the SmartPropertyGrid stand-in): values
+    /// read and edited through the rows' descriptors and converters, as the grid does.
+    /// </summary>
+    public class PagePropertyBagTests
+    {
+        internal static PagePropertyBag NewBag()
+        {
+            return ObjectFactory.GetInstance<IPagePropertyRegistry>().GetPageBag(new PageRef(Guid.NewGuid(), 0));
+        }
+
+        static IEnumerable<GridItem> Items(GridItem item)
+        {
+            yield return item;
+            foreach (GridItem child in item.GridItems)
+                foreach (GridItem g in Items(child))
+                    yield return g;
+        }
+
+        /// <summary>
+        /// The grid row of a register, which is also the context the grid hands to converters.
+        /// </summary>
+        internal static GridItem Row(PropertyBag bag, string name)
+        {
+            var grid = new VisualHint.SmartPropertyGrid.PropertyGrid();
+            grid.SelectedObject = bag;
+            GridItem root = grid.SelectedGridItem;
+            while (root.Parent != null) root = root.Parent;
+            return Items(root).First(g => g.GridItemType == GridItemType.Property && g.PropertyDescriptor.Name == name);
+        }
+
+        static string Text(GridItem row)
+        {
+            return row.PropertyDescriptor.Converter.ConvertToString((ITypeDescriptorContext)row, row.Value);
+        }
+
+        static void Type(GridItem row, PropertyBag bag, string text)
+        {
+            object value = row.PropertyDescriptor.Converter.ConvertFromString((ITypeDescriptorContext)row, text);
+            row.PropertyDescriptor.SetValue(bag, value);
+        }
+
+        [Fact]
+        public void EditInTheGridReachesTheRegisterOnceAfterRebuilds()
+        {
+            PagePropertyBag bag = NewBag();
+            bag.Rebuild(false);
+            bag.Rebuild(false);
+            int dirty = 0;
+            bag.Dirty += (s, e) => dirty++;
+
+            GridItem row = Row(bag, "VOUT_COMMAND");
+            Assert.Equal("1.0000", Text(row));
+            Type(row, bag, "1.2");
+
+            Assert.Equal(1, dirty);
+            FieldValuePair fvp = bag.GetFieldValue("VOUT_COMMAND");
+            Assert.True(fvp.Changed);
+            Assert.Equal(1.2f, fvp.CurrentValue.GetLinearFloatValue16(bag.VoutExponentValue), 3);
+            Assert.Equal("1.2000", Text(Row(bag, "VOUT_COMMAND")));
+        }
+
+        [Theory]
+        [InlineData("VOUT_UV_FAULT_RESPONSE", "(0x80)", 0x80, "(0x80) Immediate_Off,No_Retry")]
+        [InlineData("ON_OFF_CONFIG", "0x1A", 0x1A, "(0x1A)")]
+        [InlineData("MFR_I2C_BASE_ADDRESS_OBDEREN2978", "0x4F", 0x4F, "0x4F")]
+        [InlineData("VOUT_MODE", "(0x14)", 0x14, "(0x14) Linear, -12")]
+        public void ConvertersTurnTextIntoTheRegisterAndBack(string register, string typed, int raw, string shown)
+        {
+            PagePropertyBag bag = NewBag();
+            Type(Row(bag, register), bag, typed);
+
+            Assert.Equal(raw, bag.GetFieldValue(register).CurrentValue.ValueAsInt32);
+            Assert.StartsWith(shown, Text(Row(bag, register)));
+        }
+
+        [Fact]
+        public void ReadOnlyRegistersAreReadOnlyRows()
+        {
+            PagePropertyBag bag = NewBag();
+            Assert.True(Row(bag, "READ_VOUT").PropertyDescriptor.IsReadOnly);
+            Assert.False(Row(bag, "TON_RISE").PropertyDescriptor.IsReadOnly);
+        }
+    }
+}
