@@ -71,6 +71,8 @@ namespace PRINOMEX.Tests.PmBus
             vc.WordValue.EntireWord = 0xD3C0;
             Assert.Equal(15.0f, vc.ConvertToUIType(QuanelinPmbusCommand.VOUT_COMMAND, modes));
             Assert.NotNull(QuanelinPmbusCommand.VOUT_TRIM.ConvertDataValueWithUnits(PmBusDataValue.CreateWord(0x2000)));
+            // The grid may hand the percent-of-VOUT converter a read-only culture.
+            Assert.NotNull(new VoutPercentConverter().ConvertTo(null, System.Globalization.CultureInfo.InvariantCulture, 1.5f, typeof(string)));
         }
 
         [Fact]

@@ -479,7 +479,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         VOUT_ENABLE_WHILE_NOT_DECAYED = (1 << 15),
 
         [PropertyDisable]
-        RESERVED14 = (1 << 6),
+        RESERVED14 = (1 << 14),
 
         [BooleanDescriptions("(0x1) Asserts GPIO*B low on fault", "(0x0) Does Not Affect on GPIO*B")]
         TON_MAX_FAULT = (1 << 13),
@@ -526,10 +526,10 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 
     public enum eMfrOTFaultResponseObderen3880 : int
     {
-        [PropertyValueDisplayedAs("(0x40) Deglitched Off, No Retry")]
-        ImmediateOffNoRetry41 = 0x41,
         [PropertyValueDisplayedAs("(0x41) Deglitched Off, No Retry")]
-        ImmediateOffNoRetry40 = 0x41,
+        ImmediateOffNoRetry41 = 0x41,
+        [PropertyValueDisplayedAs("(0x40) Deglitched Off, No Retry")]
+        ImmediateOffNoRetry40 = 0x40,
         [PropertyValueDisplayedAs("(0x42) Deglitched Off, No Retry")]
         ImmediateOffNoRetry42 = 0x42,
         [PropertyValueDisplayedAs("(0x43) Deglitched Off, No Retry")]

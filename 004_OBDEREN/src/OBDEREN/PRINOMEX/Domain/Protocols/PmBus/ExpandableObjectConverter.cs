@@ -289,6 +289,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             if ((destinationType == typeof(string)) && (value.GetType() == typeof(float)))
             {
                 float f = (float)value;
+                culture = (CultureInfo)(culture ?? CultureInfo.CurrentCulture).Clone(); // the grid's culture may be read-only
                 culture.NumberFormat.NumberDecimalDigits = global::PRINOMEX.PropertyStuff.AppPreferences.Instance.DefaultNumberDecimalPlaces;
                 string str = (string)base.ConvertTo(context, culture, value, destinationType);
                 // Sign prefixes are added only when outputs are shown as a percent of Vout.

@@ -294,7 +294,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 
 		public override string ToString ()
 		{
-			return string.Format ("(0x{0:X4} Hi={1:0.00}V, Low={2:0.00}V)", this.dataValue, this.codeToVolts (HighThreshold), this.codeToVolts (LowThreshold));
+			return string.Format ("(0x{0:X4} Hi={1:0.00}V, Low={2:0.00}V)", this.dataValue.WordValue.EntireWord, this.codeToVolts (HighThreshold), this.codeToVolts (LowThreshold));
 		}
 		
 		public override string ValueString

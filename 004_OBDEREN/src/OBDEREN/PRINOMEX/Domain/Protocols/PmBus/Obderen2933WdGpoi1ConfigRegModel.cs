@@ -279,7 +279,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         /// <summary>
         /// The value is always shown as four hex digits, for example (0x0028).
         /// </summary>
-        public override string ToString () => $"(0x{dataValue:X4})";
+        public override string ToString () => $"(0x{dataValue.WordValue.EntireWord:X4})";
 
     }
 }

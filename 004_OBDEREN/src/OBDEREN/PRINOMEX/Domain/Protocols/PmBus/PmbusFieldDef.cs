@@ -47,7 +47,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 
         /// <summary>
         /// Only the bits of the field should change; e.g. start 5, width 2, value 3 on 0x0000 gives
-        /// 0x0060.
+        /// 0x0030 (the start bit is the top bit of the field).
         /// </summary>
         public void SetField(ref ushort dataValue, ushort fieldVal)
         {
@@ -62,7 +62,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         }
 
         /// <summary>
-        /// Returns the field shifted down to bit 0, so dac_mode on word 0x0040 reads as 2.
+        /// Returns the field shifted down to bit 0, so dac_mode (bits 5..4) on word 0x0020 reads as 2.
         /// </summary>
         public ushort GetField(ushort wordVal)
         {

@@ -34,13 +34,12 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 		};
 
 		/// <summary>
-		/// Passed to PropertyValueDisplayedAs as the text for true and false. The "(0x1)" prefix is
-		/// the same in all four strings.
+		/// Passed to PropertyValueDisplayedAs as the text for true (0x1) and false (0x0).
 		/// </summary>
 		const string hiLimit1String			= "(0x1) hi limit violation";
-		const string hiLimit0String			= "(0x1) no violation";
+		const string hiLimit0String			= "(0x0) no violation";
 		const string loLimit1String			= "(0x1) low limit violation";
-		const string loLimit0String			= "(0x1) no violation";
+		const string loLimit0String			= "(0x0) no violation";
 		eObderen2933StatusWord mStatusWord;
 		#endregion
 

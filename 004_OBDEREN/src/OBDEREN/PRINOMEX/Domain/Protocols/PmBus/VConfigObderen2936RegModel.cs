@@ -233,7 +233,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         /// </summary>
         public override string ToString()
         {
-            return String.Format("(0x{0:X4})", dataValue);
+            return String.Format("(0x{0:X4})", dataValue.WordValue.EntireWord);
         }
     }
 }
