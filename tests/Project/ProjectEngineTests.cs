@@ -38,9 +38,9 @@ namespace PRINOMEX.Tests.Project
                 poll.Start(new List<IChip>());
                 Assert.True(SimProject.WaitFor(() => rec.Telemetry >= 2));
                 poll.Pause();
-                Thread.Sleep(300);
-                int paused = rec.Telemetry;
-                Thread.Sleep(300);
+                int paused = -1;
+                Assert.True(SimProject.WaitFor(() => { int now = paused; paused = rec.Telemetry; Thread.Sleep(400); return now == paused; }));
+                Thread.Sleep(400);
                 Assert.Equal(paused, rec.Telemetry);
                 poll.Resume();
                 Assert.True(SimProject.WaitFor(() => rec.Telemetry > paused));
