@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
 using OBDEREN.PRINOMEX.PropertyStuff;
 using Xunit;
 
@@ -46,6 +47,27 @@ namespace PRINOMEX.Tests.Bags
             TypeDescriptor.GetProperties(b)["TON_RISE"].SetValue(b, 30f);
             Assert.Null(TypeDescriptor.GetProperties(agree)["TON_RISE"].GetValue(agree));
             Assert.Equal(20f, (float)TypeDescriptor.GetProperties(group)["TON_RISE"].GetValue(group), 3);
+        }
+
+        /// <summary>
+        /// One register of every page in the project, a row per page named after the page.
+        /// </summary>
+        [Fact]
+        public void GroupBagShowsARegisterOfEveryPageAndEditsOnlyThatPage()
+        {
+            using (var sim = new SimulatedChips(eMfrType.Obderen2978, 1))
+            {
+                var group = new GroupPropertyBag { PropertyName = "TON_RISE" };
+                group.Rebuild(sim.Hierarchy);
+
+                PropertyDescriptorCollection rows = TypeDescriptor.GetProperties(group);
+                Assert.Equal(sim.Chips[0].DevicePages.Length, rows.Count);
+                Assert.Equal(sim.Chips[0].DevicePages[1].Name, rows[1].DisplayName);
+                rows[1].SetValue(group, 25f);
+                Assert.Equal(25f, TonRise(sim.Bag(0, 1)), 3);
+                Assert.Equal(10f, TonRise(sim.Bag(0, 0)), 3);
+                Assert.Equal(25f, (float)rows[1].GetValue(group), 3);
+            }
         }
     }
 }
