@@ -21,6 +21,7 @@ namespace PRINOMEX.Tests.Project
             List<IChip> chips = SimProject.Build(2);
             SimProject.Field(chips[0].DevicePages[1], QuanelinPmbusCommand.VOUT_COMMAND).CurrentValue = PmBusDataValue.CreateWord(0x2345);
             SimProject.Field(chips[1].DevicePages[0], QuanelinPmbusCommand.VIN_ON).CurrentValue = PmBusDataValue.CreateWord(0xCA40);
+            chips[1].Name = "Rail B";
             string file = Path.GetTempFileName();
 
             _repo.SaveProject(new PersistedProject(file, SimProject.Hierarchy, SimProject.ConfigState));
@@ -29,6 +30,7 @@ namespace PRINOMEX.Tests.Project
             IChip[] opened = SimProject.Hierarchy.AllChips.ToArray();
             Assert.Equal(new[] { 0x58, 0x59 }, opened.Select(c => (int)c.Address.SevenBitAddress));
             Assert.Equal(chips[0].DevicePages.Length, opened[0].DevicePages.Length);
+            Assert.Equal("Rail B", opened[1].NameWithoutAddress);
             Assert.Equal(0x2345, SimProject.Field(opened[0].DevicePages[1], QuanelinPmbusCommand.VOUT_COMMAND).CurrentValue.RawUShortVal);
             Assert.Equal(0xCA40, SimProject.Field(opened[1].DevicePages[0], QuanelinPmbusCommand.VIN_ON).CurrentValue.RawUShortVal);
         }

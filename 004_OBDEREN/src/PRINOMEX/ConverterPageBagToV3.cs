@@ -23,6 +23,7 @@ namespace PRINOMEX
             {
                 var chipConfig = new ChipConfig
                                      {
+                                         Name = chip.NameWithoutAddress,
                                          SevenBitAddress = chip.Address.SevenBitAddress, 
                                          ModelNumber = getModelNumber(AppPreferences.Instance.SingleSupportedMfrType),
                                          SiliconRev = getSiliconRev()

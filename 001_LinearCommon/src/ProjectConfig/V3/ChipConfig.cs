@@ -55,6 +55,11 @@ namespace Linear.Common.ProjectConfig.V3
 		}
 
 		/// <summary>
+		/// The chip's name; null in files that carry none.
+		/// </summary>
+		public string Name { get; set; }
+
+		/// <summary>
 		/// The 7 bit address of the chip.
 		/// </summary>
 		public byte SevenBitAddress
@@ -90,6 +95,7 @@ namespace Linear.Common.ProjectConfig.V3
 			// A missing addr7bit attribute gives address 0, because Convert.ToByte returns 0 for
 			// null. Missing siliconrev or modelnum throws.
 			_sevenBitAddress = Convert.ToByte(reader.GetAttribute(Tags.ChipAddr), 16);
+			Name = reader.GetAttribute(Tags.ChipName);
 			_siliconRev = new Version(reader.GetAttribute(Tags.ChipSiliconRev));
 			// modelnum must be an eModelNumber name (case-sensitive) or a number.
 			_modelNumber = (eModelNumber)Enum.Parse(typeof(eModelNumber), reader.GetAttribute(Tags.ChipModelNumber));
@@ -145,6 +151,7 @@ namespace Linear.Common.ProjectConfig.V3
 		public void WriteXml(XmlWriter writer)
 		{
 			writer.WriteStartElement(Tags.Chip);
+			if (Name != null) writer.WriteAttributeString(Tags.ChipName, Name);
 			writer.WriteAttributeString(Tags.ChipAddr, string.Format("0x{0:X2}", _sevenBitAddress));
 			writer.WriteAttributeString(Tags.ChipModelNumber, string.Format("{0}", _modelNumber));
 			writer.WriteAttributeString(Tags.ChipSiliconRev, string.Format("{0}", _siliconRev));

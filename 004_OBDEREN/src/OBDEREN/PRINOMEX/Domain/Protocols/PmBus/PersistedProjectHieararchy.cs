@@ -199,14 +199,14 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 			int chipNum = 0;
 			foreach (ChipConfig chip in config.ChipConfigs)
 			{
-				chips.Add(new ConfigFileChipStructure(chip, chipName(chipNum)));
+				chips.Add(new ConfigFileChipStructure(chip, chip.Name ?? chipName(chipNum)));
 				++chipNum;
 			}
 			_allChips = chips.ToArray();
 		}
 
 		/// <summary>
-		/// Names follow file order starting at zero, e.g. the third chip is "U2".
+		/// Names of chips the file does not name follow file order starting at zero, e.g. the third chip is "U2".
 		/// </summary>
 		string chipName(int i)
 		{
