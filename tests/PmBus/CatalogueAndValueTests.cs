@@ -71,6 +71,12 @@ namespace PRINOMEX.Tests.PmBus
             vc.WordValue.EntireWord = 0xD3C0;
             Assert.Equal(15.0f, vc.ConvertToUIType(QuanelinPmbusCommand.VOUT_COMMAND, modes));
             Assert.NotNull(QuanelinPmbusCommand.VOUT_TRIM.ConvertDataValueWithUnits(PmBusDataValue.CreateWord(0x2000)));
+            // WD_GPIO1_CONFIG (2933): the grid's own value goes back into the word.
+            var wd = PmBusDataValue.CreateWord(0x1234);
+            var shown = wd.ConvertToUIType(QuanelinPmbusCommand.WD_GPIO1_CONFIG_OBDEREN2933, modes);
+            var other = PmBusDataValue.CreateWord(0);
+            other.ConvertFromFromUIType(QuanelinPmbusCommand.WD_GPIO1_CONFIG_OBDEREN2933, modes, shown);
+            Assert.Equal((ushort)0x1234, other.WordValue.EntireWord);
             // The grid may hand the percent-of-VOUT converter a read-only culture.
             Assert.NotNull(new VoutPercentConverter().ConvertTo(null, System.Globalization.CultureInfo.InvariantCulture, 1.5f, typeof(string)));
         }

@@ -22,7 +22,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 
         public Obderen2933WdGpoi1ConfigValue RegValue
         {
-            get{return null;}
+            get{return Obderen2933WdGpoi1ConfigValue.Create(mDataValue.WordValue.EntireWord);}
             // Copies the register's WordValue into the wrapped word; a null value throws.
             set{mDataValue.WordValue.EntireWord = value.WordValue;}
         }

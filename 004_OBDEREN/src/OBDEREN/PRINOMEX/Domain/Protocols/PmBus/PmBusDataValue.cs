@@ -920,7 +920,8 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             }
             else if (cmd.Equals(QuanelinPmbusCommand.WD_GPIO1_CONFIG_OBDEREN2933))
             {
-                Obderen2933WdGpoi1ConfigValue currVal = value as Obderen2933WdGpoi1ConfigValue;
+                // The grid hands back the wrapper that ConvertToUIType gave out.
+                Obderen2933WdGpoi1ConfigValue currVal = value as Obderen2933WdGpoi1ConfigValue ?? (value as Obderen2933WdGpio1ConfigValueWrapper)?.RegValue;
                 this.WordValue.EntireWord = currVal.WordValue;
             }
             else if (cmd.Equals(QuanelinPmbusCommand.MFR_PWM_CONFIG_OBDEREN3880) || cmd.Equals(QuanelinPmbusCommand.MFR_PWM_CONFIG_OBDEREN3880MPW))
