@@ -14,7 +14,8 @@ using StructureMap;
 namespace PRINOMEX.Tests.Bags
 {
     /// <summary>
-    /// Simulated chips of one device type in the project hierarchy, named U0, U1...; on Dispose
+    /// Simulated chips of one device type, alone in the project hierarchy (chips other tests left
+    /// there are taken out), named U0, U1...; on Dispose
     /// they leave the hierarchy and the preferences get their device type back.
     /// </summary>
     internal sealed class SimulatedChips : IDisposable
@@ -26,6 +27,8 @@ namespace PRINOMEX.Tests.Bags
 
         public SimulatedChips(eMfrType type, int count)
         {
+            foreach (IChip chip in new List<IChip>(Hierarchy.AllChips))
+                Hierarchy.RemoveChip(chip);
             AppPreferences.Instance.SingleSupportedMfrType = type;
             AppPreferences.Instance.SingleSupportedObderen3880Rev = eObderen3880Rev.Obderen3880Rev2_0;
             Chips = QuanelinPmbusSystemFactory.CreateSingleDeviceSystem(new PmBusAddress(0xB0, 0), true, false, false, count);
