@@ -10,7 +10,7 @@ using Xunit;
 namespace PRINOMEX.Tests.Project
 {
     [Collection("Project singletons")]
-    public class ProjectEngineTests
+    public class ProjectEngineTests : ProjectTestBase
     {
         [Fact]
         public void FactoriesBuildProjectsOfTheChipsTiedToTheConfigState()
@@ -31,6 +31,7 @@ namespace PRINOMEX.Tests.Project
             List<IChip> chips = SimProject.Build(2);
             Recorder rec = new Recorder();
             SimProject.Publisher.RegisterForSystemEvents(rec);
+            double rate = AppPreferences.Instance.MaximumTelemetryUpdateRate;
             AppPreferences.Instance.MaximumTelemetryUpdateRate = 20;
             TelemetryPollThread poll = new TelemetryPollThread(SimProject.Hierarchy.GetTransport(), SimProject.Hierarchy, null);
             try
@@ -52,6 +53,7 @@ namespace PRINOMEX.Tests.Project
             {
                 poll.Stop();
                 SimProject.Publisher.UnRegister(rec);
+                AppPreferences.Instance.MaximumTelemetryUpdateRate = rate;
             }
         }
 

@@ -11,7 +11,7 @@ using Xunit;
 namespace PRINOMEX.Tests.Project
 {
     [Collection("Project singletons")]
-    public class ProjectRepositoryTests
+    public class ProjectRepositoryTests : ProjectTestBase
     {
         private readonly IProjectRepository _repo = ObjectFactory.GetInstance<IProjectRepository>();
 

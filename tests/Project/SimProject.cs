@@ -22,6 +22,18 @@ namespace PRINOMEX.Tests.Project
     public class ProjectSingletons { }
 
     /// <summary>
+    /// Leaves the hierarchy empty after each test, for the tests of other areas.
+    /// </summary>
+    public abstract class ProjectTestBase : IDisposable
+    {
+        public void Dispose()
+        {
+            foreach (IChip chip in SimProject.Hierarchy.AllChips.ToList())
+                SimProject.Hierarchy.RemoveChip(chip);
+        }
+    }
+
+    /// <summary>
     /// Builds simulated chips the way the program does: added to the hierarchy, their page bags
     /// built, marked found.
     /// </summary>
