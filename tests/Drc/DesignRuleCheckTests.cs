@@ -24,6 +24,8 @@ namespace PRINOMEX.Tests.Drc
             AppPreferences.Instance.SingleSupportedObderen2978Rev = eObderen2978Rev.Obderen2978Rev2_0;
             AppPreferences.Instance.IgnoreDRCRulesOnRailsNamed = "NA";
             AppPreferences.Instance.PerformDRCBeforeWriteAll = true;
+            foreach (IChip chip in _chips)
+                SimProject.Hierarchy.RemoveChip(chip);
         }
 
         IDevicePage Page(int chip, int page)

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using OBDEREN.PRINOMEX.Domain;
+using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
 using OBDEREN.PRINOMEX.PropertyStuff;
 using PRINOMEX.Domain.Protocols;
 using PRINOMEX.Domain.Protocols.PmBus;
@@ -10,13 +11,19 @@ namespace PRINOMEX.Domain
 {
     /// <summary>
     /// Runs the design rules (the device's set from the preferences, else the common rules) over
-    /// every page bag of the project and lists each failure with the page it was found on.
+    /// the page bags of every chip in the project hierarchy and lists each failure with its page.
     /// </summary>
     public class DesignRuleCheckRunner
     {
         public static List<KeyValuePair<IPageRef, DRCResult>> CheckProject()
         {
-            return Check(ObjectFactory.GetInstance<IProjectConfigState>().AllDeviceBags.Values);
+            IPagePropertyRegistry registry = ObjectFactory.GetInstance<IPagePropertyRegistry>();
+            var bags = new List<PagePropertyBag>();
+            foreach (IChip chip in ObjectFactory.GetInstance<IProjectHierarchy>().AllChips)
+                foreach (IDevicePage page in chip.DevicePages)
+                    if (registry.HasPageBag(page.PageRef))
+                        bags.Add(registry.GetPageBag(page.PageRef));
+            return Check(bags);
         }
 
         public static List<KeyValuePair<IPageRef, DRCResult>> Check(IEnumerable<PagePropertyBag> bags)
