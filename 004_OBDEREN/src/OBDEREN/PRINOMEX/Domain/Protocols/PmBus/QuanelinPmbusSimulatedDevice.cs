@@ -739,6 +739,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                          || response.action == eFaultShutdownAction.Deglitched_Off)
                 {
                     // shut down
+                    mDevice.mKeepFaultLog(time);
                     if (response.retry == eFaultRetryAction.Infinite_Retry)
                     {
                         newState = mSimulator.States.StateWaitForRetry;
@@ -1625,6 +1626,12 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             {
                 return PmBusDataValue.CreateByte(mStatusVOutByte());
             }
+            else if (cmd.Equals(QuanelinPmbusCommand.MFR_FAULT_LOG_READ_OBDEREN2978) || cmd.Equals(QuanelinPmbusCommand.MFR_FAULT_LOG_READ_OBDEREN3880))
+            {
+                PmBusDataValue log = PmBusDataValue.CreateByteBlockRead();
+                log.ByteBlockValue = mFaultLog ?? FaultLogBlock.Blank(Chip.DeviceType);
+                return log;
+            }
             else if (mTyped.TryGetValue(cmd, out reg))
             {
                 return reg.Read();
@@ -1672,6 +1679,23 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             }
         }
 
+        /// <summary>
+        /// A fault that shuts this page off leaves the chip's fault log on every page, with the
+        /// log status of its type (RAM log locked; 3880: FAULT_LOG_PRESENT). Until then reads of
+        /// the log give a blank one.
+        /// </summary>
+        internal void mKeepFaultLog(double time)
+        {
+            bool is3880 = Chip.DeviceType == eMfrType.Obderen3880;
+            byte[] log = FaultLogBlock.Keep(Chip.DeviceType, Address.Page, time, mStatusVOutByte(), PmBusDataValue.CreateLinearFloat16(TelemetryVOut, mLinearExponent).WordValue.EntireWord);
+            foreach (QuanelinPmbusSimulatedDevice page in Chip.DevicePages)
+            {
+                page.mFaultLog = log;
+                page.WriteCommandValue(is3880 ? QuanelinPmbusCommand.STATUS_MFR_SPECIFIC_OBDEREN3880 : QuanelinPmbusCommand.MFR_FAULT_LOG_STATUS_OBDEREN2978, PmBusDataValue.CreateByte(is3880 ? (byte)0x08 : (byte)0x02));
+            }
+        }
+
+        private byte[] mFaultLog;
         private bool mFaultsCleared = false;
         private eOperation mOperation = eOperation.ImmediateOff;
         private bool mShutdownOnFaultBN0 = false;
