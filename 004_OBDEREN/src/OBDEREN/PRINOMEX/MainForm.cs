@@ -119,8 +119,15 @@ namespace OBDEREN.PRINOMEX
         private void FillTree()
         {
             mTree.Nodes.Clear();
+            IPagePropertyRegistry registry = ObjectFactory.GetInstance<IPagePropertyRegistry>();
             foreach (IChip chip in mHierarchy.AllChips)
             {
+                foreach (IDevicePage page in chip.DevicePages)
+                {
+                    PagePropertyBag bag = registry.GetPageBag(page.PageRef);
+                    bag.Dirty -= WriteEdit;
+                    bag.Dirty += WriteEdit;
+                }
                 TreeNode chipNode = mTree.Nodes.Add(chip.Name);
                 chipNode.Tag = chip;
                 chipNode.Nodes.Add("All pages").Tag = chip.DevicePages;
@@ -170,6 +177,16 @@ namespace OBDEREN.PRINOMEX
             PagePropertyBag bag = ObjectFactory.GetInstance<IPagePropertyRegistry>().GetPageBag(page.PageRef);
             OperationRow(bag).SetValue(bag, operation);
             mGrid.Refresh();
+        }
+
+        /// <summary>
+        /// An edit in a page's bag (from the grid, the OPERATION editor or the "all pages" group)
+        /// is written to its chip.
+        /// </summary>
+        private void WriteEdit(object sender, EventArgs e)
+        {
+            PagePropertyBag bag = (PagePropertyBag)sender;
+            Run("Write " + bag.LastSelected.FieldInformation.Name, () => bag.WriteFvp(bag.LastSelected));
         }
 
         private static PropertyDescriptor OperationRow(PagePropertyBag bag)
