@@ -47,6 +47,8 @@ namespace PRINOMEX.Tests.MainWindow
                 {
                     form.Close();
                     form.Poller.Stop();
+                    foreach (IChip chip in hierarchy.AllChips.ToList())
+                        hierarchy.RemoveChip(chip);
                 }
             }
         }
