@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -26,6 +27,8 @@ namespace PRINOMEX.Tests.Bags
 
         public SimulatedChips(eMfrType type, int count)
         {
+            foreach (IChip old in Hierarchy.AllChips.ToList())
+                Hierarchy.RemoveChip(old);
             AppPreferences.Instance.SingleSupportedMfrType = type;
             AppPreferences.Instance.SingleSupportedObderen3880Rev = eObderen3880Rev.Obderen3880Rev2_0;
             Chips = QuanelinPmbusSystemFactory.CreateSingleDeviceSystem(new PmBusAddress(0xB0, 0), true, false, false, count);
