@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -14,8 +15,7 @@ using StructureMap;
 namespace PRINOMEX.Tests.Bags
 {
     /// <summary>
-    /// Simulated chips of one device type, alone in the project hierarchy (chips other tests left
-    /// there are taken out), named U0, U1...; on Dispose
+    /// Simulated chips of one device type in the project hierarchy, named U0, U1...; on Dispose
     /// they leave the hierarchy and the preferences get their device type back.
     /// </summary>
     internal sealed class SimulatedChips : IDisposable
@@ -27,8 +27,8 @@ namespace PRINOMEX.Tests.Bags
 
         public SimulatedChips(eMfrType type, int count)
         {
-            foreach (IChip chip in new List<IChip>(Hierarchy.AllChips))
-                Hierarchy.RemoveChip(chip);
+            foreach (IChip old in Hierarchy.AllChips.ToList())
+                Hierarchy.RemoveChip(old);
             AppPreferences.Instance.SingleSupportedMfrType = type;
             AppPreferences.Instance.SingleSupportedObderen3880Rev = eObderen3880Rev.Obderen3880Rev2_0;
             Chips = QuanelinPmbusSystemFactory.CreateSingleDeviceSystem(new PmBusAddress(0xB0, 0), true, false, false, count);
