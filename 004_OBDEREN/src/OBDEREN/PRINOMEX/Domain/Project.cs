@@ -12,12 +12,10 @@ namespace OBDEREN.PRINOMEX.Domain
     {
         [NonSerialized]
         private object mProjectLock = new object();
-        [NonSerialized]
         private IPmbusPhysicalChips mPhysicalChips;
         private IProjectDescription mDescription;
         private IProjectLocation mLocation;
         private IProjectDefinition mDefinition;
-        [NonSerialized]
         private IProjectConfigState mConfigState;
 
         public Project(IPmbusPhysicalChips chips, IProjectDescription description, IProjectLocation location, IProjectDefinition definition, IProjectConfigState configState)
