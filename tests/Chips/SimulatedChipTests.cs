@@ -70,6 +70,13 @@ namespace PRINOMEX.Tests.Chips
             page.VOUT_COMMAND = 2.0f;
             chip.Transport.RestoreUserAll(page.Address);
             Assert.Equal(1.25f, page.VOUT_COMMAND, 2);
+
+            // With PEC on, a write sent with a bad PEC is refused by the chip (a NACK).
+            chip.Transport.UsePec = true;
+            chip.Transport.TransmitBadPEC = true;
+            chip.Transport.FailOnNack = true;
+            Assert.ThrowsAny<System.Exception>(() => chip.Transport.WriteCommandValue(page.Address, QuanelinPmbusCommand.VOUT_COMMAND, Linear16(1.5f, page.Linear16Exponent)));
+            Assert.Equal(1.25f, page.VOUT_COMMAND, 2);
         }
 
         [Fact]
