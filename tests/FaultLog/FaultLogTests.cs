@@ -11,8 +11,15 @@ namespace PRINOMEX.Tests.FaultLog
     /// simulated chip keeps.
     /// </summary>
     [Collection("AppPreferences")]
-    public class FaultLogTests
+    public class FaultLogTests : IDisposable
     {
+        private readonly eMfrType _oldType = AppPreferences.Instance.SingleSupportedMfrType;
+
+        public void Dispose()
+        {
+            AppPreferences.Instance.SingleSupportedMfrType = _oldType;
+        }
+
         static IChip SimulatedChip(eMfrType type)
         {
             AppPreferences.Instance.SingleSupportedMfrType = type;
