@@ -7,7 +7,10 @@ using OBDEREN.PRINOMEX.Domain;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
 using OBDEREN.PRINOMEX.Engine;
 using OBDEREN.PRINOMEX.PropertyStuff;
+using OBDEREN.PRINOMEX.Workspace;
+using PRINOMEX.Domain;
 using PRINOMEX.Engine;
+using PRINOMEX.Persistence;
 using PRINOMEX.PropertyStuff;
 using StructureMap;
 
@@ -44,13 +47,26 @@ namespace OBDEREN.PRINOMEX
             mOperationEditor.SelectedValueChanged += (s, e) => WriteOperation(mOperationEditor.Value);
             StatusStrip statusStrip = new StatusStrip();
             statusStrip.Items.Add(mStatus);
+            IProjectRepository repository = ObjectFactory.GetInstance<IProjectRepository>();
             mMenu.Items.Add(Menu("&File",
+                Item("&Open project...", OpenProject),
+                Item("&Save project as...", () => Export("Save project", "Project files|*.xml", repository.SaveProject)),
+                Menu("&Export",
+                    Item("Text file...", () => Export("Export text file", "Text files|*.txt", repository.ExportProjectToTextFile)),
+                    Item("Production text file...", () => Export("Export production text file", "Text files|*.txt", repository.ExportProjectToProductionTextFile)),
+                    Item("Programming recipe file...", () => Export("Export programming recipe", "Text files|*.txt", repository.ExportProjectToProgrammingRecipeFile)),
+                    Item("ICT programming hex file...", () => Export("Export ICT programming hex file", "Intel-HEX files|*.hex", repository.ExportProjectToICTProgrammingHexFile)),
+                    Item("BPM programming hex file archive...", () => Export("Export BPM programming archive", "Zip files|*.zip", repository.ExportProjectToBPMProgrammingHexFileArchive)),
+                    Item("SVF file archive...", () => Export("Export SVF archive", "Zip files|*.zip", repository.ExportProjectToSvfFileArchive))),
                 Item("E&xit", Close)));
             mMenu.Items.Add(Menu("&Devices",
                 Item("&Read all from devices", ReadAll),
                 Item("&Write all to devices", WriteAll),
-                Item("&Verify", Verify)));
+                Item("&Verify", Verify),
+                Item("Read &fault log", ReadFaultLog)));
             mMenu.Items.Add(Menu("&Tools",
+                Item("&Design rule check", () => ShowDesignRuleResults(DesignRuleCheckRunner.CheckProject())),
+                Item("&Run script...", RunScript),
                 Item("&Preferences...", EditPreferences)));
             Panel right = new Panel { Dock = DockStyle.Fill };
             right.Controls.Add(mGrid);
@@ -67,9 +83,7 @@ namespace OBDEREN.PRINOMEX
             mHierarchy = ObjectFactory.GetInstance<IProjectHierarchy>();
             BuildChips(simulateCount);
             mPublisher.RegisterForSystemEvents(this);
-            foreach (IChip chip in mHierarchy.AllChips)
-                mPublisher.RegisterForChipEvents(this, chip);
-            FillTree();
+            Attach();
             if (mHierarchy.NumChips > 0)
             {
                 mPoller = new TelemetryPollThread(mHierarchy.GetTransport(), mHierarchy, null);
@@ -116,12 +130,17 @@ namespace OBDEREN.PRINOMEX
             mStatus.Text = string.Format("{0} chip(s)", chips.Count);
         }
 
-        private void FillTree()
+        /// <summary>
+        /// Follows the hierarchy's chips: their events, their bags' edits, the tree.
+        /// </summary>
+        private void Attach()
         {
             mTree.Nodes.Clear();
+            mGrid.SelectedObject = null;
             IPagePropertyRegistry registry = ObjectFactory.GetInstance<IPagePropertyRegistry>();
             foreach (IChip chip in mHierarchy.AllChips)
             {
+                mPublisher.RegisterForChipEvents(this, chip);
                 foreach (IDevicePage page in chip.DevicePages)
                 {
                     PagePropertyBag bag = registry.GetPageBag(page.PageRef);
@@ -199,9 +218,103 @@ namespace OBDEREN.PRINOMEX
             Run("Read all", () => ObjectFactory.GetInstance<IProjectConfigState>().ReadAllFromDevices());
         }
 
+        /// <summary>
+        /// Writes every register to the devices; the design rule check runs first when the
+        /// preferences ask for it, and its errors stop the write.
+        /// </summary>
         private void WriteAll()
         {
+            List<KeyValuePair<IPageRef, DRCResult>> failures;
+            if (!DesignRuleCheckRunner.PassesBeforeWriteAll(out failures))
+            {
+                ShowDesignRuleResults(failures);
+                mStatus.Text = "Write all: stopped by the design rule check";
+                return;
+            }
             Run("Write all", () => ObjectFactory.GetInstance<IProjectConfigState>().WriteAllToDevices());
+        }
+
+        private void ShowDesignRuleResults(List<KeyValuePair<IPageRef, DRCResult>> results)
+        {
+            IPhysicalPageRegirsty pages = ObjectFactory.GetInstance<IPhysicalPageRegirsty>();
+            ShowReport("Design rule check", results.Count == 0 ? "All design rules pass."
+                : string.Join(Environment.NewLine + Environment.NewLine, results.Select(r => string.Format("{0} {1} page {2}: {3}{4}{5}",
+                    r.Value.DesignRuleType, pages.GetPage(r.Key).Chip.Name, r.Key.PageNum, r.Value.Summary, Environment.NewLine, r.Value.Message))));
+        }
+
+        private IChip SelectedChip
+        {
+            get
+            {
+                TreeNode node = mTree.SelectedNode;
+                while (node != null && !(node.Tag is IChip))
+                    node = node.Parent;
+                return node == null ? null : (IChip)node.Tag;
+            }
+        }
+
+        private void ReadFaultLog()
+        {
+            IChip chip = SelectedChip;
+            if (chip == null)
+            {
+                mStatus.Text = "Read fault log: select a chip";
+                return;
+            }
+            Run("Read fault log", () =>
+            {
+                IMfrFaultLogReadResult log = chip.ReadFaultLog();
+                Form report = new Form { Text = "Fault log of " + chip.Name, Width = 800, Height = 600 };
+                report.Controls.Add(new RichTextBox { ReadOnly = true, Dock = DockStyle.Fill, Rtf = log.ToRtfString() });
+                report.Show();
+            });
+        }
+
+        private MyBooInterpreter mInterpreter;
+
+        /// <summary>
+        /// Runs a script file against the live project and shows what it printed, or its errors.
+        /// </summary>
+        private void RunScript()
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog { Title = "Run script", Filter = "Boo scripts|*.boo|All files|*.*" })
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                    return;
+                if (mInterpreter == null)
+                    mInterpreter = new MyBooInterpreter();
+                object result = mInterpreter.RunScript(System.IO.File.ReadAllText(dialog.FileName));
+                ShowReport("Script " + System.IO.Path.GetFileName(dialog.FileName), result is System.Collections.IEnumerable && !(result is string)
+                    ? string.Join(Environment.NewLine, ((System.Collections.IEnumerable)result).Cast<object>()) : Convert.ToString(result));
+            }
+        }
+
+        private void OpenProject()
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog { Title = "Open project", Filter = "Project files|*.xml|All files|*.*" })
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                    return;
+                IProjectRepository repository = ObjectFactory.GetInstance<IProjectRepository>();
+                string validity = null;
+                if (!repository.TestProjectValidity(dialog.FileName, ref validity))
+                {
+                    mStatus.Text = "Open project: " + validity;
+                    ShowReport("Open project", validity);
+                    return;
+                }
+                Run("Open project", () => repository.LoadProject(dialog.FileName));
+                Attach();
+            }
+        }
+
+        private void Export(string title, string filter, Action<PersistedProject> export)
+        {
+            using (SaveFileDialog dialog = new SaveFileDialog { Title = title, Filter = filter + "|All files|*.*" })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    Run(title, () => export(new PersistedProject(dialog.FileName, mHierarchy, ObjectFactory.GetInstance<IProjectConfigState>())));
+            }
         }
 
         /// <summary>
