@@ -31,6 +31,9 @@ namespace PRINOMEX.Tests.Project
             List<IChip> chips = SimProject.Build(2);
             Recorder rec = new Recorder();
             SimProject.Publisher.RegisterForSystemEvents(rec);
+            chips[1].Found = false;
+            foreach (IChip chip in chips)
+                chip.InvalidateStatus();
             double rate = AppPreferences.Instance.MaximumTelemetryUpdateRate;
             AppPreferences.Instance.MaximumTelemetryUpdateRate = 20;
             TelemetryPollThread poll = new TelemetryPollThread(SimProject.Hierarchy.GetTransport(), SimProject.Hierarchy, null);
@@ -38,6 +41,8 @@ namespace PRINOMEX.Tests.Project
             {
                 poll.Start(new List<IChip>());
                 Assert.True(SimProject.WaitFor(() => rec.Telemetry >= 2));
+                Assert.True(chips[0].StatusIsKnown);
+                Assert.False(chips[1].StatusIsKnown);
                 poll.Pause();
                 int paused = -1;
                 Assert.True(SimProject.WaitFor(() => { int now = paused; paused = rec.Telemetry; Thread.Sleep(400); return now == paused; }));
