@@ -86,6 +86,9 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
             if (value is string)
             {
                 string stringToParse = (string)value;
+                // The displayed form "(0x1E) flag, ..." is typed back as well as a bare hex value.
+                Match match = mHexRegex.Match(stringToParse);
+                if (match.Success) stringToParse = match.Groups[1].Value;
                 try
                 {
                     var ret = CachedEnumHelper.ParseHexEnumVal(typeof(T), stringToParse);
