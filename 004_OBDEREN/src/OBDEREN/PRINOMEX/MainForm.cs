@@ -84,10 +84,27 @@ namespace OBDEREN.PRINOMEX
             BuildChips(simulateCount);
             mPublisher.RegisterForSystemEvents(this);
             Attach();
+            mSimulatedClock.Interval = 100;
+            mSimulatedClock.Tick += (s, e) => AdvanceSimulatedTime(mSimulatedClock.Interval / 1000.0);
+            mSimulatedClock.Start();
             if (mHierarchy.NumChips > 0)
             {
                 mPoller = new TelemetryPollThread(mHierarchy.GetTransport(), mHierarchy, null);
                 mPoller.Start(new List<IChip>());
+            }
+        }
+
+        private readonly Timer mSimulatedClock = new Timer();
+
+        /// <summary>
+        /// The simulated chips run on their own clock: it follows the wall clock here.
+        /// </summary>
+        private void AdvanceSimulatedTime(double seconds)
+        {
+            lock (mHierarchy.Locker)
+            {
+                foreach (IChip chip in mHierarchy.AllChips.OfType<QuanelinPmbusSystemFactory.QuanelinPmbusSimulatedSystem>())
+                    chip.Wait(seconds);
             }
         }
 
@@ -151,9 +168,22 @@ namespace OBDEREN.PRINOMEX
                 chipNode.Tag = chip;
                 chipNode.Nodes.Add("All pages").Tag = chip.DevicePages;
                 foreach (IDevicePage page in chip.DevicePages)
-                    chipNode.Nodes.Add(string.Format("Page {0} {1}", page.PageRef.PageNum, page.Name)).Tag = page;
+                {
+                    TreeNode pageNode = chipNode.Nodes.Add(string.Format("Page {0} {1}", page.PageRef.PageNum, page.Name));
+                    pageNode.Tag = page;
+                    pageNode.Nodes.Add("Live device").Tag = new LiveDevice { Page = page };
+                }
                 chipNode.Expand();
             }
+        }
+
+        /// <summary>
+        /// A page shown as the device object itself: its properties read and write the device
+        /// at once (OPERATION through its OperationTypeEditor).
+        /// </summary>
+        private class LiveDevice
+        {
+            public IDevicePage Page;
         }
 
         private IDevicePage SelectedPage { get { return mTree.SelectedNode == null ? null : mTree.SelectedNode.Tag as IDevicePage; } }
@@ -176,6 +206,8 @@ namespace OBDEREN.PRINOMEX
                     mOperationEditor.Visible = true;
                 }
             }
+            else if (tag is LiveDevice)
+                mGrid.SelectedObject = ((LiveDevice)tag).Page;
             else if (tag is IEnumerable<IDevicePage>)
             {
                 GroupRepresentativePropertyBag group = new GroupRepresentativePropertyBag();
@@ -386,6 +418,7 @@ namespace OBDEREN.PRINOMEX
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
+            mSimulatedClock.Stop();
             if (mPoller != null)
                 mPoller.Stop();
             base.OnFormClosed(e);
@@ -417,7 +450,9 @@ namespace OBDEREN.PRINOMEX
 
         public void NotifyTelemetryStatusUpdated()
         {
-            mGrid.Refresh();
+            // A repaint reads the shown rows again; a Refresh would rebuild the grid and lose the
+            // row being edited.
+            mGrid.Invalidate(true);
             ShowStatus();
         }
 

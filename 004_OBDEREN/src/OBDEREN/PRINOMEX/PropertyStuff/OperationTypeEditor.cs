@@ -97,6 +97,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
             if (mEditorService != null)
             {
                 QuanelinPmbusOperation quanelinPmbusOperation = new QuanelinPmbusOperation();
+                quanelinPmbusOperation.Value = (eOperation)value;
 
                 quanelinPmbusOperation.ValueChanged += new EventHandler(ctl_ValueChanged);
                 // Blocks until the drop-down closes; the ValueChanged handler closes it as soon as
