@@ -30,9 +30,11 @@ namespace OBDEREN.PRINOMEX
         private IProjectHierarchy mHierarchy;
         private IPmbusEventPublisher mPublisher;
         private TelemetryPollThread mPoller;
+        private readonly int mSimulateCount;
 
         public MainForm(int simulateCount)
         {
+            mSimulateCount = simulateCount;
             Text = "PRINOMEX";
             Width = 1000;
             Height = 700;
@@ -67,6 +69,9 @@ namespace OBDEREN.PRINOMEX
             mMenu.Items.Add(Menu("&Tools",
                 Item("&Design rule check", () => ShowDesignRuleResults(DesignRuleCheckRunner.CheckProject())),
                 Item("&Run script...", RunScript),
+                Menu("De&vice type", Enum.GetValues(typeof(eGUIPromptMfrType)).Cast<eGUIPromptMfrType>()
+                    .Select(t => (ToolStripItem)Item(t.ToString(), () => SetDevice(new AppPreferences.MfrDescription(t, t.ToString(), "", eReleaseStatus.Public)))).ToArray()),
+                Item("Register &map file...", OpenRegisterMap),
                 Item("&Preferences...", EditPreferences)));
             Panel right = new Panel { Dock = DockStyle.Fill };
             right.Controls.Add(mGrid);
@@ -318,6 +323,38 @@ namespace OBDEREN.PRINOMEX
                 object result = mInterpreter.RunScript(System.IO.File.ReadAllText(dialog.FileName));
                 ShowReport("Script " + System.IO.Path.GetFileName(dialog.FileName), result is System.Collections.IEnumerable && !(result is string)
                     ? string.Join(Environment.NewLine, ((System.Collections.IEnumerable)result).Cast<object>()) : Convert.ToString(result));
+            }
+        }
+
+        /// <summary>
+        /// Makes the chips of the project of the given device type: the preferences keep it, and
+        /// the chips are built again.
+        /// </summary>
+        private void SetDevice(AppPreferences.MfrDescription device)
+        {
+            AppPreferences.Instance.SelectedMfrDescription = device;
+            AppPreferences.Instance.SingleSupportedMfrType = device.MfrType;
+            AppPreferences.Instance.SingleSupportedObderen2978Rev = device.SingleSupportedObderen2978Rev;
+            AppPreferences.Instance.SingleSupportedObderen3880Rev = device.SingleSupportedObderen3880Rev;
+            AppPreferences.Instance.SaveToPersistence();
+            lock (mHierarchy.Locker)
+            {
+                foreach (IChip chip in mHierarchy.AllChips.ToList())
+                    mHierarchy.RemoveChip(chip);
+                BuildChips(mSimulateCount);
+            }
+            Attach();
+        }
+
+        private void OpenRegisterMap()
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog { Title = "Register map", Filter = "Register maps|*.xml|All files|*.*" })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    Linear.Common.RegisterMapping.XmlChipDef map = Linear.Common.RegisterMapping.XmlChipDef.CreateFromFile(dialog.FileName);
+                    SetDevice(new AppPreferences.MfrDescription(eGUIPromptMfrType.XmlDefinedDevice, map.ChipName, "Register map", eReleaseStatus.Public) { XmlChipDef = map });
+                }
             }
         }
 
