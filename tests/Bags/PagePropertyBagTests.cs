@@ -77,6 +77,7 @@ namespace PRINOMEX.Tests.Bags
         [InlineData("VOUT_UV_FAULT_RESPONSE", "(0x80)", 0x80, "(0x80) Immediate_Off,No_Retry")]
         [InlineData("ON_OFF_CONFIG", "(0x1A) use_pmbus", 0x1A, "(0x1A)")]
         [InlineData("MFR_I2C_BASE_ADDRESS_OBDEREN2978", "0x4F", 0x4F, "0x4F")]
+        [InlineData("MFR_CONFIG_OBDEREN2978", "0x0090", 0x90, "(0x0090)")]
         [InlineData("VOUT_MODE", "(0x14)", 0x14, "(0x14) Linear, -12")]
         public void ConvertersTurnTextIntoTheRegisterAndBack(string register, string typed, int raw, string shown)
         {

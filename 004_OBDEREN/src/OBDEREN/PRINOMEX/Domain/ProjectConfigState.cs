@@ -1184,6 +1184,9 @@ namespace OBDEREN.PRINOMEX.Domain
                 if(_masterFieldList == null || this._masterFieldListMfrType != AppPreferences.Instance.SingleSupportedMfrType)
                 {
                     this.buildMasterFieldList();
+                    // The defaults below come from the first pair built of each name, which must
+                    // be one of the new chip type.
+                    mAllUserCommands.Clear();
                 }
 
                 // If this page already has an entry in the current values, the existing dictionary

@@ -73,8 +73,16 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                     uint wordValue = Convert.ToUInt32(value as string, 16);
                     // Only the low 12 bits are kept, e.g. "1A2B3" becomes 0x2B3.
                     wordValue = wordValue & 0x0FFFu;
-                    // The grid row must belong to a value wrapper; a null context or a different
-                    // instance type also falls into the catch.
+                    // A page bag in the grid gets the new word in a copy of its MFR_CONFIG value.
+                    PagePropertyBag bag = context.Instance as PagePropertyBag;
+                    if (bag != null)
+                    {
+                        PmBusDataValue copy = new PmBusDataValue(bag.GetFieldValue(QuanelinPmbusCommand.MFR_CONFIG_OBDEREN2978.Name).CurrentValue);
+                        copy.MfrConfigObderen2978Value.SetValue((ushort)wordValue);
+                        return copy.MfrConfigObderen2978Value;
+                    }
+                    // Otherwise the grid row must belong to a value wrapper; a null context or a
+                    // different instance type also falls into the catch.
                     MfrConfigObderen2978ValueWrapper theWrapper = (MfrConfigObderen2978ValueWrapper)context.Instance;
 
                     // Updates the wrapper's existing value in place and returns that same object
