@@ -27,7 +27,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 {
                     if (fvp != changingFvp)
                     {
-                        fvp.CopyValueFrom(changingFvp);
+                        copy(fvp, changingFvp);
                     }
                 }
             }
@@ -35,6 +35,11 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             {
                 _syncing = false;
             }
+        }
+
+        protected virtual void copy(FieldValuePair target, FieldValuePair source)
+        {
+            target.CopyValueFrom(source);
         }
     }
 }

@@ -6,34 +6,16 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
     /// Keeps VOUT_MAX equal on every channel of a rail. VOUT_MAX is an absolute limit, so the value
     /// itself is copied, never rescaled to another channel's VOUT_COMMAND.
     /// </summary>
-    public class BindingRuleSyncVoutMaxAcrossList : BindingRuleGroupBase
+    public class BindingRuleSyncVoutMaxAcrossList : BindingRuleSyncRegisterAcrossList
     {
-        private bool _syncing = false;
-
         public BindingRuleSyncVoutMaxAcrossList(List<FieldValuePair> fvps)
             : base(fvps)
         {
         }
 
-        protected override void anyInGroupChanged(FieldValuePair changingFvp)
+        protected override void copy(FieldValuePair target, FieldValuePair source)
         {
-            if (_syncing)
-                return;
-            _syncing = true;
-            try
-            {
-                foreach (FieldValuePair fvp in _fvps)
-                {
-                    if (fvp != changingFvp)
-                    {
-                        fvp.CurrentValue.CopyFrom(changingFvp.CurrentValue);
-                    }
-                }
-            }
-            finally
-            {
-                _syncing = false;
-            }
+            target.CurrentValue.CopyFrom(source.CurrentValue);
         }
     }
 }
