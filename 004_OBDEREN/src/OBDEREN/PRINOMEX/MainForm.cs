@@ -113,15 +113,11 @@ namespace OBDEREN.PRINOMEX
             }
         }
 
-        public IProjectHierarchy Hierarchy { get { return mHierarchy; } }
-
         public TelemetryPollThread Poller { get { return mPoller; } }
 
         public VisualHint.SmartPropertyGrid.PropertyGrid Grid { get { return mGrid; } }
 
         public TreeView ChipTree { get { return mTree; } }
-
-        public string StatusText { get { return mStatus.Text; } }
 
         /// <summary>
         /// Simulated chips of the preferences' device type, or the chips found on the DC590 bus.
@@ -394,7 +390,7 @@ namespace OBDEREN.PRINOMEX
         {
             Run("Verify", () =>
             {
-                IChip selected = mTree.SelectedNode == null ? null : (mTree.SelectedNode.Tag as IChip ?? (mTree.SelectedNode.Parent == null ? null : mTree.SelectedNode.Parent.Tag as IChip));
+                IChip selected = SelectedChip;
                 List<PagePropertyBag.FieldValueCompare> differences = new List<PagePropertyBag.FieldValueCompare>();
                 foreach (IChip chip in mHierarchy.AllChips)
                 {
@@ -413,7 +409,7 @@ namespace OBDEREN.PRINOMEX
         /// <summary>
         /// Shows a job's text result in a window of its own.
         /// </summary>
-        public static void ShowReport(string title, string text)
+        private static void ShowReport(string title, string text)
         {
             Form report = new Form { Text = title, Width = 700, Height = 500 };
             report.Controls.Add(new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, Text = text });
