@@ -26,6 +26,8 @@ namespace OBDEREN.PRINOMEX
         private readonly VisualHint.SmartPropertyGrid.PropertyGrid mGrid = new VisualHint.SmartPropertyGrid.PropertyGrid();
         private readonly QuanelinPmbusOperationEditor mOperationEditor = new QuanelinPmbusOperationEditor();
         private readonly ToolStripStatusLabel mStatus = new ToolStripStatusLabel();
+        private readonly ToolStripStatusLabel mResult = new ToolStripStatusLabel();
+        private readonly ToolStripMenuItem mOnline = new ToolStripMenuItem("&Online") { CheckOnClick = true };
         private readonly MenuStrip mMenu = new MenuStrip();
         private IProjectHierarchy mHierarchy;
         private IPmbusEventPublisher mPublisher;
@@ -44,20 +46,25 @@ namespace OBDEREN.PRINOMEX
             mTree.HideSelection = false;
             mTree.AfterSelect += (s, e) => ShowSelected();
             mGrid.Dock = DockStyle.Fill;
+            mGrid.PropertyValueChanged += (s, e) => SetTopRow(e.ChangedItem);
             mOperationEditor.Dock = DockStyle.Top;
             mOperationEditor.Visible = false;
             mOperationEditor.SelectedValueChanged += (s, e) => WriteOperation(mOperationEditor.Value);
             StatusStrip statusStrip = new StatusStrip();
             statusStrip.Items.Add(mStatus);
+            statusStrip.Items.Add(mResult);
+            mOnline.Click += (s, e) => mHierarchy.SetOnline(mOnline.Checked);
             IProjectRepository repository = ObjectFactory.GetInstance<IProjectRepository>();
             mMenu.Items.Add(Menu("&File",
                 Item("&Open project...", OpenProject),
                 Item("&Save project as...", () => Export("Save project", "Project files|*.xml", repository.SaveProject)),
+                Item("&Import text file...", ImportTextFile),
                 Menu("&Export",
                     Item("Text file...", () => Export("Export text file", "Text files|*.txt", repository.ExportProjectToTextFile)),
                     Item("Production text file...", () => Export("Export production text file", "Text files|*.txt", repository.ExportProjectToProductionTextFile)),
                     Item("Programming recipe file...", () => Export("Export programming recipe", "Text files|*.txt", repository.ExportProjectToProgrammingRecipeFile)),
                     Item("ICT programming hex file...", () => Export("Export ICT programming hex file", "Intel-HEX files|*.hex", repository.ExportProjectToICTProgrammingHexFile)),
+                    Item("OEM programming hex file...", ExportOemHex),
                     Item("BPM programming hex file archive...", () => Export("Export BPM programming archive", "Zip files|*.zip", repository.ExportProjectToBPMProgrammingHexFileArchive)),
                     Item("SVF file archive...", () => Export("Export SVF archive", "Zip files|*.zip", repository.ExportProjectToSvfFileArchive))),
                 Item("E&xit", Close)));
@@ -65,13 +72,16 @@ namespace OBDEREN.PRINOMEX
                 Item("&Read all from devices", ReadAll),
                 Item("&Write all to devices", WriteAll),
                 Item("&Verify", Verify),
-                Item("Read &fault log", ReadFaultLog)));
+                Item("Read &fault log", ReadFaultLog),
+                mOnline));
             mMenu.Items.Add(Menu("&Tools",
                 Item("&Design rule check", () => ShowDesignRuleResults(DesignRuleCheckRunner.CheckProject())),
                 Item("&Run script...", RunScript),
                 Menu("De&vice type", Enum.GetValues(typeof(eGUIPromptMfrType)).Cast<eGUIPromptMfrType>()
-                    .Select(t => (ToolStripItem)Item(t.ToString(), () => SetDevice(new AppPreferences.MfrDescription(t, t.ToString(), "", eReleaseStatus.Public)))).ToArray()),
+                    .Where(t => t != eGUIPromptMfrType.XmlDefinedDevice).Select(t => (ToolStripItem)Item(t.ToString(), () => SetDevice(new AppPreferences.MfrDescription(t, t.ToString(), "", eReleaseStatus.Public)))).ToArray()),
                 Item("Register &map file...", OpenRegisterMap),
+                Menu("&Tracking constraint", Enum.GetValues(typeof(AppPreferences.eTrackingConstraint)).Cast<AppPreferences.eTrackingConstraint>()
+                    .Select(t => (ToolStripItem)Item(t.ToString(), () => { AppPreferences.Instance.TrackingConstraint = t; AppPreferences.Instance.SaveToPersistence(); })).ToArray()),
                 Item("&Preferences...", EditPreferences)));
             Panel right = new Panel { Dock = DockStyle.Fill };
             right.Controls.Add(mGrid);
@@ -133,7 +143,7 @@ namespace OBDEREN.PRINOMEX
             }
             catch (Exception ex)
             {
-                mStatus.Text = ex.Message;
+                mResult.Text = ex.Message;
                 return;
             }
             IPagePropertyRegistry registry = ObjectFactory.GetInstance<IPagePropertyRegistry>();
@@ -145,14 +155,17 @@ namespace OBDEREN.PRINOMEX
                     registry.GetPageBag(page.PageRef);
                 mPublisher.MarkAsFound(chip);
             }
-            mStatus.Text = string.Format("{0} chip(s)", chips.Count);
+            mResult.Text = string.Format("{0} chip(s)", chips.Count);
         }
 
         /// <summary>
-        /// Follows the hierarchy's chips: their events, their bags' edits, the tree.
+        /// Follows the hierarchy's chips: their events, their bags' edits, the tree; the project
+        /// of the read-all and write-all jobs is built from them.
         /// </summary>
         private void Attach()
         {
+            new EmptyProjectFactory().CreateNew(mHierarchy.AllChips.ToList());
+            mOnline.Checked = mHierarchy.AnyOnline;
             mTree.Nodes.Clear();
             mGrid.SelectedObject = null;
             IPagePropertyRegistry registry = ObjectFactory.GetInstance<IPagePropertyRegistry>();
@@ -241,6 +254,19 @@ namespace OBDEREN.PRINOMEX
             Run("Write " + bag.LastSelected.FieldInformation.Name, () => bag.WriteFvp(bag.LastSelected));
         }
 
+        /// <summary>
+        /// The grid changes a sub-row's value object in place and never sets its row; the row is
+        /// set with it here, as an edit of the row itself would be, so the change reaches the chip.
+        /// </summary>
+        private void SetTopRow(GridItem changed)
+        {
+            GridItem row = changed;
+            while (row.Parent != null && row.Parent.GridItemType == GridItemType.Property)
+                row = row.Parent;
+            if (row != changed)
+                row.PropertyDescriptor.SetValue(mGrid.SelectedObject, row.Value);
+        }
+
         private static PropertyDescriptor OperationRow(PagePropertyBag bag)
         {
             return ((ICustomTypeDescriptor)bag).GetProperties()["OPERATION"];
@@ -261,7 +287,7 @@ namespace OBDEREN.PRINOMEX
             if (!DesignRuleCheckRunner.PassesBeforeWriteAll(out failures))
             {
                 ShowDesignRuleResults(failures);
-                mStatus.Text = "Write all: stopped by the design rule check";
+                mResult.Text = "Write all: stopped by the design rule check";
                 return;
             }
             Run("Write all", () => ObjectFactory.GetInstance<IProjectConfigState>().WriteAllToDevices());
@@ -291,7 +317,7 @@ namespace OBDEREN.PRINOMEX
             IChip chip = SelectedChip;
             if (chip == null)
             {
-                mStatus.Text = "Read fault log: select a chip";
+                mResult.Text = "Read fault log: select a chip";
                 return;
             }
             Run("Read fault log", () =>
@@ -346,11 +372,20 @@ namespace OBDEREN.PRINOMEX
         {
             using (OpenFileDialog dialog = new OpenFileDialog { Title = "Register map", Filter = "Register maps|*.xml|All files|*.*" })
             {
-                if (dialog.ShowDialog(this) == DialogResult.OK)
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                    return;
+                Linear.Common.RegisterMapping.XmlChipDef map;
+                try
                 {
-                    Linear.Common.RegisterMapping.XmlChipDef map = Linear.Common.RegisterMapping.XmlChipDef.CreateFromFile(dialog.FileName);
-                    SetDevice(new AppPreferences.MfrDescription(eGUIPromptMfrType.XmlDefinedDevice, map.ChipName, "Register map", eReleaseStatus.Public) { XmlChipDef = map });
+                    map = Linear.Common.RegisterMapping.XmlChipDef.CreateFromFile(dialog.FileName);
                 }
+                catch (Exception ex)
+                {
+                    mResult.Text = "Register map file: " + ex.Message;
+                    ShowReport("Register map file", ex.Message);
+                    return;
+                }
+                SetDevice(new AppPreferences.MfrDescription(eGUIPromptMfrType.XmlDefinedDevice, map.ChipName, "Register map", eReleaseStatus.Public) { XmlChipDef = map });
             }
         }
 
@@ -364,13 +399,51 @@ namespace OBDEREN.PRINOMEX
                 string validity = null;
                 if (!repository.TestProjectValidity(dialog.FileName, ref validity))
                 {
-                    mStatus.Text = "Open project: " + validity;
+                    mResult.Text = "Open project: " + validity;
                     ShowReport("Open project", validity);
                     return;
                 }
                 Run("Open project", () => repository.LoadProject(dialog.FileName));
                 Attach();
             }
+        }
+
+        /// <summary>
+        /// Loads a listing written by Export > Text file as Open project loads a project file.
+        /// </summary>
+        private void ImportTextFile()
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog { Title = "Import text file", Filter = "Text files|*.txt|All files|*.*" })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    ImportTextFile(dialog.FileName);
+            }
+        }
+
+        public void ImportTextFile(string fileName)
+        {
+            Run("Import text file", () =>
+            {
+                Linear.Common.ProjectConfig.V3.ProjectConfig cfg = ObjectFactory.GetInstance<IProjectRepository>().ImportTextFile(fileName);
+                mHierarchy.RebuildFrom(ConfigFileProjectHierarchyRegistry.Instance[cfg]);
+                ObjectFactory.GetInstance<IProjectConfigState>().CopyFrom(cfg);
+            });
+            Attach();
+        }
+
+        private void ExportOemHex()
+        {
+            IChip chip = SelectedChip;
+            if (chip == null)
+            {
+                mResult.Text = "Export OEM programming hex file: select a chip";
+                return;
+            }
+            Export("Export OEM programming hex file", "Intel-HEX files|*.hex", p =>
+            {
+                using (System.IO.StreamWriter sw = new System.IO.StreamWriter(p.Filename))
+                    ObjectFactory.GetInstance<IProjectRepository>().ExportProjectToOEMProgrammingHexStream(p, p.Hierarchy.AllChips.First(c => c.ChipId == chip.ChipId), sw);
+            });
         }
 
         private void Export(string title, string filter, Action<PersistedProject> export)
@@ -440,11 +513,11 @@ namespace OBDEREN.PRINOMEX
             try
             {
                 action();
-                mStatus.Text = job + ": done";
+                mResult.Text = job + ": done";
             }
             catch (Exception ex)
             {
-                mStatus.Text = job + ": " + ex.Message;
+                mResult.Text = job + ": " + ex.Message;
             }
             mGrid.Refresh();
         }
@@ -484,8 +557,10 @@ namespace OBDEREN.PRINOMEX
         public void NotifyTelemetryStatusUpdated()
         {
             // A repaint reads the shown rows again; a Refresh would rebuild the grid and lose the
-            // row being edited.
-            mGrid.Invalidate(true);
+            // row being edited and the scroll position. Mono's Invalidate(true) reaches only the
+            // grid's own children, so the rows' view inside them is invalidated through them.
+            foreach (Control child in mGrid.Controls)
+                child.Invalidate(true);
             ShowStatus();
         }
 

@@ -667,6 +667,15 @@ namespace PRINOMEX.PropertyStuff
 			set { _singleSupportedMfrType = value; }
 		}
 
+		/// <summary>
+		/// A register-map device is not kept: its map is not saved, so the next start could not
+		/// build it.
+		/// </summary>
+		public bool ShouldSerializeSingleSupportedMfrType()
+		{
+			return _singleSupportedMfrType != eMfrType.XmlDefinedDevice;
+		}
+
 		[Browsable(false)]
 		public int DefaultVOutModeExponent
 		{

@@ -75,11 +75,15 @@ namespace OBDEREN.PRINOMEX.Workspace
             return cfg;
         }
 
+        /// <summary>
+        /// The project is converted before the file is created, so a failed save leaves no file.
+        /// </summary>
         public void SaveProject(PersistedProject p)
         {
-            using (FileStream fs = new FileStream(p.Filename, FileMode.Create))
+            using (MemoryStream ms = new MemoryStream())
             {
-                SaveProjectToStream(p, fs);
+                SaveProjectToStream(p, ms);
+                File.WriteAllBytes(p.Filename, ms.ToArray());
             }
         }
 
