@@ -88,12 +88,12 @@ namespace PRINOMEX.Tests.Drc
         public void ChannelSetAndRangeRulesCheckOnlyTheirPages()
         {
             // MFR_CONFIG bit 9 adc_hires (only on odd channels), bit 3 voen_wpu_en (only on 0-3).
-            // adc_hires is set on every page here, so the Rev 2.0 filter keeps these paged failures.
+            // The Rev 2.0 filter drops the paged failures of a page with adc_hires set (page 2 here).
             Set(0, 2, QuanelinPmbusCommand.MFR_CONFIG_OBDEREN2978, 0x0280);
             Set(0, 3, QuanelinPmbusCommand.MFR_CONFIG_OBDEREN2978, 0x0288);
-            Set(0, 5, QuanelinPmbusCommand.MFR_CONFIG_OBDEREN2978, 0x0288);
+            Set(0, 5, QuanelinPmbusCommand.MFR_CONFIG_OBDEREN2978, 0x0088);
 
-            Assert.Equal(new[] { "2 Error Cannot set Mfr_config_adc_hires=1 for even channels", "5 Error Cannot set Mfr_config_voen_wpu_en=1 for channels 4-7" },
+            Assert.Equal(new[] { "5 Error Cannot set Mfr_config_voen_wpu_en=1 for channels 4-7" },
                 Found(Check(eObderen2978Rev.Obderen2978Rev2_0)));
 
             Set(0, 2, QuanelinPmbusCommand.MFR_CONFIG_OBDEREN2978, 0x0080);
@@ -102,18 +102,20 @@ namespace PRINOMEX.Tests.Drc
         }
 
         [Fact]
-        public void FilterReturningTrueDropsTheFailure()
+        public void FilterReturningFalseDropsTheFailure()
         {
-            // Obderen2978Rev20Commands' filter returns true (drop, as ICustomCommands says) for
-            // global rules and for pages without adc_hires.
-            Set(0, 3, QuanelinPmbusCommand.VOUT_COMMAND, 0x2400);
+            // Obderen2978Rev20Commands' filter returns false (drop, as ICustomCommands says) for
+            // paged rules on pages with adc_hires, true (keep) otherwise.
+            Set(0, 1, QuanelinPmbusCommand.VOUT_MARGIN_HIGH, 0x2666); // 1.2 V: +20 %, above both OV limits
+            Set(0, 3, QuanelinPmbusCommand.VOUT_MARGIN_HIGH, 0x2666);
             Set(1, 0, QuanelinPmbusCommand.OT_FAULT_LIMIT, PmBusDataValue.CreateLinearFloat5_11(-5f).RawUShortVal);
-            Assert.Empty(Check(eObderen2978Rev.Obderen2978Rev2_0));
+            Assert.Contains("3 Error VOUT_MARGIN_HIGH >= VOUT_OV_FAULT_LIMIT", Found(Check(eObderen2978Rev.Obderen2978Rev2_0)));
 
             Set(0, 3, QuanelinPmbusCommand.MFR_CONFIG_OBDEREN2978, 0x0280);
             var failures = Check(eObderen2978Rev.Obderen2978Rev2_0);
-            Assert.Contains("3 Error VOUT_OV_FAULT_LIMIT <= VOUT_COMMAND", Found(failures));
-            Assert.DoesNotContain(failures, f => f.Value.Summary.StartsWith("OT_FAULT"));
+            Assert.DoesNotContain(failures, f => f.Key.Equals(Page(0, 3).PageRef));
+            Assert.Contains("1 Error VOUT_MARGIN_HIGH >= VOUT_OV_FAULT_LIMIT", Found(failures));
+            Assert.Contains(failures, f => f.Value.Summary.StartsWith("OT_FAULT"));
         }
 
         [Fact]

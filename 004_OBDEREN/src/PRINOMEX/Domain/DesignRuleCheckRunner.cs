@@ -47,8 +47,8 @@ namespace PRINOMEX.Domain
                     DRCResult result = null;
                     if (rule.IsGood(bag, ref result))
                         continue;
-                    // As ICustomCommands says: a filter returning true drops the failure.
-                    if (filter != null && filter(bag, rule))
+                    // As ICustomCommands says: a filter returning false drops the failure.
+                    if (filter != null && !filter(bag, rule))
                         continue;
                     failures.Add(new KeyValuePair<IPageRef, DRCResult>(bag.PageRef, result));
                 }

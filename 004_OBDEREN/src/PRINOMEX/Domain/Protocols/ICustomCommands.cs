@@ -7,7 +7,7 @@ using PRINOMEX.Domain.Protocols;
 namespace PRINOMEX.Domain.Protocols
 {
     /// <summary>
-    /// Returning true drops that rule's failure for the given page bag.
+    /// Returning true keeps that rule's failure for the given page bag, false drops it.
     /// </summary>
     public delegate bool DesignRuleFailureFilter(PagePropertyBag bag, DesignRuleCheckBase rule);
        
