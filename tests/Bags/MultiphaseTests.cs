@@ -1,7 +1,11 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Xml;
 using Linear.Common.ProjectConfig.V3;
 using OBDEREN.PRINOMEX.Domain;
 using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
+using OBDEREN.PRINOMEX.Workspace;
+using PRINOMEX.Persistence;
 using StructureMap;
 using Xunit;
 
@@ -11,7 +15,7 @@ namespace PRINOMEX.Tests.Bags
     {
         static MultiPhaseConfigV3 TwoPhaseRailOnU0()
         {
-            var rail = new MultiphaseRailGroupV3Config("VCORE", "U0:0,U0:1", 2, false, 0x40, 20f, "U0:1", 0.5f, 3900f, "1", true);
+            var rail = new MultiphaseRailGroupV3Config("VCORE", "U0:0,U0:1", 2, false, 0x40, 20f, "U0:1", 0.5f, 3900f, "1", true, true, 1f);
             var chip = new MultiphaseChipConfigV3("U0", 0x58, "500", "Phase90_270", true);
             return MultiPhaseConfigV3.Create(new List<MultiphaseRailGroupV3Config> { rail }, new List<MultiphaseChipConfigV3> { chip });
         }
@@ -43,6 +47,30 @@ namespace PRINOMEX.Tests.Bags
                 SimulatedChips.Edit(sim.Bag(0, 0), "VOUT_COMMAND", 1.1f);
                 Assert.Equal(1.1f, sim.Bag(0, 1).VoutValue, 3);
                 Assert.Equal(sim.Bag(0, 0).GetFieldValue("VOUT_COMMAND").CurrentValue.ValueAsInt32, sim.Bag(0, 1).GetFieldValue("VOUT_COMMAND").CurrentValue.ValueAsInt32);
+            }
+        }
+
+        [Fact]
+        public void SavedRailKeepsItsNominalVoltageAndLowRange()
+        {
+            using (var sim = new SimulatedChips(eMfrType.Obderen3880, 1))
+            {
+                var state = (ProjectConfigState)ObjectFactory.GetInstance<IProjectConfigState>();
+                var project = new PersistedProject("", sim.Hierarchy, state);
+                ProjectConfig opened = ConverterPageBagToV3.GetConfig(project.Hierarchy, state);
+                opened.MultiPhaseConfigV3 = TwoPhaseRailOnU0();
+                state.CopyFrom(opened);
+
+                var file = new MemoryStream();
+                ObjectFactory.GetInstance<IProjectRepository>().SaveProjectToStream(project, file);
+                file.Position = 0;
+                var saved = new ProjectConfig();
+                saved.ReadXml(XmlReader.Create(file), file);
+                opened.MultiPhaseConfigV3 = null;
+                state.CopyFrom(opened);
+
+                Assert.Equal(1f, saved.MultiPhaseConfigV3.RailGroupsV3Config[0].NominalRailVoltage);
+                Assert.True(saved.MultiPhaseConfigV3.RailGroupsV3Config[0].UseVoutLowRange);
             }
         }
     }

@@ -179,7 +179,7 @@ namespace PRINOMEX
 
             var config3 = new MultiphaseRailGroupV3Config(group.RailName, member, group.NumberOfPhases, 
                 group.ManagePhases, group.SevenBitRailAddress, group.RailCurrentLimitInAmps = group.RailCurrentLimitInAmps, 
-                servoStr, group.IoutCalGainInmOhms, group.IoutTcInPpm, group.PwmMode.ToString(), group.IlimitUsesHiRange);
+                servoStr, group.IoutCalGainInmOhms, group.IoutTcInPpm, group.PwmMode.ToString(), group.IlimitUsesHiRange, group.UseVoutLowRange, group.NominalRailVoltage);
             return config3;
         }
 

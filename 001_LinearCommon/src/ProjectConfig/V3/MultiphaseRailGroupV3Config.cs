@@ -109,10 +109,10 @@ namespace Linear.Common.ProjectConfig.V3
         /// <param name="ioutTcInPpm">The current gain, should only be used with IMVP3 chips. For all other chips set this to zero.</param>
         /// <param name="pwmMode">The string description of the pwm mode to use.</param>
         /// <param name="ilimitUsesHiRange">If true, uses register 39 to set ilimit when supporing. If false, uses the normal method for setting ilimit.</param>
-        public MultiphaseRailGroupV3Config(string railName, string memberChannels, int numberOfPhases, bool managePhases, byte railAddress, float railCurrentLimitInAmps, string servoChannel, float ioutCalGainInmOhms, float ioutTcInPpm, string pwmMode, bool ilimitUsesHiRange)
+        /// <param name="useVoutLowRange">True if Vout low range should be enabled.</param>
+        /// <param name="nominalRailVoltage">The nominal or desired operating voltage for this rail.</param>
+        public MultiphaseRailGroupV3Config(string railName, string memberChannels, int numberOfPhases, bool managePhases, byte railAddress, float railCurrentLimitInAmps, string servoChannel, float ioutCalGainInmOhms, float ioutTcInPpm, string pwmMode, bool ilimitUsesHiRange, bool useVoutLowRange, float nominalRailVoltage)
         {
-            // UseVoutLowRange and NominalRailVoltage are not set by this constructor. They stay
-            // false and 0 unless read from XML.
             this._railName = railName;
             this._memberChannels = memberChannels;
             this._numberOfPhases = numberOfPhases;
@@ -124,6 +124,8 @@ namespace Linear.Common.ProjectConfig.V3
             this._ioutTCInPpm = ioutTcInPpm;
             this._pwmMode = pwmMode;
             this._ilimitUsesHiRange = ilimitUsesHiRange;
+            this._useVoutLowRange = useVoutLowRange;
+            this._nominalRailVoltage = nominalRailVoltage;
         }
 
         /// <summary>
