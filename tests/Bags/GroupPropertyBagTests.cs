@@ -49,6 +49,17 @@ namespace PRINOMEX.Tests.Bags
             Assert.Equal(20f, (float)TypeDescriptor.GetProperties(group)["TON_RISE"].GetValue(group), 3);
         }
 
+        [Fact]
+        public void VoutRowShowsTheFirstPageValue()
+        {
+            PagePropertyBag a = PagePropertyBagTests.NewBag();
+            SimulatedChips.Edit(a, "VOUT_COMMAND", 1.2f);
+            var group = new GroupRepresentativePropertyBag();
+            group.SetConstituents(new List<PagePropertyBag> { a, PagePropertyBagTests.NewBag() });
+
+            Assert.Equal("1.2000", PagePropertyBagTests.Text(PagePropertyBagTests.Row(group, "VOUT_COMMAND")));
+        }
+
         /// <summary>
         /// One register of every page in the project, a row per page named after the page.
         /// </summary>

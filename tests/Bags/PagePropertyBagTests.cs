@@ -42,7 +42,7 @@ namespace PRINOMEX.Tests.Bags
             return Items(root).First(g => g.GridItemType == GridItemType.Property && g.PropertyDescriptor.Name == name);
         }
 
-        static string Text(GridItem row)
+        internal static string Text(GridItem row)
         {
             return row.PropertyDescriptor.Converter.ConvertToString((ITypeDescriptorContext)row, row.Value);
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
+using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
 
 
 namespace OBDEREN.PRINOMEX.PropertyStuff
@@ -66,6 +67,14 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
             object val = e.Value;
 
             e.Value = val;
+        }
+
+        /// <summary>
+        /// The group stands for its pages: a field is its first page's, as a plain read is.
+        /// </summary>
+        public override FieldValuePair GetFieldValue(string name)
+        {
+            return mConstituents[0].GetFieldValue(name);
         }
 
         public object[] Objects
