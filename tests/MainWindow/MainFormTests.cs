@@ -93,14 +93,14 @@ namespace PRINOMEX.Tests.MainWindow
             WithSimulatedStart(form =>
             {
                 IDevicePage page = hierarchy.AllChips.First().DevicePages[1];
+                VoutCommand(page).CurrentValue.RawUShortVal = 0x2080;
+                VoutCommand(page).Changed = true;
+                ClickMenu(form, "Devices", "Write all to devices");
+                Assert.Equal(0x2080, page.ReadCommandValue(QuanelinPmbusCommand.VOUT_COMMAND).RawUShortVal);
+
                 page.WriteCommandValue(QuanelinPmbusCommand.VOUT_COMMAND, new PmBusDataValue((ushort)0x2666));
                 ClickMenu(form, "Devices", "Read all from devices");
                 Assert.Equal(0x2666, VoutCommand(page).CurrentValue.RawUShortVal);
-
-                VoutCommand(page).CurrentValue.RawUShortVal = 0x1999;
-                VoutCommand(page).Changed = true;
-                ClickMenu(form, "Devices", "Write all to devices");
-                Assert.Equal(0x1999, page.ReadCommandValue(QuanelinPmbusCommand.VOUT_COMMAND).RawUShortVal);
             });
         }
 
