@@ -35,7 +35,7 @@ namespace PRINOMEX.Tests.Chips
             return chip.Transport.ReadCommandValue(page.Address, QuanelinPmbusCommand.READ_VOUT).GetLinearFloatValue16(page.Linear16Exponent);
         }
 
-        /// <summary>An 1.8 V page with OV fault at 2.0 V, turned on; the OV response byte is given.</summary>
+        /// <summary>An 1.8 V page with OV fault at 2.0 V and no on-delay, turned on; the OV response byte is given.</summary>
         static IDevicePage TurnOn(IChip chip, byte ovResponse)
         {
             IDevicePage page = chip.DevicePages[0];
@@ -43,6 +43,7 @@ namespace PRINOMEX.Tests.Chips
             page.VOUT_OV_FAULT_LIMIT = 2.0f;
             page.VOUT_OV_WARN_LIMIT = 2.4f;
             page.MfrRetryInterval = 2000;
+            page.TON_DELAY = 0;
             chip.Transport.WriteCommandValue(page.Address, QuanelinPmbusCommand.VOUT_OV_FAULT_RESPONSE, PmBusDataValue.CreateByte(ovResponse));
             chip.Transport.WriteCommandValue(page.Address, QuanelinPmbusCommand.OPERATION, new PmBusDataValue((byte)0x80));
             chip.Wait(0.001);
@@ -63,7 +64,7 @@ namespace PRINOMEX.Tests.Chips
             page.FlushWrites();
             Assert.Equal(3.5f, page.TON_RISE, 2);
             Assert.Equal((byte)3, page.PAGE);
-            Assert.Equal(0f, chip.DevicePages[2].TON_RISE);
+            Assert.NotEqual(3.5f, chip.DevicePages[2].TON_RISE);
 
             // STORE_USER_ALL keeps the settings, RESTORE_USER_ALL brings them back.
             chip.Transport.StoreUserAll(page.Address);
@@ -129,6 +130,30 @@ namespace PRINOMEX.Tests.Chips
         }
 
         [Fact]
+        public void AFreshChipHoldsItsPagesValuesAndShutsDownOnAnOverVoltageFault()
+        {
+            IChip chip = Simulate(0xB0, 1)[0];
+            Assert.Empty(chip.VerifyGlobalValues());
+            Assert.All(chip.DevicePages, p => Assert.Empty(p.VerifyPagedValues()));
+
+            // Off, then turned on with its own values, it shows no fault; above its OV limit its
+            // default response (Immediate_Off, No_Retry) shuts it down.
+            IDevicePage page = chip.DevicePages[0];
+            chip.Wait(0);
+            Assert.Equal(0x0840, chip.Transport.ReadStatusWord(page.Address).EntireWord);   // OFF, POWER_GOOD#
+            page.OPERATION = eOperation.On;
+            chip.Wait(0);
+            chip.Wait(1);
+            Assert.True(page.IsOutputEnabled());
+            Assert.Equal(0, chip.Transport.ReadStatusWord(page.Address).EntireWord);
+            page.VOUT_COMMAND = page.VOUT_OV_FAULT_LIMIT + 0.1f;
+            chip.Wait(0);
+            chip.Wait(1);
+            Assert.True(page.IsChannelFaulted(eChannelFaults.VOUT_OV_FAULT));
+            Assert.False(page.IsOutputEnabled());
+        }
+
+        [Fact]
         public void WithRetryTheOutputComesBackAfterTheRetryDelay()
         {
             IChip chip = Simulate(0xB0, 1)[0];
@@ -162,7 +187,7 @@ namespace PRINOMEX.Tests.Chips
             chips[1].DevicePages[2].VOUT_COMMAND = 1.1f;
             chips[2].DevicePages[2].VOUT_COMMAND = 1.3f;
             Assert.Equal(1.1f, chips[1].DevicePages[2].VOUT_COMMAND, 2);
-            Assert.Equal(0f, chips[0].DevicePages[2].VOUT_COMMAND);
+            Assert.NotEqual(1.1f, chips[0].DevicePages[2].VOUT_COMMAND);
             // An address with no simulated chip NACKs.
             chips[0].Transport.FailOnNack = true;
             Assert.ThrowsAny<System.Exception>(() => chips[0].Transport.ReadCommandValue(new PmBusAddress(0x20, 0), QuanelinPmbusCommand.VOUT_COMMAND));

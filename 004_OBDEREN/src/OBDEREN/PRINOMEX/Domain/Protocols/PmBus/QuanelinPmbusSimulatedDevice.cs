@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Linear.Common.Attributes;
+using OBDEREN.PRINOMEX.PropertyStuff;
 
 using System.Threading;
 
@@ -332,8 +333,8 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 
             /// <summary>
             /// Reading this property latches OV/UV warnings and faults from the present expected
-            /// voltage against the page limits; latched bits stay set until ClearFaults, even after
-            /// the voltage recovers.
+            /// voltage against the page limits (UV only while the output is on, as a chip does);
+            /// latched bits stay set until ClearFaults, even after the voltage recovers.
             /// </summary>
             public eChannelFaults ChannelFaults
             {
@@ -347,11 +348,11 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                     {
                         mChannelFaultLatch.LatchFaults(eChannelFaults.VOUT_OV_FAULT);
                     }
-                    if (ExpectedVoltage < mDevicePage.VOUT_UV_FAULT_LIMIT)
+                    if (!OuputDisabled && ExpectedVoltage < mDevicePage.VOUT_UV_FAULT_LIMIT)
                     {
                         mChannelFaultLatch.LatchFaults(eChannelFaults.VOUT_UV_FAULT);
                     }
-                    if (ExpectedVoltage < mDevicePage.VOUT_UV_WARN_LIMIT)
+                    if (!OuputDisabled && ExpectedVoltage < mDevicePage.VOUT_UV_WARN_LIMIT)
                     {
                         mChannelFaultLatch.LatchFaults(eChannelFaults.VOUT_UV_WARN);
                     }
@@ -1158,6 +1159,18 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             mTyped[QuanelinPmbusCommand.VOUT_MODE] = new SimRegister(() => PmBusDataValue.CreateVOutMode(eVoutMode.Linear, mLinearExponent), v => mLinearExponent = v.VOutExponentValue);
             mTyped[QuanelinPmbusCommand.VOUT_OV_FAULT_RESPONSE] = new SimRegister(() => PmBusDataValue.CreateByte(mVOutOVFaultResponse.DataValue.ByteValue), v => mVOutOVFaultResponse.DataValue.ByteValue = v.ByteValue);
             mTyped[QuanelinPmbusCommand.VOUT_UV_FAULT_RESPONSE] = new SimRegister(() => PmBusDataValue.CreateByte(mVOutUVFaultResponse.DataValue.ByteValue), v => mVOutUVFaultResponse.DataValue.ByteValue = v.ByteValue);
+            PowerUpFrom((PagePropertyBag)WorkingModes);
+        }
+
+        /// <summary>
+        /// Takes every register the bag verifies from the bag, as a chip powers up from its stored
+        /// configuration.
+        /// </summary>
+        internal void PowerUpFrom(PagePropertyBag bag)
+        {
+            foreach (FieldValuePair fvp in bag.AllCurrentValues)
+                if (!fvp.IsMomentary && !fvp.IsReadOnly)
+                    WriteCommandValue(fvp.PmbusCommand, fvp.CurrentValue);
         }
 
         /// <summary>
