@@ -36,6 +36,24 @@ namespace PRINOMEX.Tests.Project
         }
 
         [Fact]
+        public void SavedSimulatedProjectOpensAsSimulatedChipsHoldingTheSavedValues()
+        {
+            List<IChip> chips = SimProject.Build(2);
+            SimProject.Field(chips[1].DevicePages[2], QuanelinPmbusCommand.VOUT_COMMAND).CurrentValue = PmBusDataValue.CreateWord(0x2345);
+            string file = Path.GetTempFileName();
+            _repo.SaveProject(new PersistedProject(file, SimProject.Hierarchy, SimProject.ConfigState));
+
+            _repo.LoadProject(file);
+
+            IChip[] opened = SimProject.Hierarchy.AllChips.ToArray();
+            Assert.All(opened, c => Assert.IsType<QuanelinPmbusSystemFactory.QuanelinPmbusSimulatedSystem>(c));
+            IDevicePage page = opened[1].DevicePages[2];
+            page.FailOnNack = true;
+            Assert.Equal(0x2345, page.ReadCommandValue(QuanelinPmbusCommand.VOUT_COMMAND).RawUShortVal);
+            Assert.All(opened.SelectMany(c => c.DevicePages), p => Assert.Empty(p.VerifyPagedValues()));
+        }
+
+        [Fact]
         public void ValidityCheckRejectsAFileOfAnotherFormatVersion()
         {
             string file = Path.GetTempFileName();

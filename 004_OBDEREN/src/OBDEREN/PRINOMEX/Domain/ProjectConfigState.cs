@@ -387,7 +387,14 @@ namespace OBDEREN.PRINOMEX.Domain
                 i++;
 
                 foreach (var bag in chipPages)
+                {
                     bag.MarkAllClean();
+                    // A simulated chip holds the saved values, as a chip powers up from its
+                    // stored configuration.
+                    QuanelinPmbusSimulatedDevice simulated = ObjectFactory.GetInstance<IPhysicalPageRegirsty>().GetPage(bag.PageRef) as QuanelinPmbusSimulatedDevice;
+                    if (simulated != null)
+                        simulated.PowerUpFrom(bag);
+                }
             }            
             copyMultiPhaseConfig(p);
         }

@@ -849,7 +849,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             /// <summary>
             /// Builds a page from saved data. Its address is the chip's saved address plus the
             /// page's number. A second page at the same address throws. Also adopts the saved chip
-            /// id.
+            /// id. A simulated chip gets a simulated page.
             /// </summary>
             public IDevicePage CreateDevice(IChipStructurePersistence chip, IPageStructurePersistence page)
             {
@@ -866,6 +866,9 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 
                 QuanelinPmbusDeviceBase dev = null;
 
+                if (this is QuanelinPmbusSimulatedSystem)
+                    dev = new QuanelinPmbusSimulatedDevice(address, mTransport, (QuanelinPmbusSimulatedSystem)this, this);
+                else
                    dev = new Quanelin7510Device(address, mTransport, this);
                 
                 dev.Name = page.Name;
@@ -1817,7 +1820,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 
             internal static IChip CreateSingleChipSystem(IChipStructurePersistence persist)
             {
-                IChip chip = CreateSingleChipSystem(persist.Address, false, false, persist);
+                IChip chip = CreateSingleChipSystem(persist.Address, mSimulated, false, persist);
 
                 return chip;
             }
@@ -1914,6 +1917,13 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                         page.OfflineMode = !connect;
                         pages++;
                     }
+                }
+                else if (simulate)
+                {
+                    // The saved chip's pages are built once its own transport is set.
+                    mDevice.Name = persist.NameWithoutAddress;
+                    foreach (IPageStructurePersistence page in persist.DevicePages)
+                        mDevice.CreateDevice(persist, page);
                 }
 
                 IDevicePage mDevicePage = mDevice.GetDevice(mAddress);
