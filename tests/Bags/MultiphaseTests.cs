@@ -7,6 +7,8 @@ using OBDEREN.PRINOMEX.Domain.Protocols.PmBus;
 using OBDEREN.PRINOMEX.Workspace;
 using PRINOMEX.Persistence;
 using StructureMap;
+using OBDEREN.PRINOMEX.PropertyStuff;
+using PRINOMEX.PropertyStuff;
 using Xunit;
 
 namespace PRINOMEX.Tests.Bags
@@ -47,6 +49,34 @@ namespace PRINOMEX.Tests.Bags
                 SimulatedChips.Edit(sim.Bag(0, 0), "VOUT_COMMAND", 1.1f);
                 Assert.Equal(1.1f, sim.Bag(0, 1).VoutValue, 3);
                 Assert.Equal(sim.Bag(0, 0).GetFieldValue("VOUT_COMMAND").CurrentValue.ValueAsInt32, sim.Bag(0, 1).GetFieldValue("VOUT_COMMAND").CurrentValue.ValueAsInt32);
+
+            }
+        }
+
+        /// <summary>
+        /// The two-phase rail on one simulated 3880 in a project opened as Open project loads a
+        /// file (hierarchy rebuilt from the config, then its values); the test gets the config state
+        /// and the opened chip, and the rail is closed again after.
+        /// </summary>
+        static void WithOpenedRail(SimulatedChips sim, System.Action<ProjectConfigState, IChip> test)
+        {
+            var state = (ProjectConfigState)ObjectFactory.GetInstance<IProjectConfigState>();
+            // A saved rail's pages hold its rail address.
+            sim.Bag(0, 0).GetFieldValue("MFR_RAIL_ADDRESS_OBDEREN3880").CurrentValue.RawUShortVal = 0x40;
+            sim.Bag(0, 1).GetFieldValue("MFR_RAIL_ADDRESS_OBDEREN3880").CurrentValue.RawUShortVal = 0x40;
+            ProjectConfig opened = ConverterPageBagToV3.GetConfig(new PersistedProject("", sim.Hierarchy, state).Hierarchy, state);
+            opened.MultiPhaseConfigV3 = TwoPhaseRailOnU0();
+            sim.Hierarchy.RebuildFrom(ConfigFileProjectHierarchyRegistry.Instance[opened]);
+            state.CopyFrom(opened);
+            try
+            {
+                test(state, sim.Hierarchy.FirstChip);
+            }
+            finally
+            {
+                opened.MultiPhaseConfigV3 = null;
+                state.CopyFrom(opened);
+                sim.Hierarchy.RemoveChip(sim.Hierarchy.FirstChip);
             }
         }
 
@@ -54,24 +84,32 @@ namespace PRINOMEX.Tests.Bags
         public void SavedRailKeepsItsNominalVoltageAndLowRange()
         {
             using (var sim = new SimulatedChips(eMfrType.Obderen3880, 1))
-            {
-                var state = (ProjectConfigState)ObjectFactory.GetInstance<IProjectConfigState>();
-                var project = new PersistedProject("", sim.Hierarchy, state);
-                ProjectConfig opened = ConverterPageBagToV3.GetConfig(project.Hierarchy, state);
-                opened.MultiPhaseConfigV3 = TwoPhaseRailOnU0();
-                state.CopyFrom(opened);
+                WithOpenedRail(sim, (state, chip) =>
+                {
+                    var file = new MemoryStream();
+                    ObjectFactory.GetInstance<IProjectRepository>().SaveProjectToStream(new PersistedProject("", sim.Hierarchy, state), file);
+                    file.Position = 0;
+                    var saved = new ProjectConfig();
+                    saved.ReadXml(XmlReader.Create(file), file);
 
-                var file = new MemoryStream();
-                ObjectFactory.GetInstance<IProjectRepository>().SaveProjectToStream(project, file);
-                file.Position = 0;
-                var saved = new ProjectConfig();
-                saved.ReadXml(XmlReader.Create(file), file);
-                opened.MultiPhaseConfigV3 = null;
-                state.CopyFrom(opened);
+                    Assert.Equal(1f, saved.MultiPhaseConfigV3.RailGroupsV3Config[0].NominalRailVoltage);
+                    Assert.True(saved.MultiPhaseConfigV3.RailGroupsV3Config[0].UseVoutLowRange);
+                });
+        }
 
-                Assert.Equal(1f, saved.MultiPhaseConfigV3.RailGroupsV3Config[0].NominalRailVoltage);
-                Assert.True(saved.MultiPhaseConfigV3.RailGroupsV3Config[0].UseVoutLowRange);
-            }
+        [Fact]
+        public void OpenedRailEditsReachBothSimulatedChannelsThroughTheRailAddress()
+        {
+            using (var sim = new SimulatedChips(eMfrType.Obderen3880, 1))
+                WithOpenedRail(sim, (state, chip) =>
+                {
+                    PagePropertyBag phase1 = ObjectFactory.GetInstance<IPagePropertyRegistry>().GetPageBag(chip.DevicePages[0].PageRef);
+                    // An edit in the grid, written to the chip as the main window writes it.
+                    SimulatedChips.Edit(phase1, "VOUT_COMMAND", 1.1f);
+                    phase1.WriteFvp(phase1.LastSelected);
+                    ushort written = phase1.GetFieldValue("VOUT_COMMAND").CurrentValue.RawUShortVal;
+                    Assert.All(chip.DevicePages, p => Assert.Equal(written, p.ReadCommandValue(QuanelinPmbusCommand.VOUT_COMMAND).RawUShortVal));
+                });
         }
     }
 }

@@ -172,6 +172,9 @@ namespace OBDEREN.PRINOMEX
             foreach (IChip chip in mHierarchy.AllChips)
             {
                 mPublisher.RegisterForChipEvents(this, chip);
+                // A simulated chip is there as soon as it is built, also one of an opened project.
+                if (chip is QuanelinPmbusSystemFactory.QuanelinPmbusSimulatedSystem)
+                    mPublisher.MarkAsFound(chip);
                 foreach (IDevicePage page in chip.DevicePages)
                 {
                     PagePropertyBag bag = registry.GetPageBag(page.PageRef);

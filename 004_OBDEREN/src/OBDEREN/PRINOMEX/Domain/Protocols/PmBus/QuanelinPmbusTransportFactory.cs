@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using OBDEREN.PRINOMEX.Domain.Protocols;
 using OBDEREN.PRINOMEX.Domain.Protocols.SmBus;
@@ -898,13 +899,18 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 return page.ReadCommandValue(cmd);
             }
 
+            /// <summary>
+            /// A write to no page's address reaches the pages whose MFR_RAIL_ADDRESS holds it, as the
+            /// channels of a multiphase rail take the writes to their rail address.
+            /// </summary>
             public override void WriteCommandValue(PmBusAddress address, QuanelinPmbusCommand cmd, PmBusDataValue value)
             {
                 IDevicePage page = mSmBus.PageAt(address, true);
-                if (page == null)
+                IDevicePage[] pages = page != null ? new[] { page } : mChip.DevicePages.Where(p => p.ReadCommandValue(QuanelinPmbusCommand.MFR_RAIL_ADDRESS_OBDEREN3880).ByteValue == address.SevenBitAddress).ToArray();
+                if (pages.Length == 0)
                     mNack(address, cmd);
-                else
-                    page.WriteCommandValue(cmd, value);
+                foreach (IDevicePage target in pages)
+                    target.WriteCommandValue(cmd, value);
             }
 
             private void mNack(PmBusAddress address, QuanelinPmbusCommand cmd)
