@@ -14,6 +14,7 @@ namespace PRINOMEX.Tests.Bags
         {
             // The preferences file lives in the application-data folder, here a fresh one.
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            string runFolder = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
             try
             {
@@ -40,7 +41,7 @@ namespace PRINOMEX.Tests.Bags
             }
             finally
             {
-                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", runFolder);
                 if (Directory.Exists(dir)) Directory.Delete(dir, true);
             }
         }

@@ -88,6 +88,47 @@ namespace PRINOMEX.Tests.MainWindow
         }
 
         [Fact]
+        public void AVoutCommandEditOfAPageThatIsOnWritesTheLimitsThatMoveWithIt()
+        {
+            WithSimulatedStart(form =>
+            {
+                IChip chip = hierarchy.AllChips.First();
+                IDevicePage page = chip.DevicePages[0];
+                PagePropertyBag bag = registry.GetPageBag(page.PageRef);
+                PropertyDescriptorCollection rows = ((ICustomTypeDescriptor)bag).GetProperties();
+                rows["OPERATION"].SetValue(bag, eOperation.On);
+                // The window's clock steps the chip through its turn-on delay.
+                for (int i = 0; i < 10; i++)
+                    chip.Wait(0.1);
+                Assert.True(page.IsOutputEnabled());
+
+                rows["VOUT_COMMAND"].SetValue(bag, rows["VOUT_COMMAND"].Converter.ConvertFromString("1.2"));
+                Assert.Equal(bag.GetFieldValue("VOUT_OV_FAULT_LIMIT").CurrentValue.RawUShortVal, page.ReadCommandValue(QuanelinPmbusCommand.VOUT_OV_FAULT_LIMIT).RawUShortVal);
+                chip.Wait(1);
+                Assert.Equal(0, page.ReadCommandValue(QuanelinPmbusCommand.STATUS_VOUT).ByteValue);
+            });
+        }
+
+        [Fact]
+        public void ChipsBuiltByADeviceTypeChangeStartWithoutFaults()
+        {
+            WithSimulatedStart(form =>
+            {
+                // The chips are read here, not by the poll thread, whose events would meet them half built.
+                form.Poller.Stop();
+                ClickMenu(form, "Tools", "Device type", "Obderen2974");
+                try
+                {
+                    Assert.All(hierarchy.AllChips.SelectMany(c => c.DevicePages), p => Assert.Equal(0, p.ReadCommandValue(QuanelinPmbusCommand.STATUS_VOUT).ByteValue));
+                }
+                finally
+                {
+                    ClickMenu(form, "Tools", "Device type", "Obderen2978_Rev2_0");
+                }
+            });
+        }
+
+        [Fact]
         public void ReadAllAndWriteAllFromTheDevicesMenuReachTheSimulatedChips()
         {
             WithSimulatedStart(form =>

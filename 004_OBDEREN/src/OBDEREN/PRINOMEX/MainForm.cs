@@ -47,6 +47,9 @@ namespace OBDEREN.PRINOMEX
             mTree.AfterSelect += (s, e) => ShowSelected();
             mGrid.Dock = DockStyle.Fill;
             mGrid.PropertyValueChanged += (s, e) => SetTopRow(e.ChangedItem);
+            mGrid.SelectedGridItemChanged += (s, e) => ShowOperationEditor(e.NewSelection);
+            // Mono's grid reloads on Refresh and selects its first row without a SelectedGridItemChanged.
+            mGrid.SelectedObjectsChanged += (s, e) => ShowOperationEditor(mGrid.SelectedGridItem);
             mOperationEditor.Dock = DockStyle.Top;
             mOperationEditor.Visible = false;
             mOperationEditor.SelectedValueChanged += (s, e) => WriteOperation(mOperationEditor.Value);
@@ -102,7 +105,7 @@ namespace OBDEREN.PRINOMEX
             mSimulatedClock.Interval = 100;
             mSimulatedClock.Tick += (s, e) => AdvanceSimulatedTime(mSimulatedClock.Interval / 1000.0);
             mSimulatedClock.Start();
-            if (mHierarchy.NumChips > 0)
+            if (mHierarchy.NumChips > 0 && AppPreferences.Instance.PollTelemetryWhenOnline)
             {
                 mPoller = new TelemetryPollThread(mHierarchy.GetTransport(), mHierarchy, null);
                 mPoller.Start(new List<IChip>());
@@ -213,16 +216,7 @@ namespace OBDEREN.PRINOMEX
             if (tag is IChip)
                 ((IChip)tag).PopulatePropGrid(mGrid);
             else if (tag is IDevicePage)
-            {
-                PagePropertyBag bag = registry.GetPageBag(((IDevicePage)tag).PageRef);
-                mGrid.SelectedObject = bag;
-                object operation = OperationRow(bag) == null ? null : OperationRow(bag).GetValue(bag);
-                if (operation is eOperation)
-                {
-                    mOperationEditor.Value = (eOperation)operation;
-                    mOperationEditor.Visible = true;
-                }
-            }
+                mGrid.SelectedObject = registry.GetPageBag(((IDevicePage)tag).PageRef);
             else if (tag is LiveDevice)
                 mGrid.SelectedObject = ((LiveDevice)tag).Page;
             else if (tag is IEnumerable<IDevicePage>)
@@ -231,6 +225,18 @@ namespace OBDEREN.PRINOMEX
                 group.SetConstituents(((IEnumerable<IDevicePage>)tag).Select(p => registry.GetPageBag(p.PageRef)).ToList());
                 mGrid.SelectedObject = group;
             }
+        }
+
+        /// <summary>
+        /// The OPERATION editor is the in-place editor of a page's OPERATION row: it is shown, and
+        /// opens its form, while that row is selected, and is hidden with its form otherwise.
+        /// </summary>
+        private void ShowOperationEditor(GridItem row)
+        {
+            object operation = mGrid.SelectedObject is PagePropertyBag && row != null && row.PropertyDescriptor != null && row.PropertyDescriptor.Name == "OPERATION" ? row.Value : null;
+            if (operation is eOperation)
+                mOperationEditor.Value = (eOperation)operation;
+            mOperationEditor.Visible = operation is eOperation;
         }
 
         /// <summary>
@@ -249,12 +255,20 @@ namespace OBDEREN.PRINOMEX
 
         /// <summary>
         /// An edit in a page's bag (from the grid, the OPERATION editor or the "all pages" group)
-        /// is written to its chip.
+        /// is written to its chip. VOUT_COMMAND goes out with the page's paged write, which first
+        /// writes the limits that moved with it (kept as a percent of VOUT).
         /// </summary>
         private void WriteEdit(object sender, EventArgs e)
         {
             PagePropertyBag bag = (PagePropertyBag)sender;
-            Run("Write " + bag.LastSelected.FieldInformation.Name, () => bag.WriteFvp(bag.LastSelected));
+            FieldValuePair fvp = bag.LastSelected;
+            Run("Write " + fvp.FieldInformation.Name, () =>
+            {
+                if (fvp.PmbusCommand.Equals(QuanelinPmbusCommand.VOUT_COMMAND))
+                    bag.WritePagedToDevice();
+                else
+                    bag.WriteFvp(fvp);
+            });
         }
 
         /// <summary>
@@ -282,7 +296,8 @@ namespace OBDEREN.PRINOMEX
 
         /// <summary>
         /// Writes every register to the devices; the design rule check runs first when the
-        /// preferences ask for it, and its errors stop the write.
+        /// preferences ask for it, and its errors stop the write. A Verify follows when the
+        /// preferences ask for it.
         /// </summary>
         private void WriteAll()
         {
@@ -294,6 +309,8 @@ namespace OBDEREN.PRINOMEX
                 return;
             }
             Run("Write all", () => ObjectFactory.GetInstance<IProjectConfigState>().WriteAllToDevices());
+            if (AppPreferences.Instance.PerformVerifyAfterWriteAll)
+                Verify();
         }
 
         private void ShowDesignRuleResults(List<KeyValuePair<IPageRef, DRCResult>> results)

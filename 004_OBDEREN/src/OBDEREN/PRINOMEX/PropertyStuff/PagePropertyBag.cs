@@ -2024,6 +2024,8 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                                 {
                                     break;
                                 }
+                                // A chip's wait: a simulated chip's output moves on its simulated clock.
+                                chan.Chip.Wait(0.001);
                             }
                         }
 

@@ -35,10 +35,14 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
             base.OnVisibleChanged(e);
 
             // Becoming visible opens the form at once, so the editor shows the operation form
-            // without a click.
+            // without a click; hiding the editor hides its form.
             if (this.Visible)
             {
                 this.OnDropDown(e);
+            }
+            else
+            {
+                mForm.Hide();
             }
         }
 
@@ -48,9 +52,11 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
         /// <param name="e"><see cref="EventArgs"/> that contains the event data.</param>
         protected override void OnDropDown(EventArgs e)
         {
-            // A new form is built on every drop-down; it starts from the current value, and a
-            // click on it hands the chosen operation back through SelectedValueChanged.
+            // A new form is built on every drop-down, in place of the last one; it starts from
+            // the current value, and a click on it hands the chosen operation back through
+            // SelectedValueChanged.
             eOperation value = mForm.Value;
+            mForm.Dispose();
             mForm = new QuanelinPmbusOperationForm();
             mForm.Value = value;
             mForm.ValueChanged += (s, a) => { mForm.Hide(); OnSelectedValueChanged(a); };

@@ -35,9 +35,13 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
             mEndEdit(); //Post value of change
         }
 
+        /// <summary>
+        /// A Form raises no Leave: leaving it deactivates it, and that ends the edit.
+        /// </summary>
         protected override void OnDeactivate(EventArgs e)
         {
             base.OnDeactivate(e);
+            mEndEdit();
         }
         
         private void mEndEdit()

@@ -557,7 +557,8 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 mActiveProcesses.Clear();
                 mCurrentTime = 0;
             }
-            private bool mOutputDisabled = false;
+            // A channel starts in StateOff, so its output is off until a step turns it on.
+            private bool mOutputDisabled = true;
 
             public void ClearFaults()
             {
