@@ -312,7 +312,7 @@ namespace Linear.Common.GenericHid
 
 				// A zero handle means registration failed. Marshal.GetLastWin32Error then gives
 				// the reason, since SetLastError is set on the import.
-				if (deviceNotificationHandle.ToInt32() == IntPtr.Zero.ToInt32())
+				if (deviceNotificationHandle == IntPtr.Zero)
 				{
 					return false;
 				}
