@@ -276,7 +276,7 @@ namespace Linear.Common.GenericHid
             var sw = Stopwatch.StartNew();
 
             // Drops queued reports so a stale one is not taken as the state reply.
-            _hid.FlushQueue(hidHandle);
+            _hid.FlushQueue(readHandle);
 
             while (!ScopeIdle() && sw.ElapsedMilliseconds < timeoutMs)
                 Application.DoEvents();
@@ -285,7 +285,7 @@ namespace Linear.Common.GenericHid
                 return null;
 
             // Drops leftover state replies so they are not parsed as waveform data.
-            _hid.FlushQueue(hidHandle);
+            _hid.FlushQueue(readHandle);
 
             var data = ReadAllScopeData();
 
@@ -329,7 +329,7 @@ namespace Linear.Common.GenericHid
                         data.RemoveRange(0, numDummy);
 
                         // this is trim off any remaining data in the read, should not need it if the firmware/scope stops after sending 1024 bytes
-                        var remainingCount = Math.Max(0, data.Count - numDummy);
+                        var remainingCount = data.Count;
                         var neededDataCount = dataCount - remainingCount;
                         // Rounds up to whole 64-byte blocks. A further read of dataNeeded × 65
                         // bytes happens only when this is positive.
