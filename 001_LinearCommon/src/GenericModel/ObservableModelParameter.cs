@@ -45,8 +45,11 @@ namespace Linear.Common.GenericModel
                 {
                     T val = value;
 
-                    // The result is ignored, so a rejected value is still stored.
-                    ValidateValue(value);
+                    // A rejected value is not stored and no change events fire.
+                    if (!ValidateValue(value))
+                    {
+                        return;
+                    }
 
                     if (this.ValueChanging != null)
                     {
