@@ -441,6 +441,7 @@ namespace Linear.Common.Hardware.Ftd
             if (!mOpened) return;
             mOpened = false;
             USBDriver.eOpenStatus status = USBDriver.Close(mHandle);
+            mStatus = status;
             if (mStatus != USBDriver.eOpenStatus.FT_OK)
             {
                 mThrowStatusException(eOperation.Close);
@@ -636,6 +637,10 @@ namespace Linear.Common.Hardware.Ftd
         {
             List<byte> returned = new List<byte>();
             UInt32 actuallyRead = 0;
+            if (mTempReadBuffer.Length < count)
+            {
+                mTempReadBuffer = new byte[count];
+            }
             mStatus = (USBDriver.eOpenStatus)USBDriver.FT_Read(mHandle, mTempReadBuffer, count, ref actuallyRead);
             if (count != actuallyRead)
             {
