@@ -29,7 +29,7 @@ namespace Linear.Common
         [System.Runtime.InteropServices.DispIdAttribute(5)]
         void Disconnect();
 
-        [System.Runtime.InteropServices.DispIdAttribute(5)]
+        [System.Runtime.InteropServices.DispIdAttribute(15)]
         void SetChipSelect(bool hi);
 
         [System.Runtime.InteropServices.DispIdAttribute(6)]
