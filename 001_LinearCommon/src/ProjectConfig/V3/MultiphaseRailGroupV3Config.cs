@@ -321,23 +321,16 @@ namespace Linear.Common.ProjectConfig.V3
             // keeps the defaults: false, 0 and null.
             if (toReturn.NumberOfPhases > 1)
             {
-                // Elements are read in this order, and the first missing or unparsable one skips
-                // all after it. For example, a missing managePhases leaves pwmMode, the current
-                // limit and servoChannel unset even if they are present.
-                try
-                {
-                    toReturn._ilimitUsesHiRange = bool.Parse(navigator.SelectSingleNode("iLimitUsesHiRange").Value);
-                    toReturn._ioutCalGainInmOhms = float.Parse(navigator.SelectSingleNode("ioutCalGainInmOhms").Value);
-                    toReturn._ioutTCInPpm = float.Parse(navigator.SelectSingleNode("ioutTCInPpm").Value);
-                    toReturn._managePhases = bool.Parse(navigator.SelectSingleNode("managePhases").Value);
-                    toReturn._pwmMode = navigator.SelectSingleNode("pwmMode").Value;
-                    toReturn._railCurrentLimitInAmps = float.Parse(navigator.SelectSingleNode("railCurrentLimitInAmps").Value);
-                    toReturn._servoChannel = navigator.SelectSingleNode("servoChannel").Value;
-                }
-                catch (Exception)
-                {
-                    // Older files may lack some of these elements; keep what was read.
-                }
+                // Each element is read on its own; a missing or unparsable one keeps its default
+                // and does not affect the others.
+                // Older files may lack some of these elements; keep what was read.
+                try { toReturn._ilimitUsesHiRange = bool.Parse(navigator.SelectSingleNode("iLimitUsesHiRange").Value); } catch (Exception) { }
+                try { toReturn._ioutCalGainInmOhms = float.Parse(navigator.SelectSingleNode("ioutCalGainInmOhms").Value); } catch (Exception) { }
+                try { toReturn._ioutTCInPpm = float.Parse(navigator.SelectSingleNode("ioutTCInPpm").Value); } catch (Exception) { }
+                try { toReturn._managePhases = bool.Parse(navigator.SelectSingleNode("managePhases").Value); } catch (Exception) { }
+                try { toReturn._pwmMode = navigator.SelectSingleNode("pwmMode").Value; } catch (Exception) { }
+                try { toReturn._railCurrentLimitInAmps = float.Parse(navigator.SelectSingleNode("railCurrentLimitInAmps").Value); } catch (Exception) { }
+                try { toReturn._servoChannel = navigator.SelectSingleNode("servoChannel").Value; } catch (Exception) { }
             }
   
             return toReturn;
