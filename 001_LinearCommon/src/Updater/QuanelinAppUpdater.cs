@@ -22,6 +22,7 @@ namespace Linear.Common.Updater
             try
             {
                 _parentForm = form;
+                this.StopUpdater();
                 _updaterThread = new Thread(mStartUpdater);
                 _updaterThread.Start();
             }
@@ -206,7 +207,7 @@ namespace Linear.Common.Updater
                                 {
 
                                     Trace.WriteLine("Activating Manifests");
-                                    this._updater.Activate(manifests);
+                                    this._updater.Activate(manifestsToDo.ToArray());
                                     mUpdateCheckDone = true;
 
                                     VoidDelegate dlgt = delegate()
@@ -327,8 +328,9 @@ namespace Linear.Common.Updater
             }
 
             //Every version is in NewReg, which is registered for all users.
-            bool isNewRegApp = numSemiColons >= 1;
-            bool isMikeApp = numSemiColons == 2 && isMike;
+            string[] fields = m.Description.Split(';');
+            bool isNewRegApp = numSemiColons >= 1 && fields[1] != "_";
+            bool isMikeApp = numSemiColons == 3 && isMike && fields[2] != "_";
 
             char c = ';';
 
@@ -380,7 +382,7 @@ namespace Linear.Common.Updater
                     }
                 }
             }
-            else
+            else if (numSemiColons == 0)
             {
                 downloadManifests.Add(m);
             }
@@ -464,7 +466,7 @@ namespace Linear.Common.Updater
         public void StopUpdater()
         {
             mRun = false;
-            if (null != _updaterThread)
+            if (null != _updaterThread && _updaterThread != Thread.CurrentThread)
             {
                 bool joined =_updaterThread.Join(UPDATERTHREAD_JOIN_TIMEOUT);
                 if (!joined)
