@@ -223,7 +223,7 @@ namespace Linear.Common.Utilities
                 Array.Copy(mTimes, mData.Length - _numPoints, mOutput, 0, _numPoints);
                 return mOutput;
             }
-            else return mTimes;
+            else return (double[])mTimes.Clone();
         }
 
         public double[] GetData()
@@ -235,7 +235,7 @@ namespace Linear.Common.Utilities
                 Array.Copy(mData, mData.Length - _numPoints, mOutput, 0, _numPoints);
                 return mOutput;
             }
-            else return mData;
+            else return (double[])mData.Clone();
         }
 
         /// <summary>
@@ -335,21 +335,27 @@ namespace Linear.Common.Utilities
 
         public void SetActive(T parameter, bool active) 
         {
-            if (mData.ContainsKey(parameter) == false)
+            lock (mData)
             {
-                // Parameters created here use the default window of 1, not
-                // _rollingAverageWindowSize, and they are added without taking the lock.
-                mData.Add(parameter, new QuanelinParameterData(mMaxSize));                        
+                if (mData.ContainsKey(parameter) == false)
+                {
+                    // Parameters created here use _rollingAverageWindowSize, and they are added
+                    // under the lock.
+                    mData.Add(parameter, new QuanelinParameterData(mMaxSize, _rollingAverageWindowSize));                        
+                }
+                mData[parameter].Active = active;
             }
-            mData[parameter].Active = active;
         }
         public bool IsActive(T parameter) 
         {
-            if (mData.ContainsKey(parameter) == false)
+            lock (mData)
             {
-                mData.Add(parameter, new QuanelinParameterData(mMaxSize));                        
+                if (mData.ContainsKey(parameter) == false)
+                {
+                    mData.Add(parameter, new QuanelinParameterData(mMaxSize, _rollingAverageWindowSize));                        
+                }
+                return mData[parameter].Active;
             }
-            return mData[parameter].Active;
         }
 
         //add one data point to a parameter, creating the parameter first if necessary
@@ -359,7 +365,7 @@ namespace Linear.Common.Utilities
             {
                 if (mData.ContainsKey(parameter) == false)
                 { 
-                    // New parameters take the current manager-wide window size, unlike those made
+                    // New parameters take the current manager-wide window size, as do those made
                     // by SetActive or IsActive.
                     mData.Add(parameter, new QuanelinParameterData(mMaxSize, _rollingAverageWindowSize));
                 }
