@@ -232,8 +232,11 @@ namespace Linear.Common.Interfaces {
                         if (timeout>0) {  timedOut = _stopWatch.ElapsedMilliseconds > timeout; }
                     } while (!ack && !timedOut);
 
-                    // On timeout this returns the last value read, or 0 if no read succeeded, with
-                    // no signal that no ACK came.
+                    // On timeout without an ACK this throws a TimeoutException instead of returning
+                    // a value.
+                    if (!ack) {
+                        throw new TimeoutException("No ACK received from the device before the timeout elapsed.");
+                    }
                     return retVal;
                 } finally {
                     _util.FailOnNack = oldFailOnNack;
