@@ -365,10 +365,10 @@ namespace OBDEREN.PRINOMEX.Domain
 						FieldValuePair fvp = bag.GetFieldValue(commandName);
 						if (fvp.PmbusCommand.Global){
 							//have to create a fieldValuePair list
-							List<FieldValuePair> fvpList = new List<FieldValuePair>();
-							// fvpList grows across chip groups, so each group's rule also takes in
-							// the chips of the groups before it.
+							// fvpList is made for each chip group, so each group's rule takes in
+							// only the chips of that group.
 							foreach (List<IChip> chipGroup in chipGroups){
+								List<FieldValuePair> fvpList = new List<FieldValuePair>();
 								foreach (IChip chip in chipGroup){
 									fvpList.Add(propReg.GetChipBag(chip).GetFieldValue(commandName));
 								}
@@ -490,9 +490,9 @@ namespace OBDEREN.PRINOMEX.Domain
 					}
 				}
 			}
-			// Walks _chipConfigs of this state, not of the clone; rails found through
-			// GetRailForChan are this state's and are overwritten by CopyFrom below.
-			foreach (MultiphaseChipConfig chip in _chipConfigs){
+			// Walks the chip configs of the clone; rails are found through the clone's
+			// GetRailForChan, so the values survive the CopyFrom below.
+			foreach (MultiphaseChipConfig chip in cloneState.ChipConfigs){
 				PagePropertyBag bag = registry.GetChipBag(chip.Chip);
 				QuanelinMfrPhaseObderen3880DataValue temp = bag.GetFieldValue(QuanelinPmbusCommand.MFR_PWM_CONFIG_OBDEREN3880.Name).CurrentValue.MfrPhaseObderen3880Value;
 				chip.ConnectCh1VfbToCh0DifferentialVfb	= temp.CONNECT_CH1_VFB_TO_CH0_DIFFERENTIAL_VFB;
@@ -501,9 +501,9 @@ namespace OBDEREN.PRINOMEX.Domain
 
 				// Assumes each chip has at least two pages: page 0 carries the channel 0 low-range
 				// bit, page 1 the channel 1 bit.
-				MultiphaseRailGroup grp = GetRailForChan(chip.Chip.DevicePages[0]);
+				MultiphaseRailGroup grp = cloneState.GetRailForChan(chip.Chip.DevicePages[0]);
 				if (grp !=null)grp.UseVoutLowRange = temp.USE_CH0_VOUT_LOW_RANGE;
-				grp = GetRailForChan(chip.Chip.DevicePages[1]);
+				grp = cloneState.GetRailForChan(chip.Chip.DevicePages[1]);
 				if (grp != null)grp.UseVoutLowRange = temp.USE_CH1_VOUT_LOW_RANGE;
 			}
 			CopyFrom(cloneState);
