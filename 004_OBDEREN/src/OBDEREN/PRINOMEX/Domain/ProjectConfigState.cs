@@ -226,6 +226,7 @@ namespace OBDEREN.PRINOMEX.Domain
             {
                 using (SystemAutoConnect auto = new SystemAutoConnect(mPmbusProject))
                 {
+                    bool allChipsWritten = true;
                     foreach (var chip in mPmbusProject.PhysicalChips.Chips)
                     {
                         // A chip that does not answer the ping is skipped. Its changed values are
@@ -259,8 +260,16 @@ namespace OBDEREN.PRINOMEX.Domain
                             }
                         }
 
-                        // The dirty flag is reset after each chip, even when that chip was skipped
-                        // because it did not respond.
+                        // A chip that was skipped because it did not respond keeps the state dirty.
+                        if (!chip.SystemResponded)
+                        {
+                            allChipsWritten = false;
+                        }
+                    }
+
+                    // The dirty flag is reset only after every chip has been written.
+                    if (allChipsWritten)
+                    {
                         mResetDirty();
                     }
                 }
@@ -920,10 +929,9 @@ namespace OBDEREN.PRINOMEX.Domain
                         bool obderen2978RevFound = false;
                         foreach (PmbusMfrObderen2978AvailableAtRevAttribute attr in obderenAttrs)
                         {
-                            // A revision attribute must match the selected revision exactly, not
-                            // just be at or below it. A command tagged only for other revisions is
-                            // dropped.
-                            if (attr.AvailableOnOrAfterRev == AppPreferences.Instance.SingleSupportedObderen2978Rev)
+                            // A revision attribute must be at or below the selected revision. A
+                            // command tagged only for later revisions is dropped.
+                            if (attr.AvailableOnOrAfterRev <= AppPreferences.Instance.SingleSupportedObderen2978Rev)
                             {
                                 obderen2978RevFound = true;
                             }
@@ -942,7 +950,7 @@ namespace OBDEREN.PRINOMEX.Domain
                         bool obderen3880RevFound = false;
                         foreach (PmbusMfrObderen3880AvailableAtRevAttribute attr in obderenAttrs3880)
                         {
-                            if (attr.AvailableOnOrAfterRev == AppPreferences.Instance.SingleSupportedObderen3880Rev)
+                            if (attr.AvailableOnOrAfterRev <= AppPreferences.Instance.SingleSupportedObderen3880Rev)
                             {
                                 obderen3880RevFound = true;
                             }
