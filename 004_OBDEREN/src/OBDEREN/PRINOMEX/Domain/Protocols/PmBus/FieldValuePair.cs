@@ -813,12 +813,12 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                     if (fv.IsStatus)
                         continue;
 
-                    if (fv.PmbusCommand.ShowValueAsPercentOfVout)
+                    if (fv.PmbusCommand.ShowValueAsPercentOfVout && fromVal != 0)
                     {
                         float linval = fv.CurrentValue.GetLinearFloatValue16(vExponent);
 
-                        // Each ratio is taken against the old value; if that value is 0 the
-                        // division gives infinity or NaN.
+                        // Each ratio is taken against the old value; if that value is 0 no
+                        // ratio is kept.
                         float val =
                                 (float)
                                     Math.Round(linval / fromVal,
