@@ -21,7 +21,11 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         {            
             // Convert.ToByte with base 16 accepts both "1F" and "0x1F". Anything above FF throws
             // OverflowException.
-            return Convert.ToByte((string)value, 16);
+            string[] parts = ((string)value).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            byte[] result = new byte[parts.Length];
+            for (int i = 0; i < parts.Length; i++)
+                result[i] = Convert.ToByte(parts[i], 16);
+            return result;
         }
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
