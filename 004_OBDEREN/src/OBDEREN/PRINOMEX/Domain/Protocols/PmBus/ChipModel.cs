@@ -179,6 +179,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             {
                 bb = bag;
                 _createdRegisters = false;
+                _registerCategories = null;
                 createRegisters();
             }
         }

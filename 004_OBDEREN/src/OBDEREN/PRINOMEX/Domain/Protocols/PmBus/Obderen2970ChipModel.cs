@@ -155,6 +155,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             {
                 _bag = bag;
                 _createdRegisters = false;
+                _registerCategories = null;
                 createRegisters();
             }
         }
