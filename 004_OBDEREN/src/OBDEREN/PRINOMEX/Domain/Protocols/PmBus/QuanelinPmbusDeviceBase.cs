@@ -460,8 +460,14 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 {
                     SuspendPageWrites = true;
                 }
-                WriteCommandValue(fvp.PmbusCommand, fvp.CurrentValue, writeAddress);
-                SuspendPageWrites = false;
+                try
+                {
+                    WriteCommandValue(fvp.PmbusCommand, fvp.CurrentValue, writeAddress);
+                }
+                finally
+                {
+                    SuspendPageWrites = false;
+                }
             }
             finally
             {
@@ -1994,9 +2000,9 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         {
             
            
+            byte oldDevicePage = this.Address.Page;
             try
             {
-                byte oldDevicePage = this.Address.Page;
                 ReadStateFromDevice();
 
                 mEnableTestMode(true);
@@ -2198,7 +2204,8 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             }
             catch (Exception)
             {
-                
+                // The reset is best effort; if it stops part way, this page's address is put back.
+                Address.Page = oldDevicePage;
             }
             finally
             {
@@ -2206,8 +2213,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 SendDataOnChangeOnly = true;
                 
             }
-            // Runs outside the try, on whatever page is current. If the sequence stopped part way,
-            // that can be a page other than the original.
+            // Runs outside the try, on the original page.
             ClearFaults();
         }
 
