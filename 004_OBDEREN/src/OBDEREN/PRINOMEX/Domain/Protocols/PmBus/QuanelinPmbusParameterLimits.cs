@@ -41,6 +41,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         /// </summary>
         public QuanelinPmbusParameterLimits(float faultLevel, float warnLevel, eLimitsType limitsType)
         {
+            mLimitsType = limitsType;
             if (limitsType == eLimitsType.Over)
             {
                 mOverFault = faultLevel;
@@ -56,8 +57,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             }
             else
             {
-                // The Over/Under constructor never sets mLimitsType, so it stays Both even for
-                // one-sided limits.
+                // Both is not accepted here; two-sided limits use the four-value constructor.
                 throw new Exception("Invalid Constructor Data for Pmbus ParameterLimits");
             }
         }
