@@ -653,6 +653,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                         syncedState = true;
                     }
                     setNewOperation = true;
+                    mJustInited = false;
                 }
                 // Faults are checked after the operation handling, so a fault response can
                 // override the state chosen above.
@@ -802,6 +803,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 if (mDevice.FaultsCleared)
                 {
                     result = mSimulator.States.WaitForTOnDelay;
+                    mSimulator.InitState(result, time);
                 }
                 return result;
             }
