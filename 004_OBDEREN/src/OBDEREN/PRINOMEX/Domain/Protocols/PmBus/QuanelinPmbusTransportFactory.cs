@@ -396,6 +396,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 
             public virtual void RestoreDefaultAll(PmBusAddress address)
             {
+                mLastWrittenCommands.Clear();
                 mTransport.SendByte(address, 0x12);
                 mCheckStatus(address);
             }
@@ -652,6 +653,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                         mTransport.SendByte(address, cmd.CommandCode);
                     else throw new NotImplementedException();
                     
+                    bool nacked = mTransport.TransactionNacked;
                     // Errors from the status check are swallowed so that a status read failure
                     // cannot hide the result of the write itself.
                     try
@@ -669,13 +671,13 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                     
                     // A NACKed write removes its cache entry, so a retry of the same value is not
                     // skipped as unchanged.
-                    if (mTransport.TransactionNacked)
+                    if (nacked)
                     {
                         mTransport.Purge();
                         System.Diagnostics.Debug.WriteLine("Command Nack'd: " + cmd.Name);
                         mLastWrittenCommands.Remove(writtenCommandHashKey.ToString());
                     }
-                    if (mTransport.TransactionNacked && FailOnNack)
+                    if (nacked && FailOnNack)
                     {
                         String commandName = cmd.Name;
                         // Unnamed commands are reported by their command byte, for example "byte
