@@ -120,7 +120,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             /// Bits with BadWhenLo are coloured as faults when clear, matching the active-low pads.
             /// </summary>
             [BooleanColorsBadWhenLo]
-            [BooleanDescriptions("0x1 (Logic 1 detected on FAULTB1 pad)","0x0 (Logic 0 detected on FAULTB1 pad)")]
+            [BooleanDescriptions("0x1 (Logic 1 detected on FAULTB0 pad)","0x0 (Logic 0 detected on FAULTB0 pad)")]
             FAULTB0 = 0x0008, 
             [BooleanColorsBadWhenLo]
             [BooleanDescriptions("0x1 (Logic 1 detected on FAULTB1 pad)","0x0 (Logic 0 detected on FAULTB1 pad)")]

@@ -22,8 +22,8 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         public const string faultb1_true = "0x1 (Logic 1 detected on FAULTB1 pad)";
         public const string faultb1_false = "0x0 (Logic 0 detected on FAULTB1 pad)";
 
-        public const string faultb0_true = "0x1 (Logic 1 detected on FAULTB1 pad)";
-        public const string faultb0_false = "0x0 (Logic 0 detected on FAULTB1 pad)";
+        public const string faultb0_true = "0x1 (Logic 1 detected on FAULTB0 pad)";
+        public const string faultb0_false = "0x0 (Logic 0 detected on FAULTB0 pad)";
 
         public const string control2_true = "0x1 (Logic 1 detected on CONTROL2 pad)";
         public const string control2_false = "0x0 (Logic 0 detected on CONTROL2 pad)";
