@@ -22,6 +22,8 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 return;
 
             _handlingChange = true;
+            try
+            {
 
 
             if (fvp.PmbusCommand.Equals(QuanelinPmbusCommand.TON_RISE) ||
@@ -95,7 +97,11 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 }
             }
 
-            _handlingChange = false;
+            }
+            finally
+            {
+                _handlingChange = false;
+            }
         }
         public static TrackingConstraintManager Instance {get {return _instance;}}
         // Member Data
