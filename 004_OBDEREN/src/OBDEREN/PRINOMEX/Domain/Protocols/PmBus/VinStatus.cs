@@ -46,9 +46,9 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         {
             get
             {
-				// Fixed at 4 and not computed from the layout, so it must be changed by hand if
+				// Fixed at 3 and not computed from the layout, so it must be changed by hand if
 				// the fields change.
-				return 4;
+				return 3;
             }
         }
 
