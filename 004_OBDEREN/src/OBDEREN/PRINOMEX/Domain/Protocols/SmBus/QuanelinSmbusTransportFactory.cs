@@ -51,18 +51,26 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.SmBus
 
             /// <summary>
             /// 0xFEFF in MFR_SPARE0 marks the bus as free; the write is retried until it is ACKed.
-            /// Retries have no limit, and the NACK settings are not restored.
+            /// Retries have no limit, and the NACK settings are restored afterwards.
             /// </summary>
             public override void UnlockBus(PmBusAddress address)
             {
                 bool oldFail = mTransport.FailOnNack;
                 bool oldRetry = mTransport.RetryOnNack;
-                mTransport.FailOnNack = false;
-                mTransport.RetryOnNack = false;
-                do
+                try
                 {
-                    WriteWord(address, QuanelinPmbusCommand.MFR_SPARE0_OBDEREN2978, new SmBusWord(0xFEFF));
-                } while (this.TransactionNacked);
+                    mTransport.FailOnNack = false;
+                    mTransport.RetryOnNack = false;
+                    do
+                    {
+                        WriteWord(address, QuanelinPmbusCommand.MFR_SPARE0_OBDEREN2978, new SmBusWord(0xFEFF));
+                    } while (this.TransactionNacked);
+                }
+                finally
+                {
+                    mTransport.RetryOnNack = oldRetry;
+                    mTransport.FailOnNack = oldFail;
+                }
             }
 
             /// <summary>
