@@ -556,6 +556,11 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.SmBus
             mTransport.SendByte(address.AddressWithReadBit);
             mTransport.ReceiveByteAndAck();                 //Receive Length
             mTransport.ExecuteTransaction();
+            if (mTransport.TransactionNacked)
+            {
+                mTransport.Purge();
+                return new byte[0];
+            }
 
             // Assumes ReceivedByte holds the length byte from the first transaction.
             byte length = mTransport.ReceivedByte;
