@@ -18,13 +18,13 @@ namespace OBDEREN.PRINOMEX.Domain
 
 		public TaggedLeaf() : this(Guid.NewGuid())
 		{
-			_mgr = new ConnectionStackManager();
 		}
 
 		public TaggedLeaf(Guid testId)
 		{
 			_testId = testId;
 			_tags = new List<string>();
+			_mgr = new ConnectionStackManager();
 		}
 
 		protected TaggedLeaf(string name) : this()
