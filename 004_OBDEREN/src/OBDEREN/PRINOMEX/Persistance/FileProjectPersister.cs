@@ -21,7 +21,7 @@ namespace OBDEREN.PRINOMEX.Persistance
 
         public OBDEREN.PRINOMEX.Domain.IPmbusProject LoadProject(IProjectLocation location, IProjectFactory factory)
         { 
-            using (FileStream fs = new FileStream(location.URL, FileMode.Open))
+            using (FileStream fs = new FileStream(location.URL, FileMode.Open, FileAccess.Read))
             {
                 BinaryFormatter xsf = new BinaryFormatter();
 
