@@ -32,7 +32,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
         {
             if (sourceType == typeof(string))
             {
-                return false;
+                return true;
             }
             return base.CanConvertFrom(context, sourceType);
         }
@@ -60,11 +60,12 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                         return QuanelinFaultResponseBase.CreateSimulated(null, response);
                     }
                     string[] parts = ((String)value).Split(",".ToCharArray());
-                    if (!value.ToString().Contains(","))
+                    if (!value.ToString().Contains(",") && Regex.IsMatch(value as string, @"^\s*(0[xX])?[0-9A-Fa-f]+\s*$"))
                     {
-                        // Text with no comma is parsed as hex, but nothing is returned from this
-                        // branch, so control leaves the try without a value.
+                        // Text with no comma that reads as hex gives a simulated response built
+                        // from that byte; other single words go to the word parse below.
                         val = Convert.ToUInt32(value as string, 16);
+                        return QuanelinFaultResponseBase.CreateSimulated(null, PmBusDataValue.CreateByte((byte)val));
                     }
                     else
                     {
@@ -111,8 +112,9 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                         }
 
                         // The parsed fields are written into the response held by the wrapper
-                        // being edited, so context.Instance must be a FaultResponseWrapper.
-                        QuanelinFaultResponseBase val2 = ((FaultResponseWrapper)context.Instance).WrappedValue;
+                        // being edited, or into a new response when the grid edits a page bag.
+                        FaultResponseWrapper wrapper = (context == null) ? null : context.Instance as FaultResponseWrapper;
+                        QuanelinFaultResponseBase val2 = (wrapper != null) ? wrapper.WrappedValue : QuanelinFaultResponseBase.CreateSimulated(null);
                         val2.delay_count = delay;
                         val2.retry = retryAction;
                         val2.action = action;
@@ -139,7 +141,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
             {
                 // When a wrapper is being edited, the command's own formatting with units is used
                 // instead of the text built below.
-                FaultResponseWrapper FRW = context.Instance as FaultResponseWrapper;
+                FaultResponseWrapper FRW = (context == null) ? null : context.Instance as FaultResponseWrapper;
                 if (FRW != null)
                 {
                     return FRW.FieldValuePair.PmbusCommand.ConvertDataValueWithUnits(FRW.PmBusDataValue);
