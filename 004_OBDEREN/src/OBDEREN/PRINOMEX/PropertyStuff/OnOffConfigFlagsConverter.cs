@@ -97,7 +97,13 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                 catch (System.Exception)
                 {
                     // Allowed to set 0x0 even if the enum doesn't define a zero
-                    return System.Enum.Parse(typeof(T), "0");
+                    Match m = mHexRegex.Match(stringToParse);
+                    string hexPart = (m.Success ? m.Groups[1].Value : stringToParse).Trim();
+                    if (hexPart.StartsWith("0x", StringComparison.OrdinalIgnoreCase)) hexPart = hexPart.Substring(2);
+                    ulong parsed;
+                    if (ulong.TryParse(hexPart, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out parsed) && parsed == 0)
+                        return System.Enum.Parse(typeof(T), "0");
+                    throw;
                 }
 
             }
