@@ -1222,7 +1222,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                         temp = statusTemperature.AnyWarns;
                     }
 
-                    if (statusWord.IOutPOut)
+                    if (statusWord.IOutPOut && mFieldValues.ContainsKey(QuanelinPmbusCommand.STATUS_IOUT.Name))
                     {
                         StatusIOut statusIOut = StatusIOut.Create(mFieldValues[QuanelinPmbusCommand.STATUS_IOUT.Name].CurrentValue.ByteValue);
                         cml = statusIOut.AnyWarns;
@@ -1638,7 +1638,10 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                 }
             }
 
-            BatchReadFvps(fvps);
+            if (!BatchReadFvps(fvps))
+            {
+                return;
+            }
 
             foreach (FieldValuePair fvp in fvps)
             {
@@ -1817,7 +1820,13 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                 }
             }
 
-            BatchReadFvps(copyPagedPmbusCommands);
+            if (!BatchReadFvps(copyPagedPmbusCommands))
+            {
+                foreach (FieldValuePair copy in copyPagedPmbusCommands)
+                {
+                    copy.CurrentValue.CopyFrom(_page.ReadCommandValue(copy.PmbusCommand));
+                }
+            }
 
             int cmdIndex = 0;
 
