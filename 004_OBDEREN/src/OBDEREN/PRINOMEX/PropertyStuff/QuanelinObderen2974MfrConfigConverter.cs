@@ -42,7 +42,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                 try
                 {
                     // Only bare hex text parses. The "(0x....) text" form that ConvertTo produces
-                    // throws here and ends up as null.
+                    // throws here and the edit is rejected.
                     var intValue = Convert.ToUInt32(value as string, 16);
 
                     // Ensure that the reserved bits are zero:
@@ -75,7 +75,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                 }
                 catch (Exception)
                 {
-                    return null;
+                    throw;
                 }
             }
             return base.ConvertFrom(context, culture, value);
