@@ -122,10 +122,10 @@ namespace PRINOMEX.Domain
             _compiler.Parameters.Pipeline = new CompileToMemory();
             _compiler.Parameters.Ducky = true;
             // compile all three script input files
-            string res = compileScriptAndReturnErrors(_initScript);
+            string res = File.Exists(_initScript) ? compileScriptAndReturnErrors(_initScript) : string.Empty;
             if (res != string.Empty) return res;
 
-            res = compileScriptAndReturnErrors(_doneScript);
+            res = File.Exists(_doneScript) ? compileScriptAndReturnErrors(_doneScript) : string.Empty;
             if (res != string.Empty) return res;
 
             res = compileScriptAndReturnErrors(_scriptFile);
