@@ -59,6 +59,9 @@ namespace PRINOMEX.Domain
 
             foreach (var chip in ObjectFactory.GetInstance<IProjectHierarchy>().AllChips)
             {
+                if (!propertyRegistry.GetChipBag(chip).HasFieldValue(name))
+                    continue;
+
                 var current = propertyRegistry.GetChipBag(chip).GetFieldValue(name).CurrentValue.ByteValue;
 
                 // The first chip's address is the reference; e.g. 0x40, 0x40, 0x41 fails on the
