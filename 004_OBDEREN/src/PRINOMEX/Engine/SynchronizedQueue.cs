@@ -23,11 +23,14 @@ namespace PRINOMEX.Engine {
 
     public void Enqueue(T item) {
       m_QueueLock.WaitOne();
-      m_queue.Enqueue(item);
-      // Signals after the item is added while still holding the lock, so a woken consumer always
-      // finds the item.
-      m_QueueNotEmpty.Release();
-      m_QueueLock.ReleaseMutex();
+      try {
+        // Signals before the item is added while still holding the lock; a consumer also needs the
+        // lock, so a woken consumer always finds the item.
+        m_QueueNotEmpty.Release();
+        m_queue.Enqueue(item);
+      } finally {
+        m_QueueLock.ReleaseMutex();
+      }
     }
 
     public T Dequeue() {
