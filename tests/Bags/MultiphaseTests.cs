@@ -53,6 +53,28 @@ namespace PRINOMEX.Tests.Bags
             }
         }
 
+        [Fact]
+        public void RailsOnTwoChipsKeepEachChipsSharedSettingsApart()
+        {
+            using (var sim = new SimulatedChips(eMfrType.Obderen3880, 2))
+            {
+                var rails = new List<MultiphaseRailGroupV3Config> {
+                    new MultiphaseRailGroupV3Config("VCORE", "U0:0,U0:1", 2, false, 0x40, 20f, "U0:1", 0.5f, 3900f, "1", true, true, 1f),
+                    new MultiphaseRailGroupV3Config("VDDQ", "U1:0,U1:1", 2, false, 0x41, 20f, "U1:1", 0.5f, 3900f, "1", true, true, 1f) };
+                var chips = new List<MultiphaseChipConfigV3> {
+                    new MultiphaseChipConfigV3("U0", 0x58, "500", "Phase90_270", true),
+                    new MultiphaseChipConfigV3("U1", 0x59, "500", "Phase90_270", true) };
+                var state = new MultiPhaseConfigState();
+                state.CopyFromV3Config(MultiPhaseConfigV3.Create(rails, chips));
+                state.CopyWizardSettingsToConfigState((ProjectConfigState)ObjectFactory.GetInstance<IProjectConfigState>());
+
+                FieldValuePair u0 = sim.Bag(0, 0).GetFieldValue("MFR_PWM_CONFIG_OBDEREN3880");
+                int u1 = sim.Bag(1, 0).GetFieldValue("MFR_PWM_CONFIG_OBDEREN3880").CurrentValue.ValueAsInt32;
+                u0.CurrentValue = PmBusDataValue.CreateByte((byte)(u0.CurrentValue.ValueAsInt32 ^ 0x08));   // VIN_RANGE
+                Assert.Equal(u1, sim.Bag(1, 0).GetFieldValue("MFR_PWM_CONFIG_OBDEREN3880").CurrentValue.ValueAsInt32);
+            }
+        }
+
         /// <summary>
         /// The two-phase rail on one simulated 3880 in a project opened as Open project loads a
         /// file (hierarchy rebuilt from the config, then its values); the test gets the config state

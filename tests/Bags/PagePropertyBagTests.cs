@@ -75,6 +75,8 @@ namespace PRINOMEX.Tests.Bags
 
         [Theory]
         [InlineData("VOUT_UV_FAULT_RESPONSE", "(0x80)", 0x80, "(0x80) Immediate_Off,No_Retry")]
+        [InlineData("VOUT_UV_FAULT_RESPONSE", "80", 0x80, "(0x80) Immediate_Off,No_Retry")]
+        [InlineData("VOUT_UV_FAULT_RESPONSE", "Deglitched_Off,3,No_Retry", 0x43, "(0x43) Deglitched_Off,3,No_Retry")]
         [InlineData("ON_OFF_CONFIG", "(0x1A) use_pmbus", 0x1A, "(0x1A)")]
         [InlineData("MFR_I2C_BASE_ADDRESS_OBDEREN2978", "0x4F", 0x4F, "0x4F")]
         [InlineData("MFR_CONFIG_OBDEREN2978", "0x0090", 0x90, "(0x0090)")]
@@ -86,6 +88,42 @@ namespace PRINOMEX.Tests.Bags
 
             Assert.Equal(raw, bag.GetFieldValue(register).CurrentValue.ValueAsInt32);
             Assert.StartsWith(shown, Text(Row(bag, register)));
+        }
+
+        [Fact]
+        public void UnreadableFlagTextLeavesTheRegister()
+        {
+            PagePropertyBag bag = NewBag();
+            int before = bag.GetFieldValue("ON_OFF_CONFIG").CurrentValue.ValueAsInt32;
+            Assert.ThrowsAny<Exception>(() => Type(Row(bag, "ON_OFF_CONFIG"), bag, "use_pmbus"));
+            Assert.Equal(before, bag.GetFieldValue("ON_OFF_CONFIG").CurrentValue.ValueAsInt32);
+        }
+
+        [Fact]
+        public void VoutCommandEnteredFromZeroKeepsTheLimitsShownAsPercent()
+        {
+            bool percent = AppPreferences.Instance.RepresentOutputsAsPercentOfVout;
+            AppPreferences.Instance.RepresentOutputsAsPercentOfVout = true;
+            try
+            {
+                PagePropertyBag bag = NewBag();
+                bag.GetFieldValue("VOUT_COMMAND").CurrentValue.RawUShortVal = 0;
+                int ov = bag.GetFieldValue("VOUT_OV_FAULT_LIMIT").CurrentValue.RawUShortVal;
+                bag.GetFieldValue("VOUT_COMMAND").SetCommandValueFromUI(1.2f);
+                Assert.Equal(ov, bag.GetFieldValue("VOUT_OV_FAULT_LIMIT").CurrentValue.RawUShortVal);
+            }
+            finally
+            {
+                AppPreferences.Instance.RepresentOutputsAsPercentOfVout = percent;
+            }
+        }
+
+        [Fact]
+        public void IoutStatusBitOfAPageWithoutStatusIoutIsRead()
+        {
+            PagePropertyBag bag = NewBag();
+            bag.GetFieldValue("STATUS_WORD").CurrentValue.WordValue.EntireWord = 0x4000;   // IOUT/POUT
+            Assert.Null(Record.Exception(() => bag.AnyWarns));
         }
 
         [Fact]

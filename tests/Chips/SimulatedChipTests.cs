@@ -130,6 +130,44 @@ namespace PRINOMEX.Tests.Chips
         }
 
         [Fact]
+        public void AfterAnIgnoreFaultsMarginTheOverVoltageCheckComesBack()
+        {
+            IChip chip = Simulate(0xB0, 1)[0];
+            IDevicePage page = TurnOn(chip, 0x80);   // Immediate_Off, No_Retry
+            page.VOUT_MARGIN_HIGH = 1.9f;
+            chip.Transport.WriteCommandValue(page.Address, QuanelinPmbusCommand.OPERATION, new PmBusDataValue((byte)eOperation.MarginHighIgnoreFaults));
+            chip.Wait(0);
+            chip.Wait(1);
+            chip.Transport.WriteCommandValue(page.Address, QuanelinPmbusCommand.OPERATION, new PmBusDataValue((byte)eOperation.On));
+            chip.Wait(0);
+            chip.Wait(1);
+            page.VOUT_COMMAND = 2.2f;
+            chip.Wait(0);
+            chip.Wait(2);
+            Assert.True(page.IsChannelFaulted(eChannelFaults.VOUT_OV_FAULT));
+            Assert.False(page.IsOutputEnabled());
+        }
+
+        [Fact]
+        public void AfterClearFaultsTheOutputWaitsOutTheOnDelay()
+        {
+            IChip chip = Simulate(0xB0, 1)[0];
+            IDevicePage page = TurnOn(chip, 0x80);   // Immediate_Off, No_Retry
+            page.VOUT_COMMAND = 2.2f;
+            chip.Wait(0);
+            chip.Wait(1);
+            Assert.False(page.IsOutputEnabled());
+            page.VOUT_COMMAND = 1.8f;
+            page.TON_DELAY = 500;
+            chip.Wait(60);
+            chip.Transport.ClearFaults(page.Address);
+            chip.Wait(0.01);
+            Assert.False(page.IsOutputEnabled());
+            chip.Wait(0.6);
+            Assert.True(page.IsOutputEnabled());
+        }
+
+        [Fact]
         public void AFreshChipHoldsItsPagesValuesAndShutsDownOnAnOverVoltageFault()
         {
             IChip chip = Simulate(0xB0, 1)[0];
