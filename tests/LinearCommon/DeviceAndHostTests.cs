@@ -14,7 +14,7 @@ using Linear.Common.Utilities;
 using Xunit;
 using Timer = System.Windows.Forms.Timer;
 
-namespace PRINOMEX.Tests.Part001
+namespace PRINOMEX.Tests.LinearCommon
 {
     public class DeviceAndHostTests
     {

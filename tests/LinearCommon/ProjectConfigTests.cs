@@ -5,7 +5,7 @@ using System.Xml;
 using Linear.Common.ProjectConfig.V3;
 using Xunit;
 
-namespace PRINOMEX.Tests.Part001
+namespace PRINOMEX.Tests.LinearCommon
 {
     public class ProjectConfigTests
     {

@@ -6,7 +6,7 @@ using Linear.Common.NumericalLib;
 using Linear.Common.Utilities;
 using Xunit;
 
-namespace PRINOMEX.Tests.Part001
+namespace PRINOMEX.Tests.LinearCommon
 {
     public class NumericsAndDataTests
     {

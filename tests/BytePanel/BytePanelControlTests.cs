@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using simpleLT8491;
 using Xunit;
 
-namespace PRINOMEX.Tests.Part005
+namespace PRINOMEX.Tests.BytePanel
 {
     public class BytePanelControlTests
     {

@@ -4,7 +4,7 @@ using Linear.Common.Interfaces;
 using Linear.common.mh.LabInterfaces;
 using Xunit;
 
-namespace PRINOMEX.Tests.Part003
+namespace PRINOMEX.Tests.Interfaces
 {
     public class ConvertInterfaceTests
     {

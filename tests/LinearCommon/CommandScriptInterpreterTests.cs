@@ -4,7 +4,7 @@ using Linear.Common;
 using Linear.Common.Interfaces;
 using Xunit;
 
-namespace PRINOMEX.Tests.Part001
+namespace PRINOMEX.Tests.LinearCommon
 {
     public class CommandScriptInterpreterTests
     {

@@ -2,10 +2,10 @@ using System;
 using System.IO;
 using System.Reflection;
 using Linear.Common.HardwareLibrary;
-using PRINOMEX.Tests.Part001;
+using PRINOMEX.Tests.LinearCommon;
 using Xunit;
 
-namespace PRINOMEX.Tests.Part002
+namespace PRINOMEX.Tests.HardwareLibrary
 {
     public class DutModelGeneratorTests
     {

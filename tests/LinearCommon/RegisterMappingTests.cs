@@ -5,7 +5,7 @@ using Linear.Common.Interfaces;
 using Linear.Common.RegisterMapping;
 using Xunit;
 
-namespace PRINOMEX.Tests.Part001
+namespace PRINOMEX.Tests.LinearCommon
 {
     public class RegisterMappingTests
     {

@@ -11,7 +11,7 @@ using OBDEREN.PRINOMEX.Domain.Protocols.I2C;
 using OBDEREN.PRINOMEX.Domain.Protocols.SmBus;
 using Xunit;
 
-namespace PRINOMEX.Tests.Part002
+namespace PRINOMEX.Tests.HardwareLibrary
 {
     public class SmBusUtilTests
     {
