@@ -440,8 +440,7 @@ namespace Linear.Common.Hardware.Ftd
         {
             if (!mOpened) return;
             mOpened = false;
-            USBDriver.eOpenStatus status = USBDriver.Close(mHandle);
-            mStatus = status;
+            mStatus = USBDriver.Close(mHandle);
             if (mStatus != USBDriver.eOpenStatus.FT_OK)
             {
                 mThrowStatusException(eOperation.Close);

@@ -51,7 +51,7 @@ namespace PRINOMEX.Domain
 
         public override bool IsGood(PagePropertyBag bag, ref DRCResult result)
         {
-            bool boo = true;
+            bool isGood = true;
 
             // A page missing either command is not checked, so the rule passes rather than failing
             // on absent data.
@@ -70,9 +70,9 @@ namespace PRINOMEX.Domain
 
                 // The comparison receives the two field values in order, so swapping cmd1 and cmd2
                 // can change the outcome.
-                boo = _comparison.Compare(valueOne,valueTwo);
+                isGood = _comparison.Compare(valueOne,valueTwo);
 
-                if (!boo)
+                if (!isGood)
                 {
                     // result is only assigned on failure; on success the caller's value is left
                     // untouched.
@@ -81,7 +81,7 @@ namespace PRINOMEX.Domain
 
             }
 
-            return boo;
+            return isGood;
         }
     }
 }

@@ -35,7 +35,7 @@ namespace PRINOMEX.Domain
                 return true;
             }
 
-            var boo = true;
+            var isGood = true;
 
             //if either POWERGOOD or INSTANTANEOUS UV are propagated to a GPIO,
             //make sure that the GPIO response is to ignore, else it is an error
@@ -63,17 +63,17 @@ namespace PRINOMEX.Domain
             {
                 if (gpioResponse != eFaultShutdownAction.Ignore)
                 {
-                    boo = false;
+                    isGood = false;
                 }
 
             }
 
-            if (!boo)
+            if (!isGood)
             {
                 result = new DRCResult(_ruleType,_summary,_message);
             }
 
-            return boo;
+            return isGood;
         }
     }
 }

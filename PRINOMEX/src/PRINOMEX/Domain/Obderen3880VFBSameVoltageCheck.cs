@@ -38,7 +38,7 @@ namespace PRINOMEX.Domain
             var connectCh1VfbToCh0DifferentialVfb = page0.GetFieldValue((int)QuanelinPmbusCommand.MFR_PWM_CONFIG_OBDEREN3880.CommandCode).
                 CurrentValue.MfrPhaseObderen3880Value.CONNECT_CH1_VFB_TO_CH0_DIFFERENTIAL_VFB;
 
-            var boo = true;
+            var isGood = true;
 
             if (connectCh1VfbToCh0DifferentialVfb)
             {
@@ -59,16 +59,16 @@ namespace PRINOMEX.Domain
                 // even a tiny one.
                 if (pageZeroVoutCommand != pageOneVoutCommand)
                 {
-                    boo = false;
+                    isGood = false;
                 }
             }
 
-            if (!boo)
+            if (!isGood)
             {
                 result = new DRCResult(_ruleType, _summary, _message);
             }
 
-            return boo;
+            return isGood;
         }
 
     }

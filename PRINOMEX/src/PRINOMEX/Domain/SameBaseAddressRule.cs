@@ -51,7 +51,7 @@ namespace PRINOMEX.Domain
                 return true;
 
 
-            var boo = true;
+            var isGood = true;
 
             byte? prev = null;
 
@@ -72,16 +72,16 @@ namespace PRINOMEX.Domain
                 }
                 else if (current != prev.Value)
                 {
-                    boo = false;
+                    isGood = false;
                 }
             }
 
-            if (!boo)
+            if (!isGood)
             {
                 result = new DRCResult(_ruleType, _summary, _message);
             }
 
-            return boo;
+            return isGood;
         }
 
     }

@@ -64,8 +64,8 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
 				{
 					// it may be a holder property bag instead...
 					var ppb = (context.Instance as PagePropertyBag);
-					var foo = ppb.GetCurrentValue(context.PropertyDescriptor.Name) as PmBusDataValue;
-					valueHoldRef = new VOutModeWrapper(new PmBusDataValue(foo));
+					var currentValue = ppb.GetCurrentValue(context.PropertyDescriptor.Name) as PmBusDataValue;
+					valueHoldRef = new VOutModeWrapper(new PmBusDataValue(currentValue));
 				}
 				valueHoldRef.WrappedValue.SetValue((byte)parsedValue);
 				return valueHoldRef.WrappedValue;

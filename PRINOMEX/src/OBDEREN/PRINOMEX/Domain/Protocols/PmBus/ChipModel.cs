@@ -11,14 +11,14 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
     public abstract class ChipModel
     {
         public abstract RegisterModelBase[] Registers { get; }
-        protected PagePropertyBag bb;
+        protected PagePropertyBag _bag;
 
         /// <summary>
-        /// Needs bb to be set first, either through the constructor or through ConnectToPropBag.
+        /// Needs _bag to be set first, either through the constructor or through ConnectToPropBag.
         /// </summary>
         protected FieldValuePair getPmbusFieldValuePair(QuanelinPmbusCommand cmd)
         {
-            return bb.GetFieldValue(cmd.Name);
+            return _bag.GetFieldValue(cmd.Name);
         }
     }
 
@@ -43,7 +43,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
 
         protected Obderen293xChipModel(PagePropertyBag bag)
         {
-            bb = bag;
+            _bag = bag;
         }
         protected Obderen293xChipModel()
         {
@@ -175,9 +175,9 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         /// </summary>
         public void ConnectToPropBag(PagePropertyBag bag)
         {
-            if (bb != bag)
+            if (_bag != bag)
             {
-                bb = bag;
+                _bag = bag;
                 _createdRegisters = false;
                 _registerCategories = null;
                 createRegisters();

@@ -108,20 +108,20 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         public override string ToString()
         {
             StringBuilder sb = new StringBuilder();
-            GroupPropertyBag bb = null;
+            GroupPropertyBag firstBag = null;
             foreach (GroupPropertyBag b in mGroupBags.Values)
             {
-                bb = b;
+                firstBag = b;
                 break;
             }
-            if (bb == null)
+            if (firstBag == null)
             {
                 return string.Format("MetaBag: <No Prop Selected>");
             }
-            sb.AppendFormat("MetaBag: {0}[{1}]\n", bb.PropertyName, bb.Properties.Count);
+            sb.AppendFormat("MetaBag: {0}[{1}]\n", firstBag.PropertyName, firstBag.Properties.Count);
             // PropertyBag has HUGE Indexed Performance hit!!!
             List<string> nmComboStrings = new List<string>();
-            foreach (PropertySpec ps in bb.Properties)
+            foreach (PropertySpec ps in firstBag.Properties)
             {
                 nmComboStrings.Add(ps.Name);
             }
