@@ -31,8 +31,7 @@ namespace Linear.Common.Interfaces {
             bool failOnNACK = true;
 
             public static ISmBusUtil Create(IPMBusMaster1p2 wrappedInterface) {
-                IPMBusMaster1p2_To_ISmbusUtil util= new IPMBusMaster1p2_To_ISmbusUtil(wrappedInterface);
-                return util;
+                return new IPMBusMaster1p2_To_ISmbusUtil(wrappedInterface);
             }
 
             /// <summary>
@@ -125,8 +124,7 @@ namespace Linear.Common.Interfaces {
             }
 
             public static IPMBusMaster1p2 Create(ISmBusUtil util) {
-                ISmBusUtil_To_IPMBusMaster1p2 wrapped= new ISmBusUtil_To_IPMBusMaster1p2(util);
-                return wrapped;
+                return new ISmBusUtil_To_IPMBusMaster1p2(util);
             }
 
             /// <summary>

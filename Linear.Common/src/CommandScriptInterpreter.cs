@@ -141,7 +141,7 @@ namespace Linear.Common
                                 bool hasData = false;
                                 bool isWrite = false;
 
-                                switch ((eWriteProtocol)protocol)
+                                switch (protocol)
                                 {
                                     case eWriteProtocol.SB:
                                     case eWriteProtocol.WB:
@@ -202,7 +202,7 @@ namespace Linear.Common
                                     {
                                     ushort rrData;
                                     byte rbData;
-                                    switch ((eWriteProtocol)protocol)
+                                    switch (protocol)
                                     {
                                         case eWriteProtocol.RW:
                                             // For reads, column 3 holds the expected value,
@@ -229,7 +229,7 @@ namespace Linear.Common
                                 }
                                 else
                                     //Perform the command
-                                    switch ((eWriteProtocol)protocol)
+                                    switch (protocol)
                                     {
                                         case eWriteProtocol.SB:
                                             _transport.SendByte(slaveAddress, protocolData);

@@ -148,7 +148,7 @@ namespace Linear.Common.GenericHid
 					// dbch_size covers the whole structure. The name chars fill the space after
 					// the fixed fields, two bytes each.
 					int deviceNameLength =  
-					     Convert.ToInt32((devBroadcastHeader.dbch_size - 32) / 2);
+					     (devBroadcastHeader.dbch_size - 32) / 2;
 
 					// Account for the '\0' termination string
 					devBroadcastDeviceInterface.dbcc_name = new char[deviceNameLength + 1];

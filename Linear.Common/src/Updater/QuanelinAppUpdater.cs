@@ -332,8 +332,6 @@ namespace Linear.Common.Updater
             bool isNewRegApp = numSemiColons >= 1 && fields[1] != "_";
             bool isMikeApp = numSemiColons == 3 && isMike && fields[2] != "_";
 
-            char c = ';';
-
             if (isNewRegApp || isMikeApp)
             {
                 /* Possibilities
@@ -341,11 +339,9 @@ namespace Linear.Common.Updater
                  * m.Description = _;<version>;_; (all users)
                  * m.Description = _;<version>;<version>; (developer only)
                  */
-                string[] split = m.Description.Split(c);
-
                 int index = isMikeApp ? 2 : 1;
 
-                string version = split[index];
+                string version = fields[index];
 
                 Version repositoryVersion = new Version(version);
                 Version quanelinVersion = new Version(Application.ProductVersion);

@@ -411,10 +411,10 @@ namespace Linear.Common.Hardware.Ftd
 
         public void WriteProgramData(ref USBDriver.FT_PROGRAM_DATA programData)
         {
-            USBDriver.eOpenStatus success = (USBDriver.eOpenStatus)USBDriver.FT_EE_Program(mHandle, ref programData);
-            if (success != USBDriver.eOpenStatus.FT_OK)
+            USBDriver.eOpenStatus status = (USBDriver.eOpenStatus)USBDriver.FT_EE_Program(mHandle, ref programData);
+            if (status != USBDriver.eOpenStatus.FT_OK)
             {
-                throw new Exception(String.Format("Error Programming EEPROM: Status Returned: {0}", success));
+                throw new Exception(String.Format("Error Programming EEPROM: Status Returned: {0}", status));
             }
         }
 
@@ -428,10 +428,10 @@ namespace Linear.Common.Hardware.Ftd
         public USBDriver.FT_PROGRAM_DATA ReadProgramData()
         {
             USBDriver.FT_PROGRAM_DATA pd = USBDriver.FT_PROGRAM_DATA.CreateRead();
-            USBDriver.eOpenStatus success = (USBDriver.eOpenStatus)USBDriver.FT_EE_Read(mHandle, ref pd);
-            if (success != USBDriver.eOpenStatus.FT_OK)
+            USBDriver.eOpenStatus status = (USBDriver.eOpenStatus)USBDriver.FT_EE_Read(mHandle, ref pd);
+            if (status != USBDriver.eOpenStatus.FT_OK)
             {
-                throw new Exception(String.Format("Error Reading EEPROM: Status: {0}", success));
+                throw new Exception(String.Format("Error Reading EEPROM: Status: {0}", status));
             }
             return pd;
         }
@@ -667,9 +667,9 @@ namespace Linear.Common.Hardware.Ftd
 
         public void CloseIfBad()
         {
-            ulong rxBytes=0, tcBytes=0, dwEventStatus=0;
+            ulong rxBytes=0, txBytes=0, dwEventStatus=0;
             mStatus = (USBDriver.eOpenStatus)USBDriver.FT_GetStatus(
-                        mHandle, ref rxBytes, ref tcBytes, ref dwEventStatus);
+                        mHandle, ref rxBytes, ref txBytes, ref dwEventStatus);
             if (mStatus != USBDriver.eOpenStatus.FT_OK)
             {
                 Close();

@@ -136,12 +136,10 @@ namespace Linear.Common.ProjectConfig.V3
             // A missing formatVersion attribute makes the Version constructor throw.
             _formatVersion = new Version(reader.GetAttribute(Tags.FormatVersion));
 
-            Version v3 = _v3;
-
             // Check for Proper Version
-            if (_formatVersion.Major != v3.Major || _formatVersion.MajorRevision != v3.MajorRevision)
+            if (_formatVersion.Major != _v3.Major || _formatVersion.MajorRevision != _v3.MajorRevision)
             {
-                throw new Exception(String.Format("Expected v{0} Project File format but found v{1}", v3, _formatVersion));
+                throw new Exception(String.Format("Expected v{0} Project File format but found v{1}", _v3, _formatVersion));
             }
 
             List<ChipConfig> chips = new List<ChipConfig>();

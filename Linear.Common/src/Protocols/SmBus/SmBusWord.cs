@@ -123,14 +123,12 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.SmBus
       /// </summary>
       protected CBytePair(SerializationInfo info, StreamingContext context)
       {
-        SerializationInfo seri = info;
-        mVal = seri.GetUInt16("mVal");
+        mVal = info.GetUInt16("mVal");
       }
 
       public void GetObjectData(SerializationInfo info, StreamingContext context)
       {
-        SerializationInfo seri = info;
-        seri.AddValue("mVal", mVal);
+        info.AddValue("mVal", mVal);
       }
 
       #endregion
@@ -222,14 +220,12 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.SmBus
     /// </summary>
     protected SmBusWord(SerializationInfo info, StreamingContext context)
     {
-      SerializationInfo seri = info;
-      mWord = (CBytePair) seri.GetValue("mWord", typeof (CBytePair));
+      mWord = (CBytePair) info.GetValue("mWord", typeof (CBytePair));
     }
 
     public void GetObjectData(SerializationInfo info, StreamingContext context)
     {
-      SerializationInfo seri = info;
-      seri.AddValue("mWord", mWord, typeof (CBytePair));
+      info.AddValue("mWord", mWord, typeof (CBytePair));
     }
 
     #endregion Serialization

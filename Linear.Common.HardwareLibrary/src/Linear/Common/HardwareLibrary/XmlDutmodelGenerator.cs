@@ -106,8 +106,8 @@ namespace Linear.Common.HardwareLibrary
 				ITypeDeclaration newRegTypeDecl = new StringTypeDeclaration(newTypeName);
 
 				ConstructorDeclaration cons = newReg.AddConstructor();
-				ParameterDeclaration andlePara = cons.Signature.Parameters.Add(dongleType, "dongle");
-				cons.BaseContructorArgs.Add(Expr.Arg(andlePara));
+				ParameterDeclaration dongleParam = cons.Signature.Parameters.Add(dongleType, "dongle");
+				cons.BaseContructorArgs.Add(Expr.Arg(dongleParam));
 				cons.BaseContructorArgs.Add(Expr.Snippet(cmdAddrSnippet));
 
 				foreach (XmlRegFieldDef field in reg.Fields_)
@@ -125,19 +125,19 @@ namespace Linear.Common.HardwareLibrary
 							throw new NotImplementedException();
 					}
 
-					Type fTemp2;
+					Type fieldClassType;
 					// Field classes follow the register width and access: byte or word, read-only
 					// or read-write. SendCommand registers have no data width, so their fields are
 					// skipped.
 					if (fieldBaseType == typeof(byte))
 					{
-						fTemp2 = (readOnly ? typeof(ReadOnlyRegFieldByte) : typeof(ReadWriteRegFieldByte));
+						fieldClassType = (readOnly ? typeof(ReadOnlyRegFieldByte) : typeof(ReadWriteRegFieldByte));
 					}
 					else
 					{
 						if (fieldBaseType == typeof(ushort))
 						{
-							fTemp2 = (readOnly ? typeof(ReadOnlyRegFieldWord) : typeof(ReadWriteRegFieldWord));
+							fieldClassType = (readOnly ? typeof(ReadOnlyRegFieldWord) : typeof(ReadWriteRegFieldWord));
 						}
 						else
 						{
@@ -152,7 +152,7 @@ namespace Linear.Common.HardwareLibrary
 						}
 					}
 
-					ITypeDeclaration memberFieldType = new TypeTypeDeclaration(fTemp2);
+					ITypeDeclaration memberFieldType = new TypeTypeDeclaration(fieldClassType);
 
 					string varName = field.FieldName;
 					// Drops a redundant register-name prefix from the property name, compared
