@@ -204,8 +204,7 @@ namespace PRINOMEX.Domain
 
                 // Console output goes to memory, so everything printed during the run, including
                 // the notes about missing files, is returned to the caller.
-                StreamWriter consoleOut = new StreamWriter(new MemoryStream());
-                StreamWriter sw = consoleOut;
+                StreamWriter sw = new StreamWriter(new MemoryStream());
                 Console.SetOut(sw);
 
                 MemoryStream ms = (MemoryStream)sw.BaseStream;

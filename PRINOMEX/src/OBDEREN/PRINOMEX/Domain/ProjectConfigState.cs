@@ -334,7 +334,7 @@ namespace OBDEREN.PRINOMEX.Domain
             IPagePropertyRegistry registry = ObjectFactory.GetInstance<IPagePropertyRegistry>();
             foreach (var pair in allFieldValues2)
             {
-                PagePropertyBag bag = (PagePropertyBag)registry.GetPageBag(pair.Key);
+                PagePropertyBag bag = registry.GetPageBag(pair.Key);
                 bag.CopyAllValuesFrom(pair.Value);
                 bag.MarkAllClean();
             }
@@ -369,10 +369,10 @@ namespace OBDEREN.PRINOMEX.Domain
                 for (int k = 0; k < Math.Max(1, chip.DevicePages.Length); k++)
                 {
                     PageRef pageRef = new PageRef(chip.ChipId, k);
-                    chipPages.Add((PagePropertyBag)registry.GetPageBag(pageRef));
+                    chipPages.Add(registry.GetPageBag(pageRef));
                 }
 
-                PagePropertyBag pagePropertyBag = (PagePropertyBag)registry.GetPageBag(new PageRef(chip.ChipId, 0));
+                PagePropertyBag pagePropertyBag = registry.GetPageBag(new PageRef(chip.ChipId, 0));
 
                 //first assign all global values...
                 foreach (RegValue regValue in p.ChipConfigs[i].GlobalConfig.RegValues)
@@ -433,8 +433,7 @@ namespace OBDEREN.PRINOMEX.Domain
 
         public bool HasBagFor(IPageRef pageRef)
         {
-            bool hasIt = this.mAllDeviceBags.ContainsKey(pageRef);
-            return hasIt;
+            return this.mAllDeviceBags.ContainsKey(pageRef);
         }
 
         public void RemoveBag(IPageRef pageRef)

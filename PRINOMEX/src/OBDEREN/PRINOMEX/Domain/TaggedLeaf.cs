@@ -102,8 +102,7 @@ namespace OBDEREN.PRINOMEX.Domain
 
 		public string GetFullPath()
 		{
-			var rval = Name;
-			return rval;
+			return Name;
 		}
 
 		public void TagBy(string text)

@@ -58,7 +58,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                     // scaled value converted back as (value - b) / m.
                     if (s.ToUpper().StartsWith("0X"))
                     {
-                        return(UInt16)(Convert.ToUInt16(s, 16));
+                        return Convert.ToUInt16(s, 16);
                     }
                     else
                     {

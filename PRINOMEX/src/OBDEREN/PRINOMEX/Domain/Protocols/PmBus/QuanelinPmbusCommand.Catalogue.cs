@@ -2615,7 +2615,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         [PmBusMfr(eMfrType.Obderen2978)]
         [Description("This command register allows the user to directly program the 10-bit value for the voltage-buffered current DAC.")]
         [VisualHint.SmartPropertyGrid.PropertyValidator(typeof(VisualHint.SmartPropertyGrid.PropertyValidatorMinMax), (ushort)0x0000, (ushort)0x03ff)]
-        [VisualHint.SmartPropertyGrid.TrackBarSettings((float)1.0f, (float)1.0f, (float)10.0f)]
+        [VisualHint.SmartPropertyGrid.TrackBarSettings(1.0f, 1.0f, 10.0f)]
         [VisualHint.SmartPropertyGrid.PropertyFeel("trackbaredit")]
         [PmbusMfrObderen2978AvailableAtRev(eObderen2978Rev.Obderen2978Rev2_0)]
         [Category("Output Voltage")]

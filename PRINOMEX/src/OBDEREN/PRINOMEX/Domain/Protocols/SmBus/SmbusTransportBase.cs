@@ -236,8 +236,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.SmBus
         /// </summary>
         public virtual bool LockBus(PmBusAddress address, UInt16 priority)
         {
-            bool ret = true;
-            return ret;
+            return true;
         }
 
         public virtual void UnlockBus(PmBusAddress address)
