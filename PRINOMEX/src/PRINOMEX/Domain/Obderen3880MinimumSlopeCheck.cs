@@ -53,15 +53,15 @@ namespace PRINOMEX.Domain
 
             // Limit in ms is voltage times the range factor; e.g. 1.0 V in low range gives 116.4
             // ms, in high range 58.2 ms.
-            float minTransitionTime = voutCommand * minSlope;
+            float maxTransitionTime = voutCommand * minSlope;
 
             // Equal to the limit still passes; only longer times fail.
-            bool isGood = ttime <= minTransitionTime;
+            bool isGood = ttime <= maxTransitionTime;
 
             if (!isGood)
             {
-                string summary = String.Format(_summary, _cmd.Name, minTransitionTime);
-                string message = String.Format(_message, _cmd.Name, minTransitionTime);
+                string summary = String.Format(_summary, _cmd.Name, maxTransitionTime);
+                string message = String.Format(_message, _cmd.Name, maxTransitionTime);
                 result = new DRCResult(_ruleType,summary,message);
 
             }

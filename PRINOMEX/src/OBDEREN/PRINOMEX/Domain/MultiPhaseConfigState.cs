@@ -433,8 +433,8 @@ namespace OBDEREN.PRINOMEX.Domain
 			}
 			_chipConfigs = new List<MultiphaseChipConfig>();
 			_chipConfigs.Clear();
-			foreach (MultiphaseChipConfigV3 v3ConChipConfigv3CHIP in configV3.ChipConfigsV3){
-				_chipConfigs.Add(MultiphaseChipConfig.CreateFromV3Config(v3ConChipConfigv3CHIP));
+			foreach (MultiphaseChipConfigV3 chipConfigV3 in configV3.ChipConfigsV3){
+				_chipConfigs.Add(MultiphaseChipConfig.CreateFromV3Config(chipConfigV3));
 			}
 			// The rules refer to the old channels and chips, so they are rebuilt after loading.
 			RebuildBindingRules();

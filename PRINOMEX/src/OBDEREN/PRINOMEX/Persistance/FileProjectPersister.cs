@@ -14,8 +14,8 @@ namespace OBDEREN.PRINOMEX.Persistance
         {
             using (FileStream fs = new FileStream(proj.Location.URL, FileMode.Create))
             {
-                BinaryFormatter xsf = new BinaryFormatter();
-                xsf.Serialize(fs, proj);
+                BinaryFormatter formatter = new BinaryFormatter();
+                formatter.Serialize(fs, proj);
             } //file exits here
         }
 
@@ -23,9 +23,9 @@ namespace OBDEREN.PRINOMEX.Persistance
         { 
             using (FileStream fs = new FileStream(location.URL, FileMode.Open, FileAccess.Read))
             {
-                BinaryFormatter xsf = new BinaryFormatter();
+                BinaryFormatter formatter = new BinaryFormatter();
 
-                IPmbusProject proj = xsf.Deserialize(fs) as IPmbusProject;
+                IPmbusProject proj = formatter.Deserialize(fs) as IPmbusProject;
                 // Make copy of target to smarten up cross-refs:
                 Dictionary<global::PRINOMEX.PropertyStuff.IPageRef, Dictionary<string, Domain.Protocols.PmBus.FieldValuePair>> fvAllChips = proj.ConfigState.AllFieldValues;
 

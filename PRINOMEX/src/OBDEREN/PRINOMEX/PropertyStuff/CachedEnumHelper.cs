@@ -256,7 +256,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
             // same value order.
             foreach (Enum val in enumValues)
             {
-                var colc = defaultBoolColorDef;
+                var colorDef = defaultBoolColorDef;
 
                 FieldInfo fi = enumType.GetField(val.ToString());
 
@@ -267,10 +267,10 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                 {
                     // BoolColorDef takes the false-state colour first here, matching the default's
                     // order of good colour then bad colour.
-                    colc = new BoolColorDef(attributes[0].FalseColor, attributes[0].TrueColor);
+                    colorDef = new BoolColorDef(attributes[0].FalseColor, attributes[0].TrueColor);
                 }
 
-                colorDefs.Add(colc);
+                colorDefs.Add(colorDef);
             }
 
             return colorDefs.ToArray();

@@ -87,7 +87,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
 
         public void GetDummyValue(PropertySpecEventArgs e)
         {
-            bool cool = true;
+            bool allEqual = true;
 
             Debug.Assert(mConstituents.Count > 0);
 
@@ -101,11 +101,11 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                 mConstituents[i].mBag_GetValue(this, e);
                 if (false == object.Equals(e.Value, val))
                 {
-                    cool = false;
+                    allEqual = false;
                 }
             }
 
-            if (cool)
+            if (allEqual)
             {
                 e.Value = val;
             }

@@ -840,13 +840,13 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                 {
                     Type type = fvp.PmbusCommand.UITypeConverter;
 
-                    PropertySpec xxx = new PropertySpec(fvp.FieldInformation.Name, fvp.PmbusCommand.UIDataType.AssemblyQualifiedName, fvp.Category);
+                    PropertySpec spec = new PropertySpec(fvp.FieldInformation.Name, fvp.PmbusCommand.UIDataType.AssemblyQualifiedName, fvp.Category);
                     List<Attribute> attrs = new List<Attribute>();
 
                     // Only VOUT_COMMAND gets a grid default, which is 4.2.
                     if (fvp.FieldInformation.Name == "VOUT_COMMAND")
                     {
-                        xxx.DefaultValue = 4.2;
+                        spec.DefaultValue = 4.2;
                     }
 
                     // Attributes come from the pair when it has them, otherwise from the project's
@@ -884,7 +884,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
 
                     if (type != null)
                     {
-                        xxx.ConverterTypeName = fvp.PmbusCommand.UITypeConverter.AssemblyQualifiedName;
+                        spec.ConverterTypeName = fvp.PmbusCommand.UITypeConverter.AssemblyQualifiedName;
                     }
 
                     if (fvp.IsReadOnly || fvp.IsMomentary)
@@ -909,7 +909,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                         }
                     }
 
-                    xxx.Attributes = attrs.ToArray();
+                    spec.Attributes = attrs.ToArray();
 
                     // Momentary and hidden status registers get a spec built but are not added to
                     // the grid.
@@ -918,7 +918,7 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                     }
                     else
                     {
-                        Properties.Add(xxx);
+                        Properties.Add(spec);
                     }
                 }
             }
@@ -1835,10 +1835,10 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
                 //The peak values do not reflect what we'd expect in dac off mode.
                 if (fvp.PmbusCommand.Equals(QuanelinPmbusCommand.MFR_DAC_OBDEREN2978))
                 {
-                    // MFR_DAC is compared only in the disconnected and soft-connect DAC modes. In
-                    // every other mode it is skipped, but the index still advances.
-                    bool dacOff = fvp.WorkingModes.DacMode != QuanelinObderen2978MfrConfigDataValue.eDacMode.DacDisconnected && fvp.WorkingModes.DacMode != QuanelinObderen2978MfrConfigDataValue.eDacMode.DacSoftConnect;
-                    if (!dacOff)
+                    // MFR_DAC is skipped in the disconnected and soft-connect DAC modes, but the
+                    // index still advances. Every other mode compares it.
+                    bool dacConnected = fvp.WorkingModes.DacMode != QuanelinObderen2978MfrConfigDataValue.eDacMode.DacDisconnected && fvp.WorkingModes.DacMode != QuanelinObderen2978MfrConfigDataValue.eDacMode.DacSoftConnect;
+                    if (!dacConnected)
                     {
                         ++cmdIndex;
                         continue;
@@ -2930,26 +2930,26 @@ namespace OBDEREN.PRINOMEX.PropertyStuff
         /// A channel counts as off when its RUN pin is low, or when it follows PMBus control and
         /// OPERATION is Off or SoftOff.
         /// </summary>
-        private bool getObderen3880ChanOff(bool runPinState, eOnOffConfig onOffConfig0, eOperation operation0)
+        private bool getObderen3880ChanOff(bool runPinState, eOnOffConfig onOffConfig, eOperation operation)
         {
-            bool bothOff = false;
+            bool isOff = false;
 
             if (!runPinState )
             {
-                bothOff = true;
+                isOff = true;
             }
             else
             {
-                if ((onOffConfig0 & eOnOffConfig.use_pmbus) == eOnOffConfig.use_pmbus)
+                if ((onOffConfig & eOnOffConfig.use_pmbus) == eOnOffConfig.use_pmbus)
                 {
-                    if (operation0 == eOperation.ImmediateOff || operation0 == eOperation.SoftOff)
+                    if (operation == eOperation.ImmediateOff || operation == eOperation.SoftOff)
                     {
-                        bothOff = true;
+                        isOff = true;
                     }
                 }
             }
 
-            return bothOff;
+            return isOff;
         }
 
         /// <summary>

@@ -420,15 +420,15 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                                 // write is sent, and no status read happens while the two ends may
                                 // disagree on PEC. Both settings are restored before the transport
                                 // switches PEC.
-                                bool oldSendOnOChange = SendDataOnChangeOnly;
-                                bool oldSendIfLastWrite = mTransport.CheckStatusAfterEachCommand;
+                                bool oldSendOnChangeOnly = SendDataOnChangeOnly;
+                                bool oldCheckStatus = mTransport.CheckStatusAfterEachCommand;
                                 SendDataOnChangeOnly = false;
                                 mTransport.CheckStatusAfterEachCommand = false;
                                 WriteCommandValue(fvp.PmbusCommand, fvp.CurrentValue);
 
                                 Chip.ReadPecEnabledFromDevice();
-                                SendDataOnChangeOnly = oldSendOnOChange;
-                                mTransport.CheckStatusAfterEachCommand = oldSendIfLastWrite;
+                                SendDataOnChangeOnly = oldSendOnChangeOnly;
+                                mTransport.CheckStatusAfterEachCommand = oldCheckStatus;
                                 
                                 // The transport switches to the new PEC setting only after the
                                 // device has been written and re-read. The assert checks that the
@@ -442,11 +442,11 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                         // path below. 2974 config writes fall through to the normal path.
                         if (is2978 && mTransport.DifferentFromLastWrittenValue(mAddress, fvp.PmbusCommand, fvp.CurrentValue))
                         {
-                            bool oldSendOnOChange = SendDataOnChangeOnly;
+                            bool oldSendOnChangeOnly = SendDataOnChangeOnly;
                             SendDataOnChangeOnly = false;
                             WriteCommandValue(fvp.PmbusCommand, fvp.CurrentValue);
                             WriteCommandValue(fvp.PmbusCommand, fvp.CurrentValue);
-                            SendDataOnChangeOnly = oldSendOnOChange;
+                            SendDataOnChangeOnly = oldSendOnChangeOnly;
                             return;
                         }
                     }
@@ -1946,11 +1946,11 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             }
             if (enable)
             {
-                mLastTest0Val |= 0x0004;     
+                mLastTest0Val |= mAddr8Bit;     
             }
             else
             {
-                mLastTest0Val = (ushort)(mLastTest0Val & ~0x0004);
+                mLastTest0Val = (ushort)(mLastTest0Val & ~mAddr8Bit);
             }
             WriteCommandValueRaw(QuanelinPmbusCommand.OBDEREN2978_MFR_TEST0,PmBusDataValue.CreateWord(mLastTest0Val));
         }

@@ -1093,13 +1093,13 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                     //Build cat lists
                     if (!categories.ContainsKey(category))
                     {
-                        VisualHint.SmartPropertyGrid.PropertyEnumerator catName = grid.AppendRootCategory(childId++, category);
-                        categories.Add(category, new CategoryList(category, catName));
+                        VisualHint.SmartPropertyGrid.PropertyEnumerator categoryEnum = grid.AppendRootCategory(childId++, category);
+                        categories.Add(category, new CategoryList(category, categoryEnum));
                     }
 
                     categories[category].RegisterList.Add(reg);
-                    VisualHint.SmartPropertyGrid.PropertyEnumerator isfEnum = grid.AppendProperty(categories[category].CategoryPropertyEnum, childId++, reg.RegName, _model, reg.RegName, "comment");
-                    grid.EnableProperty(isfEnum, true);                    
+                    VisualHint.SmartPropertyGrid.PropertyEnumerator propertyEnum = grid.AppendProperty(categories[category].CategoryPropertyEnum, childId++, reg.RegName, _model, reg.RegName, "comment");
+                    grid.EnableProperty(propertyEnum, true);                    
                 }
             }
         }
@@ -1260,8 +1260,8 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                     string category = "Misc";
                     if (!_categories.ContainsKey(category))
                     {
-                        VisualHint.SmartPropertyGrid.PropertyEnumerator catName = pg.AppendRootCategory(childId++, category);
-                        _categories.Add(category, new CategoryList(category, catName));
+                        VisualHint.SmartPropertyGrid.PropertyEnumerator categoryEnum = pg.AppendRootCategory(childId++, category);
+                        _categories.Add(category, new CategoryList(category, categoryEnum));
                     }
                     cat = _categories[category].CategoryPropertyEnum;
 
@@ -1295,20 +1295,20 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 _registerMap.Add(childId, new RegisterFieldPropertyRef(regField, registerIdLocal, fvp));
                 _fieldToRegisterMap.Add(childId, registerIdLocal);
 
-                VisualHint.SmartPropertyGrid.PropertyEnumerator isfEnum = pg.AppendManagedProperty(cat, childId, regField.Name, baseFieldType, property, propertyDescription, attributes);
+                VisualHint.SmartPropertyGrid.PropertyEnumerator propertyEnum = pg.AppendManagedProperty(cat, childId, regField.Name, baseFieldType, property, propertyDescription, attributes);
 
 
                 RegFieldPropGridPresenterBaseBase presenter;
 
                 if (baseFieldType == typeof(ushort))
                 {
-                    PropgridViewBase<ushort> viewWord = new PropgridViewBase<ushort>(isfEnum.Property);
+                    PropgridViewBase<ushort> viewWord = new PropgridViewBase<ushort>(propertyEnum.Property);
                     presenter = new WordRegFieldPropGridPresenter(viewWord, regField, fvp);
                 }
                 else if (baseFieldType == typeof(byte))
                 {
 
-                    PropgridViewBase<byte> viewWord = new PropgridViewBase<byte>(isfEnum.Property);
+                    PropgridViewBase<byte> viewWord = new PropgridViewBase<byte>(propertyEnum.Property);
                     presenter = new ByteRegFieldPropGridPresenter(viewWord, regField, fvp);
                 }
                 else
@@ -1320,7 +1320,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 
                 childId++;
 
-                return isfEnum;
+                return propertyEnum;
             }
 
             /// <summary>
@@ -1628,13 +1628,13 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                     //Build cat lists
                     if (!categories.ContainsKey(category))
                     {
-                        VisualHint.SmartPropertyGrid.PropertyEnumerator catName = grid.AppendRootCategory(childId++, category);
-                        categories.Add(category, new CategoryList(category, catName));
+                        VisualHint.SmartPropertyGrid.PropertyEnumerator categoryEnum = grid.AppendRootCategory(childId++, category);
+                        categories.Add(category, new CategoryList(category, categoryEnum));
                     }
 
                     categories[category].RegisterList.Add(reg);
-                    VisualHint.SmartPropertyGrid.PropertyEnumerator isfEnum = grid.AppendProperty(categories[category].CategoryPropertyEnum, childId++, reg.RegName, _model, reg.RegName, "comment");
-                    grid.EnableProperty(isfEnum, true);                    
+                    VisualHint.SmartPropertyGrid.PropertyEnumerator propertyEnum = grid.AppendProperty(categories[category].CategoryPropertyEnum, childId++, reg.RegName, _model, reg.RegName, "comment");
+                    grid.EnableProperty(propertyEnum, true);                    
                 }
             }
 

@@ -533,9 +533,9 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                             // Zero bytes are dropped instead of ending the string, so padding in
                             // the middle or at the end disappears. Each byte maps straight to a
                             // char with no encoding step.
-                            char flubber = (char)data[i];
-                            if(flubber!=0)
-                                ascii.Append(flubber);
+                            char ch = (char)data[i];
+                            if(ch!=0)
+                                ascii.Append(ch);
                         }
                         String str = String.Empty;
                         if(ascii.Length>0)

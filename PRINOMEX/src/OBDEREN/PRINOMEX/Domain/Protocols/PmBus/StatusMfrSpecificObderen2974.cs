@@ -154,11 +154,10 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             get
             {
 
-                // True when either FAULTBz bit is set; the local name anyGood does not mean a
-                // healthy state.
-                Boolean anyGood = (byte)(mStatusMfrSpecific & _warnBits) != 0;
+                // True when either FAULTBz bit is set.
+                Boolean anyWarns = (byte)(mStatusMfrSpecific & _warnBits) != 0;
 
-                return anyGood;
+                return anyWarns;
 
             }
         }

@@ -148,10 +148,10 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         public Boolean AnyWarns { get {
                 
             // The byte cast is lossless because the enum values all fit in eight bits; a true
-            // result means a warning is present, despite the name anyGood.
-            Boolean anyGood = (byte) (mStatusMfrSpecific & _warnBits) != 0;
+            // result means a warning is present.
+            Boolean anyWarns = (byte) (mStatusMfrSpecific & _warnBits) != 0;
 
-            return anyGood;
+            return anyWarns;
 
         } }
 

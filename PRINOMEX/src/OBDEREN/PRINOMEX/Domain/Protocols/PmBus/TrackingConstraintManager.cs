@@ -35,18 +35,18 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 global::PRINOMEX.PropertyStuff.IPagePropertyRegistry pregistry = ObjectFactory.GetInstance<global::PRINOMEX.PropertyStuff.IPagePropertyRegistry>();
 
                 PRINOMEX.PropertyStuff.PagePropertyBag pb = fvp.WorkingModes as PRINOMEX.PropertyStuff.PagePropertyBag;
-                float ofallRef = -1;
+                float toffFallReg = -1;
                 float tonReg = pb.GetFieldValue((int)QuanelinPmbusCommand.TON_RISE.CommandCode).CurrentValue.LinearFloatValue5_11;
                 float vout = fvp.WorkingModes.VoutValue;
                 float tonRef = vout / tonReg;
 
-                float vofflfRef = -1;
+                float toffRef = -1;
                 float toffDelayReg = -1;
                 if (pb.HasFieldValue(QuanelinPmbusCommand.TOFF_FALL.Command))
                 {
                     toffDelayReg = pb.GetFieldValue((int)QuanelinPmbusCommand.TOFF_DELAY.CommandCode).CurrentValue.LinearFloatValue5_11;
-                    ofallRef = pb.GetFieldValue((int)QuanelinPmbusCommand.TOFF_FALL.CommandCode).CurrentValue.LinearFloatValue5_11;
-                    vofflfRef = vout / ofallRef;
+                    toffFallReg = pb.GetFieldValue((int)QuanelinPmbusCommand.TOFF_FALL.CommandCode).CurrentValue.LinearFloatValue5_11;
+                    toffRef = vout / toffFallReg;
                 }
 
                 foreach (IChip destChip in projh.AllChips)
@@ -56,11 +56,11 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                         if (!destPage.PageRef.Equals(fvp.WorkingModes.PageRef))
                         {
                             PRINOMEX.PropertyStuff.PagePropertyBag destBag = pregistry.GetPageBag(destPage.PageRef);
-                            FieldValuePair tonfvp = destBag.GetFieldValue(QuanelinPmbusCommand.TON_RISE.Name);
-                            FieldValuePair tofffvp = null;
+                            FieldValuePair tonRiseFvp = destBag.GetFieldValue(QuanelinPmbusCommand.TON_RISE.Name);
+                            FieldValuePair toffFallFvp = null;
                             if (destBag.HasFieldValue(QuanelinPmbusCommand.TOFF_FALL.Command))
                             {
-                                tofffvp = destBag.GetFieldValue((int)QuanelinPmbusCommand.TOFF_FALL.Command);
+                                toffFallFvp = destBag.GetFieldValue((int)QuanelinPmbusCommand.TOFF_FALL.Command);
                             }
                             float destVout = destBag.VoutValue;
                             if (AppPreferences.Instance.TrackingConstraint == AppPreferences.eTrackingConstraint.Coincident)
@@ -68,16 +68,16 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                                 if (fvp.PmbusCommand.Equals(QuanelinPmbusCommand.TON_RISE) || fvp.PmbusCommand.Equals(QuanelinPmbusCommand.VOUT_COMMAND))
                                 {
                                     float newTonReg = destVout / tonRef;
-                                    tonfvp.CurrentValue.LinearFloatValue5_11 = newTonReg;
+                                    tonRiseFvp.CurrentValue.LinearFloatValue5_11 = newTonReg;
                                 }
                                 if (fvp.PmbusCommand.Equals(QuanelinPmbusCommand.TOFF_FALL) || fvp.PmbusCommand.Equals(QuanelinPmbusCommand.VOUT_COMMAND))
                                 {
-                                    if (ofallRef != -1 && tofffvp != null)
+                                    if (toffFallReg != -1 && toffFallFvp != null)
                                     {
-                                        float newTofflReg = destVout / vofflfRef;
-                                        float newTofflDelay = ofallRef - newTofflReg + toffDelayReg;
-                                        tofffvp.CurrentValue.LinearFloatValue5_11 = newTofflReg;
-                                        destBag.GetFieldValue((int)QuanelinPmbusCommand.TOFF_DELAY.Command).CurrentValue.LinearFloatValue5_11 = newTofflDelay;
+                                        float newToffFallReg = destVout / toffRef;
+                                        float newToffDelay = toffFallReg - newToffFallReg + toffDelayReg;
+                                        toffFallFvp.CurrentValue.LinearFloatValue5_11 = newToffFallReg;
+                                        destBag.GetFieldValue((int)QuanelinPmbusCommand.TOFF_DELAY.Command).CurrentValue.LinearFloatValue5_11 = newToffDelay;
                                     }
                                 }
                             }
@@ -85,11 +85,11 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                             {
                                 if (fvp.PmbusCommand.Equals(QuanelinPmbusCommand.TON_RISE))
                                 {
-                                    tonfvp.CurrentValue.LinearFloatValue5_11 = tonReg;
+                                    tonRiseFvp.CurrentValue.LinearFloatValue5_11 = tonReg;
                                 }
-                                else if (fvp.PmbusCommand.Equals(QuanelinPmbusCommand.TOFF_FALL) && tofffvp != null)
+                                else if (fvp.PmbusCommand.Equals(QuanelinPmbusCommand.TOFF_FALL) && toffFallFvp != null)
                                 {
-                                    tofffvp.CurrentValue.LinearFloatValue5_11 = ofallRef;
+                                    toffFallFvp.CurrentValue.LinearFloatValue5_11 = toffFallReg;
                                 }
                             }
                         }
