@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using OBDEREN.PRINOMEX.Domain;
 
@@ -24,6 +27,7 @@ namespace OBDEREN.PRINOMEX.Persistance
             using (FileStream fs = new FileStream(location.URL, FileMode.Open, FileAccess.Read))
             {
                 BinaryFormatter formatter = new BinaryFormatter();
+                formatter.Binder = new ProjectTypesBinder();
 
                 IPmbusProject proj = formatter.Deserialize(fs) as IPmbusProject;
                 // Make copy of target to smarten up cross-refs:
@@ -60,5 +64,35 @@ namespace OBDEREN.PRINOMEX.Persistance
         }
 
         #endregion
+
+        /// <summary>
+        /// Admits only the types a saved project is made of: this program's own, plain values, and
+        /// the generic lists and dictionaries holding them. A file naming any other type is refused
+        /// before that type is built.
+        /// </summary>
+        class ProjectTypesBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !isProjectType(type))
+                    throw new SerializationException("A project file may not hold the type " + typeName);
+                return type;
+            }
+
+            static bool isProjectType(Type type)
+            {
+                if (type.IsArray)
+                    return isProjectType(type.GetElementType());
+                if (type.IsGenericType && !type.IsGenericTypeDefinition)
+                    return isProjectType(type.GetGenericTypeDefinition()) && type.GetGenericArguments().All(isProjectType);
+                if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(Guid) || type == typeof(DateTime))
+                    return true;
+                if (type.Assembly == typeof(object).Assembly)
+                    return type == typeof(List<>) || type == typeof(Dictionary<,>) || type == typeof(KeyValuePair<,>) || type.Name.EndsWith("EqualityComparer`1");
+                string assembly = type.Assembly.GetName().Name;
+                return assembly == "PRINOMEX" || assembly.StartsWith("Linear.Common");
+            }
+        }
     }
 }
