@@ -1109,7 +1109,8 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         {
             AppPreferences.MfrDescription _mfrDescription;
 
-            public XmlFileDefinedChip(AppPreferences.MfrDescription desc)
+            public XmlFileDefinedChip(AppPreferences.MfrDescription desc, IChipStructurePersistence persist)
+                : base(persist)
             {
                 this._mfrDescription = desc;
             }
@@ -1866,7 +1867,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                     }
                     else if (AppPreferences.Instance.SingleSupportedMfrType == eMfrType.XmlDefinedDevice)
                     {
-                        mDevice = new XmlFileDefinedChip(AppPreferences.Instance.SelectedMfrDescription);
+                        mDevice = new XmlFileDefinedChip(AppPreferences.Instance.SelectedMfrDescription, persist);
                     }
                     else
                     {
