@@ -79,6 +79,11 @@ namespace PRINOMEX.Tests.PmBus
             Assert.Equal((ushort)0x1234, other.WordValue.EntireWord);
             // The grid may hand the percent-of-VOUT converter a read-only culture.
             Assert.NotNull(new VoutPercentConverter().ConvertTo(null, System.Globalization.CultureInfo.InvariantCulture, 1.5f, typeof(string)));
+            // A converter called without a context or a culture still formats.
+            Assert.Equal("1.2000", new VoutConverter().ConvertToString(1.2f));
+            Assert.NotNull(new VoutPercentConverter().ConvertTo(null, null, 1.5f, typeof(string)));
+            // A copied text value keeps its text.
+            Assert.Equal("ABC", new PmBusDataValue(new PmBusDataValue("ABC")).StringValue);
         }
 
         [Fact]

@@ -289,7 +289,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             if ((destinationType == typeof(string)) && (value.GetType() == typeof(float)))
             {
                 float f = (float)value;
-                culture = (CultureInfo)culture.Clone();
+                culture = (CultureInfo)(culture ?? CultureInfo.CurrentCulture).Clone();
                 culture.NumberFormat.NumberDecimalDigits = global::PRINOMEX.PropertyStuff.AppPreferences.Instance.DefaultNumberDecimalPlaces;
                 string str = (string)base.ConvertTo(context, culture, value, destinationType);
                 // Sign prefixes are added only when outputs are shown as a percent of Vout.
@@ -384,7 +384,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
                 // preference.
                 int nDecimals = this._numDecimalPlaces;
 
-                OBDEREN.PRINOMEX.PropertyStuff.PropertyBag.PropertySpecDescriptor psd = context.PropertyDescriptor as OBDEREN.PRINOMEX.PropertyStuff.PropertyBag.PropertySpecDescriptor;
+                OBDEREN.PRINOMEX.PropertyStuff.PropertyBag.PropertySpecDescriptor psd = context?.PropertyDescriptor as OBDEREN.PRINOMEX.PropertyStuff.PropertyBag.PropertySpecDescriptor;
                 bool bPositive = false;
 
                 // Only descriptors from the PropertyBag carry the field's hi-res flag. For any

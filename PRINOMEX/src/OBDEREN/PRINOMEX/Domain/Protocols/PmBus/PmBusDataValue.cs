@@ -772,8 +772,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
         }
 
         /// <summary>
-        /// Copies the word, type and working modes into a new word object. String text and block
-        /// bytes are not copied.
+        /// Copies the word, type, working modes, string text and block bytes into a new object.
         /// </summary>
         public PmBusDataValue(PmBusDataValue value)
             : this()
@@ -781,6 +780,8 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.PmBus
             mData = new SmBusWord(value.mData.EntireWord);
             mDataType = value.DataType;
             workingModes = value.workingModes;
+            mStringValue = value.mStringValue;
+            mByteBlockReadValue = value.mByteBlockReadValue;
         }
 
 
