@@ -69,12 +69,20 @@ namespace PRINOMEX.Tests.Project
             Recorder rec = new Recorder();
             SimProject.Publisher.RegisterForChipEvents(rec, chips[0]);
             SimProject.Publisher.AddListener(rec);
-            // The chip's transport now goes to a dongle, and none is attached.
-            chips[0].Transport = QuanelinPmbusTransportFactory.CreateRealTransport();
-            TelemetryPollThread poll = new TelemetryPollThread(chips[0].Transport, SimProject.Hierarchy, null);
+            IPmbusTransport simulated = chips[0].Transport;
+            TelemetryPollThread poll = new TelemetryPollThread(simulated, SimProject.Hierarchy, null);
             try
             {
                 poll.Start(new List<IChip>());
+                // A brief failure, then clean passes for longer than a chip must fail to be lost.
+                chips[0].Transport = QuanelinPmbusTransportFactory.CreateRealTransport();
+                Thread.Sleep(300);
+                chips[0].Transport = simulated;
+                Thread.Sleep(2500);
+                // The chip's transport now goes to a dongle, and none is attached.
+                chips[0].Transport = QuanelinPmbusTransportFactory.CreateRealTransport();
+                Thread.Sleep(1000);
+                Assert.False(rec.Saw("lost"));
                 Assert.True(SimProject.WaitFor(() => !chips[0].Found, 8000));
                 Assert.True(SimProject.WaitFor(() => rec.Saw("lost") && rec.Saw("hierarchy")));
             }

@@ -386,6 +386,12 @@ namespace PRINOMEX.Engine
                     // Backs off after any failure before the next pass.
                     System.Threading.Thread.Sleep(100);
                 }
+                else
+                {
+                    // A clean pass resets every chip's timer, so a later failure counts anew.
+                    foreach (var timer in _lostChipCount.Values)
+                        timer.Reset();
+                }
 
 
 
