@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -64,6 +65,28 @@ namespace PRINOMEX.Tests.LinearCommon
             Assert.Equal(2, cfg.ChipConfigs.Length);
             Assert.Equal("P0", cfg.ChipConfigs[0].PageConfigs[0].PageName);
             Assert.Contains("<Global /><Page name=\"P0\" num=\"0\"><Reg cmd=\"0x01\" hex=\"0x80\" len=\"1\" />", Write(cfg));
+        }
+
+        [Fact]
+        public void RailSavedUnderACommaCultureReadsTheSameUnderAnother()
+        {
+            var rail = new MultiphaseRailGroupV3Config("VCORE", "U0:0,U0:1", 2, false, 0x40, 20.5f, "U0:1", 0.5f, 3900f, "1", true, true, 1.2f);
+            var doc = new XmlDocument();
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                using (XmlWriter writer = doc.CreateNavigator().AppendChild())
+                    rail.WriteXml(writer);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            MultiphaseRailGroupV3Config back = MultiphaseRailGroupV3Config.CreateFromXml(doc.CreateNavigator().SelectSingleNode("railGroup"));
+            Assert.Equal(1.2f, back.NominalRailVoltage);
+            Assert.Equal(20.5f, back.RailCurrentLimitInAmps);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Xml.XPath;
 
@@ -308,9 +309,9 @@ namespace Linear.Common.ProjectConfig.V3
             try
             {
                 var xPathNavigator = navigator.SelectSingleNode("nominalRailVoltage");
-                // Parsed with the current culture, the same culture that ToString uses in
-                // WriteXml.
-                if (xPathNavigator != null) toReturn._nominalRailVoltage = float.Parse(xPathNavigator.Value);
+                // Parsed with the invariant culture, the same culture that ToString uses in
+                // WriteXml, so a file reads the same under any culture.
+                if (xPathNavigator != null) toReturn._nominalRailVoltage = float.Parse(xPathNavigator.Value, CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -325,11 +326,11 @@ namespace Linear.Common.ProjectConfig.V3
                 // and does not affect the others.
                 // Older files may lack some of these elements; keep what was read.
                 try { toReturn._ilimitUsesHiRange = bool.Parse(navigator.SelectSingleNode("iLimitUsesHiRange").Value); } catch (Exception) { }
-                try { toReturn._ioutCalGainInmOhms = float.Parse(navigator.SelectSingleNode("ioutCalGainInmOhms").Value); } catch (Exception) { }
-                try { toReturn._ioutTCInPpm = float.Parse(navigator.SelectSingleNode("ioutTCInPpm").Value); } catch (Exception) { }
+                try { toReturn._ioutCalGainInmOhms = float.Parse(navigator.SelectSingleNode("ioutCalGainInmOhms").Value, CultureInfo.InvariantCulture); } catch (Exception) { }
+                try { toReturn._ioutTCInPpm = float.Parse(navigator.SelectSingleNode("ioutTCInPpm").Value, CultureInfo.InvariantCulture); } catch (Exception) { }
                 try { toReturn._managePhases = bool.Parse(navigator.SelectSingleNode("managePhases").Value); } catch (Exception) { }
                 try { toReturn._pwmMode = navigator.SelectSingleNode("pwmMode").Value; } catch (Exception) { }
-                try { toReturn._railCurrentLimitInAmps = float.Parse(navigator.SelectSingleNode("railCurrentLimitInAmps").Value); } catch (Exception) { }
+                try { toReturn._railCurrentLimitInAmps = float.Parse(navigator.SelectSingleNode("railCurrentLimitInAmps").Value, CultureInfo.InvariantCulture); } catch (Exception) { }
                 try { toReturn._servoChannel = navigator.SelectSingleNode("servoChannel").Value; } catch (Exception) { }
             }
   
@@ -352,16 +353,16 @@ namespace Linear.Common.ProjectConfig.V3
             writer.WriteElementString("useVoutLowRange", this._useVoutLowRange.ToString().ToLower());
             // Always written, even when 0, so reading it back never takes the missing-element
             // path.
-            writer.WriteElementString("nominalRailVoltage", this._nominalRailVoltage.ToString());
+            writer.WriteElementString("nominalRailVoltage", this._nominalRailVoltage.ToString(CultureInfo.InvariantCulture));
 
             // Must use the same phase test as CreateFromXml. If the two differ, these values are
             // lost or left unread on reload.
             if (this._numberOfPhases > 1)
             {
                 writer.WriteElementString("managePhases", this._managePhases.ToString().ToLower());
-                writer.WriteElementString("railCurrentLimitInAmps", this._railCurrentLimitInAmps.ToString());
-                writer.WriteElementString("ioutCalGainInmOhms", this._ioutCalGainInmOhms.ToString());
-                writer.WriteElementString("ioutTCInPpm", this._ioutTCInPpm.ToString());
+                writer.WriteElementString("railCurrentLimitInAmps", this._railCurrentLimitInAmps.ToString(CultureInfo.InvariantCulture));
+                writer.WriteElementString("ioutCalGainInmOhms", this._ioutCalGainInmOhms.ToString(CultureInfo.InvariantCulture));
+                writer.WriteElementString("ioutTCInPpm", this._ioutTCInPpm.ToString(CultureInfo.InvariantCulture));
                 // A null servo channel or PWM mode is written as an empty element and reads back
                 // as an empty string, not null.
                 writer.WriteElementString("servoChannel", this._servoChannel);
