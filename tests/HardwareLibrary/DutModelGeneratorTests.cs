@@ -36,5 +36,17 @@ namespace PRINOMEX.Tests.HardwareLibrary
 
             Assert.Equal(new[] { "RB 5A 01", "WB 5A 01 56", "WB 5A 01 D6", "RW 5A 21", "WW 5A 21 1234", "RB 5A 78", "SC 5A 03" }, bus.Calls);
         }
+
+        [Fact]
+        public void MapWhoseModelCompilesWithAWarningIsGenerated()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string map = Path.GetTempFileName();
+            // A field named ToString hides the inherited method: the compiler warns, and builds.
+            File.WriteAllText(map, "<Chip name=\"WarnChip\" mfrName=\"WARN_CHIP\"><Register name=\"Operation\" address=\"0x01\" protocol=\"ReadWriteByte\"><Field name=\"ToString\" type=\"Value\" hiBit=\"7\" loBit=\"7\" /></Register></Chip>");
+            string dll = Path.Combine(Path.GetTempPath(), "WarnChipModel" + Guid.NewGuid().ToString("N") + ".dll");
+            XmlDutmodelGenerator.GenerateAssemblyFromXmlFile(dir, map, dll);
+            Assert.True(File.Exists(dll));
+        }
     }
 }

@@ -238,8 +238,9 @@ namespace Linear.Common.HardwareLibrary
 			compilerParams.ReferencedAssemblies.Add(Path.Combine(refDir, "Linear.Common.Interfaces.dll"));
 			CompilerResults results = provider.CompileAssemblyFromFile(compilerParams, sourceFile);
 
-			// All compiler errors are joined into one exception message, one per line.
-			if (results.Errors.Count > 0)
+			// Only errors fail the build; then every compiler message is joined into one exception
+			// message, one per line.
+			if (results.Errors.HasErrors)
 			{
 				StringBuilder sb = new StringBuilder();
 
