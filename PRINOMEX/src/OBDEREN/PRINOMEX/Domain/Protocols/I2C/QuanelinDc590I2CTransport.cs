@@ -253,9 +253,9 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.I2C
             {
                 System.Diagnostics.Trace.WriteLine(string.Format("DC590 Sending String: {0}", strSend));
             }
-            mI2C.SendString(strSend);
-            // Discards stale input before reading, so the reply belongs to this transaction.
+            // Discards stale input before sending, so the reply read below belongs to this transaction.
             mI2C.FlushReceiveBuffer();
+            mI2C.SendString(strSend);
 
             string response = null;
             if (mNumBytesToRead > 0)
