@@ -50,8 +50,8 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.SmBus
 
 
             /// <summary>
-            /// 0xFEFF in MFR_SPARE0 marks the bus as free; the write is retried until it is ACKed.
-            /// Retries have no limit, and the NACK settings are restored afterwards.
+            /// 0xFEFF in MFR_SPARE0 marks the bus as free; the write is retried until it is ACKed,
+            /// for at most 1000 ms, and the NACK settings are restored afterwards.
             /// </summary>
             public override void UnlockBus(PmBusAddress address)
             {
@@ -61,10 +61,11 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.SmBus
                 {
                     mTransport.FailOnNack = false;
                     mTransport.RetryOnNack = false;
+                    System.Diagnostics.Stopwatch release = System.Diagnostics.Stopwatch.StartNew();
                     do
                     {
                         WriteWord(address, QuanelinPmbusCommand.MFR_SPARE0_OBDEREN2978, new SmBusWord(0xFEFF));
-                    } while (this.TransactionNacked);
+                    } while (this.TransactionNacked && release.ElapsedMilliseconds < 1000);
                 }
                 finally
                 {
@@ -76,7 +77,7 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.SmBus
             /// <summary>
             /// Reads the lock word; if it is 0xFEFF or already equals priority, claims the bus by
             /// writing priority and polling until the read-back matches. Returns false when another
-            /// owner holds it.
+            /// owner holds it, or when the claim does not hold within 1000 ms.
             /// </summary>
             public override bool LockBus(PmBusAddress address, UInt16 priority)
             {
@@ -110,12 +111,15 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.SmBus
                     else
                     {
                         bool isMe = false;
+                        // The claim gets 1000 ms, the window the DC590 transport retries a NACK in,
+                        // so a device that is gone or an owner that overwrites the lock cannot hang it.
+                        System.Diagnostics.Stopwatch claim = System.Diagnostics.Stopwatch.StartNew();
                         do
                         {
                             WriteWord(address, QuanelinPmbusCommand.MFR_SPARE0_OBDEREN2978, new SmBusWord(priority));
-                        } while (mTransport.TransactionNacked);
+                        } while (mTransport.TransactionNacked && claim.ElapsedMilliseconds < 1000);
                         // Loops until the read-back equals priority; read exceptions just retry,
-                        // so this spins until the value matches.
+                        // until the value matches or the window ends.
                         do
                         {
                             try
@@ -126,9 +130,9 @@ namespace OBDEREN.PRINOMEX.Domain.Protocols.SmBus
                             {
                                 isMe = false;
                             }
-                        } while (!isMe);
+                        } while (!isMe && claim.ElapsedMilliseconds < 1000);
 
-                        ret = true;
+                        ret = isMe;
                     }
                 }
                 catch (Exception)
