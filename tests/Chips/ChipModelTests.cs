@@ -119,7 +119,7 @@ namespace PRINOMEX.Tests.Chips
             grid.Edit(rows["GPIO_CFG"], (byte)0x5);
             Assert.Equal((ushort)0x0053, fvp.CurrentValue.RawUShortVal);   // bits 7..4 set, the others kept
 
-            // The chip as a saved project opens it again: its pages come from the saved structure.
+            // Opened again from its saved structure, as Open project does, the chip gets its pages from it.
             IChip reopened = SystemFactory.CreateSingleDeviceSystem(new ChipStructurePersistence(chip))[0];
             Assert.IsType<SystemFactory.XmlFileDefinedChip>(reopened);
             Assert.Equal(chip.Address.AddressWithWriteBit, reopened.Address.AddressWithWriteBit);
